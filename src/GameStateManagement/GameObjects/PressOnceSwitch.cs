@@ -1,0 +1,51 @@
+#region Using Statements
+
+
+using GameStateManagement;
+using GameStateManagement.GameObjects.Helpers;
+using GameStateManagement.Animations;
+
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Storage;
+using FarseerGames.FarseerPhysics.Collisions;
+using FarseerGames.FarseerPhysics.Factories;
+using GeometryUtility;
+using System.Xml.Serialization;
+
+#endregion
+
+
+
+namespace GameStateManagement.GameObjects 
+{
+    /// <summary>
+    /// Switch that stays pressed; it never releases on its own.
+    /// </summary>
+    public class PressOnceSwitch : BaseSwitch
+    {
+
+        public PressOnceSwitch()
+        {
+
+        }
+
+        public PressOnceSwitch(Vector2 position, int weightToPushedDown)
+            : base(position, weightToPushedDown)
+        {
+
+        }
+
+
+        public override void Update(GameTime gameTime)
+        {
+
+
+            base.Update(gameTime);
+        }
+    }
+}

@@ -1,0 +1,135 @@
+/*
+ * Hosts the game: the constructor prepares content and an empty component list, Begin runs
+ * LoadContent, and each Update lets PhoneApplicationService raise its one-time events before
+ * updating and drawing every component in list order.
+ */
+namespace Microsoft.Xna.Framework {
+    using System;
+    using System.Collections.Generic;
+    using Microsoft.Xna.Framework.Content;
+    using Microsoft.Xna.Framework.Graphics;
+    using UnityEngine;
+    
+    public class Game : IDisposable
+    {
+        private ContentManager content;
+
+
+        private GraphicsDevice graphicsDevice;
+
+        private DrawQueue drawQueue;
+
+        public TimeSpan TargetElapsedTime;
+
+        public List<DrawableGameComponent> Components;
+
+        public bool IsActive;
+
+        public Game() {
+            GUISkin sk = new GUISkin ();
+            this.content = new ContentManager(null, string.Empty, sk);
+            this.Components = new List<DrawableGameComponent>();
+            this.IsActive = true;
+        }
+
+        public DrawQueue DrawQueue {
+            get { return this.drawQueue; }
+            set { this.drawQueue = value; }
+        }
+
+        public ContentManager Content
+        {
+            get { return this.content; }
+            set { this.content = value; }
+        }
+
+        public GraphicsDevice GraphicsDevice
+        {
+	      get {
+	            // Created once from DrawQueue and cached, so a DrawQueue assigned after the first
+	            // access never reaches the device.
+	            if (graphicsDevice == null)
+	            {
+	                graphicsDevice = new GraphicsDevice(this.DrawQueue);
+	            }
+	            return graphicsDevice;
+	        }
+        }
+
+        protected virtual void LoadContent()
+        {
+            UnityEngine.Debug.Log("Game.LoadContent");
+        }
+
+        public void Exit()
+        {
+            UnityEngine.Debug.Log("Game.Exit");
+        }
+
+        protected virtual void OnExiting(object sender, EventArgs args)
+        {
+            UnityEngine.Debug.Log("Game.OnExiting not yet implemented");
+        }
+
+        protected virtual void Initialize() 
+        {
+        }
+
+        public GameWindow Window
+        {
+            // A new UnityGameWindow is returned on every access.
+            get { return new UnityGameWindow(); }
+        }
+
+  		public GameServiceContainer Services {
+			// Always null; Game keeps no GameServiceContainer.
+			get { return null; }
+		}
+
+        protected virtual void OnDeactivated(object sender, EventArgs args)
+        {
+            UnityEngine.Debug.Log("Game.OnDeactivated");
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            UnityEngine.Debug.Log("Game.Dispose");
+        }
+
+	    public void Dispose()
+        {
+            UnityEngine.Debug.Log("Game.Dispose");
+            // Dispose(bool) in this class only logs, so the message appears twice unless a
+            // subclass overrides it.
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Starts the game from inside the assembly; only LoadContent runs here, not Initialize.
+        /// </summary>
+        internal void Begin()
+        {
+            LoadContent();
+            var gameTime=new GameTime(new TimeSpan(0), new TimeSpan(0), new TimeSpan(0, 0, 0, 0, 0), new TimeSpan(0, 0, 0, 0, 0));
+        }
+
+     protected virtual void Update(GameTime gametime)
+        {
+            // Runs first so Activated and Launching fire before any component's first update.
+            Microsoft.Phone.Shell.PhoneApplicationService.Current.Update();
+
+            // Count is read once, so components added mid-loop wait a frame; Visible and DrawOrder
+            // are not consulted.
+            for ( int i_ = 0, n_ = Components.Count; i_ < n_; ++i_ ) {
+                DrawableGameComponent c_ = Components [i_];
+                c_.Update(gametime);
+                c_.Draw(gametime);
+            }
+        }
+
+	      public void ResetElapsedTime()
+        {
+        }
+    }
+}
