@@ -7,8 +7,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using GameStateManagement;
 
-using Ionic.Zlib;
-using ICSharpCode.SharpZipLib.Zip;
 
 using Rectangle = Microsoft.Xna.Framework.Rectangle;
 using Color = Microsoft.Xna.Framework.Graphics.Color;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using StoreKit;
 using GameStateManagement;
-using SimpleJSON;
 
 /// <summary>
 /// This class has no members.

@@ -5,12 +5,9 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using GameStateManagement;
 using GameStateManagement.GameObjects;
-using Norvetro;
-using ExitGames.Client.Photon;
 using GameStateManagement.Helpers;
 using GameStateManagement.Helpers.XMLData;
 

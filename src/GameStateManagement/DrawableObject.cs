@@ -3,17 +3,13 @@ using FarseerGames.FarseerPhysics.Dynamics;
 
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 
-using GameStateManagement.Screens;
 using GameStateManagement.Animations;
-using GameStateManagement.Helpers.Mystery;
 
 namespace GameStateManagement
 {

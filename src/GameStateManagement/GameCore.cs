@@ -6,9 +6,7 @@ using System.Text;
 using FarseerGames.FarseerPhysics;
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -18,7 +16,6 @@ using System.Xml.Serialization;
 using Microsoft.Devices;
 using Microsoft.Phone.Shell;
 
-using GameStateManagement.Screens;
 using GameStateManagement;
 
 using UnityEngine;

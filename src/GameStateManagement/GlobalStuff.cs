@@ -1,7 +1,5 @@
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -55,6 +53,11 @@ namespace GameStateManagement
             float x = Percentage;
 
             return 4 * (1 - x) * x;
+        }
+
+        public static Microsoft.Xna.Framework.Graphics.Color ColorByFloat(Microsoft.Xna.Framework.Graphics.Color color, float alpha)
+        {
+            return EvilXNALib.ColorByFloat(color, alpha);
         }
 
         //General stuff

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using FarseerGames.FarseerPhysics.Factories;
 using GameStateManagement.Animations;
-using GameStateManagement.GameObjects.GUI;
 using GameStateManagement.Helpers.Screens;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;

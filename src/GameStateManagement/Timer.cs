@@ -79,7 +79,7 @@ namespace GameStateManagement
             return false;
         }
 
-        public void Restart(bool startPaused)
+        public void Restart(bool startPaused = false)
         {
             m_paused = startPaused;
             m_finished = startPaused;

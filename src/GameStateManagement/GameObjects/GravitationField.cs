@@ -8,8 +8,6 @@ using GameStateManagement.Animations;
 using FarseerGames.FarseerPhysics.Factories;
 using Microsoft.Xna.Framework.Graphics;
 using System.Xml.Serialization;
-using GameStateManagement.GameObjects.Particles;
-using GameStateManagement.GameObjects.Particles.Emitters;
 
 namespace GameStateManagement.GameObjects
 {

@@ -7,14 +7,11 @@ using GameStateManagement.Animations;
 
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Factories;
-using GeometryUtility;
 using System.Xml.Serialization;
 
 #endregion
@@ -26,7 +23,7 @@ namespace GameStateManagement.GameObjects
     /// <summary>
     /// Switch that stays pressed; it never releases on its own.
     /// </summary>
-    public class PressOnceSwitch : BaseSwitch
+    public abstract class PressOnceSwitch : BaseSwitch
     {
 
         public PressOnceSwitch()

@@ -2,7 +2,6 @@ using System;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Factories;
-using FarseerGames.FarseerPhysics.Mathematics;
 using GameStateManagement.Animations;
 using GameStateManagement.GameObjects.Helpers;
 using Microsoft.Xna.Framework;

@@ -7,11 +7,9 @@ using GameStateManagement.GameObjects.Helpers;
 using GameStateManagement.Animations;
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using FarseerGames.FarseerPhysics.Collisions;
 using System.Xml.Serialization;
 using FarseerGames.FarseerPhysics.Factories;

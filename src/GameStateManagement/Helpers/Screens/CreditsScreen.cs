@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 using Particles;
 using Particles.Emitters;
 using Microsoft.Phone.Shell;
@@ -198,7 +194,7 @@ namespace GameStateManagement.Helpers.Screens
             float percentScale = percentOpacity + GlobalStuff.FadeInOut(percentOpacity);
 
             Vector2 transitionVec = Vector2.Zero;
-            if (ScreenState == EvilXNALib.ScreenState.TransitionOn)
+            if (ScreenState == ScreenState.TransitionOn)
                 transitionVec.X -= transitionOffset * 256;
             else
                 transitionVec.X += transitionOffset * 512;

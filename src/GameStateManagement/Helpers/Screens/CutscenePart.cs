@@ -2,11 +2,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using GameStateManagement;
-using Norvetro;
-using ClipperLib;
 using Rectangle = Microsoft.Xna.Framework.Rectangle;
 
 

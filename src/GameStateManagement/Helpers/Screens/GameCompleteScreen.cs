@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Particles;
@@ -379,7 +378,7 @@ namespace GameStateManagement.Helpers.Screens
             float percentScale = percentOpacity + GlobalStuff.FadeInOut(percentOpacity);
 
             Vector2 transitionVec = Vector2.Zero;
-            if (ScreenState == EvilXNALib.ScreenState.TransitionOn)
+            if (ScreenState == ScreenState.TransitionOn)
                 transitionVec.X -= transitionOffset * 256;
             else
                 transitionVec.X += transitionOffset * 512;
