@@ -1,0 +1,61 @@
+// Plain stand-in of the Unity engine (not the engine): 4x4 transform matrix.
+namespace UnityEngine
+{
+    /// <summary>
+    /// 4x4 matrix acting on column vectors (mRowColumn), as GL uses it.
+    /// </summary>
+    public struct Matrix4x4
+    {
+        public float m00, m01, m02, m03;
+        public float m10, m11, m12, m13;
+        public float m20, m21, m22, m23;
+        public float m30, m31, m32, m33;
+
+        internal static Matrix4x4 identity
+        {
+            get
+            {
+                Matrix4x4 m = new Matrix4x4();
+                m.m00 = 1;
+                m.m11 = 1;
+                m.m22 = 1;
+                m.m33 = 1;
+                return m;
+            }
+        }
+
+        /// <summary>
+        /// Translation * rotation * scale: a point is scaled, then rotated, then moved to pos.
+        /// </summary>
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        {
+            float xx = q.x * q.x, yy = q.y * q.y, zz = q.z * q.z;
+            float xy = q.x * q.y, xz = q.x * q.z, yz = q.y * q.z;
+            float wx = q.w * q.x, wy = q.w * q.y, wz = q.w * q.z;
+
+            Matrix4x4 m = new Matrix4x4();
+            m.m00 = (1 - 2 * (yy + zz)) * s.x;
+            m.m01 = 2 * (xy - wz) * s.y;
+            m.m02 = 2 * (xz + wy) * s.z;
+            m.m03 = pos.x;
+            m.m10 = 2 * (xy + wz) * s.x;
+            m.m11 = (1 - 2 * (xx + zz)) * s.y;
+            m.m12 = 2 * (yz - wx) * s.z;
+            m.m13 = pos.y;
+            m.m20 = 2 * (xz - wy) * s.x;
+            m.m21 = 2 * (yz + wx) * s.y;
+            m.m22 = (1 - 2 * (xx + yy)) * s.z;
+            m.m23 = pos.z;
+            m.m33 = 1;
+            return m;
+        }
+
+        internal Vector3 MultiplyPoint3x4(Vector3 p)
+        {
+            return new Vector3(
+                m00 * p.x + m01 * p.y + m02 * p.z + m03,
+                m10 * p.x + m11 * p.y + m12 * p.z + m13,
+                m20 * p.x + m21 * p.y + m22 * p.z + m23);
+        }
+    }
+}
