@@ -485,7 +485,7 @@ namespace GameStateManagement.Helpers.Screens
 			// pages. Left is hidden on page 0 and Right on page Pages.
 			if (Pages > 1) 
 			{
-				double time = gameTime.TotalGameTime.TotalSeconds;
+				double time = gameTime.TotalGameTime;
 
                 // Oscillates between 0 and 2, so the arrows sway by up to 6 px at 6 rad/s.
                 float pulsate = (float)Math.Sin(time * 6) + 1f;
