@@ -49,6 +49,7 @@ public class GameHost
         Engine.Reset();
         Engine.SetScreen(ScreenWidth, ScreenHeight);
 
+        // The splash scene sets no fields, so its objects wake as they are made.
         GameObject splash = new GameObject("Splash");
         splash.AddComponent<GUITexture>();
         splash.AddComponent<SplashScript>();
@@ -70,13 +71,13 @@ public class GameHost
         UnityEngine.Object.Destroy(splashCamera);
         Engine.Frame(FrameTime);
 
-        BuildScene();
+        Engine.LoadScene(BuildScene);
         Engine.Frame(FrameTime);
     }
 
     /// <summary>
-    /// The objects of "SCENE", in this order, so that the input trackers update before the
-    /// camera's root ticks the game in each frame.
+    /// The objects of "SCENE" with the fields the scene sets, in this order, so that the input
+    /// trackers update before the camera's root ticks the game in each frame.
     /// </summary>
     void BuildScene()
     {
@@ -104,9 +105,6 @@ public class GameHost
         audio.musicFadeTime = 0.5f;
         audio.musicPath = "Audio/Music/";
         audio.sfxPath = "Audio/SFX/";
-        // Unity sets a component's fields before its Awake; here they are set after
-        // AddComponent, so Awake runs again to build the channels with them.
-        audio.Awake();
 
         new GameObject("GesturesTracker").AddComponent<GesturesTracker>();
         new GameObject("ZoomScreenManager").AddComponent<ZoomScreenManager>();

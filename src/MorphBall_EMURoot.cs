@@ -225,8 +225,9 @@ public class MorphBall_EMURoot : MonoBehaviour
 
 
 
+        // GL's y runs up, so the quad hangs down from the origin: its top edge is origin.y above.
         x = -_offset.x;
-        y = -_offset.y;
+        y = _offset.y - width;
 
         Quaternion quat = new Quaternion(0, 0, 0, 1);
         if (_rotation != 0)
@@ -236,7 +237,7 @@ public class MorphBall_EMURoot : MonoBehaviour
 
 
 
-        // Each call multiplies the current GL matrix; no push or pop is shown around it.
+        // Each call sets the GL model matrix for this quad, so no push or pop is needed.
         GL.MultMatrix(Matrix4x4.TRS(new Vector3(posX, posY, 0), quat, _scale));
 
 

@@ -67,6 +67,8 @@ namespace GameStateManagement
             sun = new Sun(new Vector2(GlobalStuff.GameCore.Viewport.Width * 0.5f, GlobalStuff.GameCore.Viewport.Height * 0.5f) - (Vector2.UnitY * 150));
             sun.LoadContent(content);
             BackgroundSpawner spawner;
+            // LoadContent runs again on activation; the rows are rebuilt, not added twice.
+            backgroundSpawners.Clear();
             // Layer speed is 3 + 15 * index: 3 for the first cloud row, 18 for the second, 33 for
             // mountains, then 48, 63 and so on for each hill row.
             int speedMultiply = 15;

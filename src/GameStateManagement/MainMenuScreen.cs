@@ -68,7 +68,7 @@ namespace GameStateManagement
         /// </summary>
         void PlaceEntries()
         {
-            Rectangle viewport = GlobalStuff.GameCore.Viewport;
+            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
             float top = viewport.Height / 2 - EntrySpacing * (MenuEntries.Count - 1) / 2;
 
             for (int i = 0; i < MenuEntries.Count; i++)

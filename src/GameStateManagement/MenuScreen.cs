@@ -198,7 +198,7 @@ namespace GameStateManagement
             // Squaring eases the slide, e.g. a TransitionPosition of 0.5 moves the title 25 px up.
             float transitionOffset = (float)Math.Pow(TransitionPosition, 2);
 
-            Vector2 titlePosition = new Vector2(ScreenManager.GameCore.Viewport.Width / 2, 80);
+            Vector2 titlePosition = new Vector2(ScreenManager.GraphicsDevice.Viewport.Width / 2, 80);
             titlePosition.Y -= transitionOffset * 100;
 
             Vector2 titleOrigin = new Vector2(TitleTexture.Width / 2, TitleTexture.Height / 2);

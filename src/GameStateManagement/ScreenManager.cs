@@ -46,8 +46,6 @@ namespace GameStateManagement
         /// </summary>
         Texture2D blankTexture;
 
-        bool isInitialized;
-
         public ScreenManager(Game game)
             : base(game)
         {
@@ -70,17 +68,15 @@ namespace GameStateManagement
         #region Initialization
 
         /// <summary>
-        /// Loads the manager's content and marks it ready, so that screens added from now on load
-        /// their content when added. This port's DrawableGameComponent does not call LoadContent
-        /// from Initialize, so the manager does.
+        /// Loads the batch and font the screens draw with; GameCore calls it before adding any
+        /// screen. This port's DrawableGameComponent does not call LoadContent from Initialize, so
+        /// the manager does.
         /// </summary>
         public override void Initialize()
         {
             base.Initialize();
 
             LoadContent();
-
-            isInitialized = true;
         }
 
         protected override void LoadContent()
@@ -90,20 +86,6 @@ namespace GameStateManagement
             spriteBatch = new SpriteBatch(GraphicsDevice);
             spFont = content.Load<SpriteFont>("Fonts/gamefont");
             blankTexture = content.Load<Texture2D>("blank");
-
-            // Screens added before the manager was initialized load now.
-            foreach (GameScreen screen in screens)
-            {
-                screen.LoadContent();
-            }
-        }
-
-        protected override void UnloadContent()
-        {
-            foreach (GameScreen screen in screens)
-            {
-                screen.UnloadContent();
-            }
         }
 
         #endregion
@@ -169,7 +151,7 @@ namespace GameStateManagement
 
         /// <summary>
         /// Puts a screen on top of the stack for the given player (null: any player) and loads
-        /// its content if the manager is ready.
+        /// its content.
         /// </summary>
         public void AddScreen(GameScreen screen, PlayerIndex? controllingPlayer)
         {
@@ -177,10 +159,7 @@ namespace GameStateManagement
             screen.ScreenManager = this;
             screen.IsExiting = false;
 
-            if (isInitialized)
-            {
-                screen.LoadContent();
-            }
+            screen.LoadContent();
 
             screens.Add(screen);
         }
@@ -191,10 +170,7 @@ namespace GameStateManagement
         /// </summary>
         public void RemoveScreen(GameScreen screen)
         {
-            if (isInitialized)
-            {
-                screen.UnloadContent();
-            }
+            screen.UnloadContent();
 
             screens.Remove(screen);
             screensToUpdate.Remove(screen);

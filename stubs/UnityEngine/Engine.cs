@@ -61,6 +61,8 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
+            gameObjects.ForEach(g => g.destroyed = true);
+            components.ForEach(c => c.destroyed = true);
             gameObjects.Clear();
             components.Clear();
             toStart.Clear();
@@ -207,13 +209,34 @@ namespace UnityEngine
             gameObjects.Add(gameObject);
         }
 
+        static List<Component> loading;
+
         /// <summary>
-        /// A component just attached: it runs Awake now and waits for its Start.
+        /// Loads a scene as the engine does: the objects that build makes get their fields set
+        /// there, and only then do their Awake calls run, in the order they were added.
+        /// </summary>
+        public static void LoadScene(Action build)
+        {
+            loading = new List<Component>();
+            build();
+            List<Component> added = loading;
+            loading = null;
+            added.ForEach(c => Send(c, "Awake"));
+        }
+
+        /// <summary>
+        /// A component just attached: it runs Awake now (at the end of LoadScene while a scene
+        /// loads) and waits for its Start.
         /// </summary>
         internal static void Added(Component component)
         {
             components.Add(component);
             toStart.Add(component);
+            if (loading != null)
+            {
+                loading.Add(component);
+                return;
+            }
             Send(component, "Awake");
         }
 
@@ -342,6 +365,7 @@ namespace UnityEngine
                         Remove(child);
                     }
                 }
+                gameObject.destroyed = true;
             }
             else if (obj is Component component && component.gameObject != null)
             {
@@ -349,6 +373,7 @@ namespace UnityEngine
                 components.Remove(component);
                 toStart.Remove(component);
                 coroutines.RemoveAll(r => r.owner == component);
+                component.destroyed = true;
             }
         }
 

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using FuzzyLogic;
 using UnityEngine;
 using Xunit;
@@ -8,9 +10,31 @@ using Xunit;
 /// The game's own helpers (Lua localization, easing, logging, fuzzy logic) and the plugin
 /// stand-ins, each through the first-commit code that uses it.
 /// </summary>
-public class HelpersTests
+public class HelpersTests : IDisposable
 {
     const float FrameTime = 1f / 30f;
+
+    public HelpersTests()
+    {
+        ForgetSceneSingletons();
+    }
+
+    /// <summary>
+    /// The scene objects these tests make must not stay cached in the game's Self singletons for
+    /// the tests after them (the stand-in keeps a forgotten object non-null).
+    /// </summary>
+    public void Dispose()
+    {
+        ForgetSceneSingletons();
+    }
+
+    static void ForgetSceneSingletons()
+    {
+        foreach (Type type in new[] { typeof(GameOptions), typeof(EvilAudioManager) })
+        {
+            type.GetField("_self", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+    }
 
     static void Frames(float seconds)
     {

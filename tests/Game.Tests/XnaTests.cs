@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using GameStateManagement;
 using Microsoft.Xna.Framework;
@@ -17,9 +18,29 @@ using Vector3 = Microsoft.Xna.Framework.Vector3;
 /// The XNA emulation layer: input reaching the gesture queue, SpriteBatch filling the draw records
 /// and queues that MorphBall_EMURoot renders, and the row-vector math the game objects use.
 /// </summary>
-public class XnaTests
+public class XnaTests : IDisposable
 {
     const float FrameTime = 1f / 30f;
+
+    /// <summary>
+    /// The input singletons are found once and kept, so the ones of another scene are forgotten
+    /// before and after each test.
+    /// </summary>
+    public XnaTests()
+    {
+        ForgetInputSingletons();
+    }
+
+    public void Dispose()
+    {
+        ForgetInputSingletons();
+    }
+
+    static void ForgetInputSingletons()
+    {
+        typeof(GesturesTracker).GetField("_self", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(ZoomScreenManager).GetField("_self", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
 
     /// <summary>
     /// A scene holding the sprite record pool, and a SpriteBatch on a device with its own queue.
@@ -48,9 +69,6 @@ public class XnaTests
     public void AMouseClickIsReadAsATapAtTheFlippedZoomedPosition()
     {
         Engine.Reset();
-        // The singletons are found once and kept; forget the ones of an earlier scene.
-        typeof(GesturesTracker).GetField("_self", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(ZoomScreenManager).GetField("_self", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Engine.SetScreen(800, 480);
         GameObject input = new GameObject("input");
         ZoomScreenManager zoom = input.AddComponent<ZoomScreenManager>();

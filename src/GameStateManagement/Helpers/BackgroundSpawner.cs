@@ -13,7 +13,7 @@ namespace GameStateManagement.Helpers
     public class BackgroundSpawner
     {
         /// <summary>
-        /// Row line; Position.X is 0 and each piece keeps its own x along the row.
+        /// Row line below the sun; Position.X is 0 and each piece keeps its own x along the row.
         /// </summary>
         public Vector2 Position;
 
@@ -32,11 +32,10 @@ namespace GameStateManagement.Helpers
         private List<Vector2> pieces = new List<Vector2>();
 
         /// <summary>
-        /// Sun height the row was laid out against; the row moves by however far the sun has moved
-        /// from it.
+        /// The sun's height, given each Update; rows hang below it, so Position.Y is a distance
+        /// from the sun.
         /// </summary>
-        private Vector2 sunStart;
-        private bool hasSunStart;
+        private Vector2 offset;
 
         public BackgroundSpawner(ContentManager content, Vector2 position, float speed, BackgroundSpawns type)
         {
@@ -70,18 +69,12 @@ namespace GameStateManagement.Helpers
         /// <summary>
         /// Moves the pieces left, drops the ones fully past the left edge and spawns new ones
         /// until the row reaches as far past the right edge as it was seeded (200 pixels for
-        /// clouds, 500 for mountains and hills). The offset is the sun's height: the row keeps its
-        /// distance to the sun when the sun moves.
+        /// clouds, 500 for mountains and hills). The offset is the sun's height, which the row is
+        /// drawn below.
         /// </summary>
         public void Update(GameTime gameTime, Vector2 offset)
         {
-            if (!hasSunStart)
-            {
-                sunStart = offset;
-                hasSunStart = true;
-            }
-            Position += offset - sunStart;
-            sunStart = offset;
+            this.offset = offset;
 
             float move = Speed * gameTime.ElapsedGameTime;
             for (int i = 0; i < pieces.Count; i++)
@@ -109,14 +102,14 @@ namespace GameStateManagement.Helpers
         }
 
         /// <summary>
-        /// Draws the pieces centred on their places, inside the caller's Begin/End.
+        /// Draws the pieces centred on their places below the sun, inside the caller's Begin/End.
         /// </summary>
         public void Draw(GameTime gameTime, SpriteBatch batch)
         {
             Vector2 half = new Vector2(texture.Width * 0.5f, texture.Height * 0.5f);
             foreach (Vector2 piece in pieces)
             {
-                batch.Draw2(texture, Position + piece - half, Color.White, 0);
+                batch.Draw2(texture, offset + Position + piece - half, Color.White, 0);
             }
         }
     }
