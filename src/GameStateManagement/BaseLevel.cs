@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml.Serialization;
 using GameStateManagement.GameObjects;
 using GameStateManagement.GameObjects.Helpers;
-using GameStateManagement.GameObjects.LevelObjects;
 using GameStateManagement.GameObjects.Objects;
 using GameStateManagement.Helpers.Screens;
 using GameStateManagement.Helpers.XMLData;
@@ -28,7 +27,7 @@ namespace GameStateManagement
         /// <summary>
         /// Levels per world; worlds and level select pages are counted in these.
         /// </summary>
-        public const int LevelsPerWorld = 8;
+        private const int LevelsPerWorld = 8;
 
         /// <summary>
         /// Shape numbers of the tile sheet, indexed [y, x] by a tile's CollisionXY. Set from the
@@ -215,8 +214,9 @@ namespace GameStateManagement
         }
 
         /// <summary>
-        /// Rows of full-square tiles become one big geom each, so the ball rolls over one edge
-        /// instead of many; every other tile gets the shape its collision cell gives.
+        /// Runs of full-square tiles along the ground's surface (nothing solid above them) become
+        /// one big geom each, so the ball rolls over one edge instead of many; every other tile
+        /// gets the shape its collision cell gives.
         /// </summary>
         private void CreateTiles(List<TileData> tileData)
         {
@@ -232,16 +232,23 @@ namespace GameStateManagement
                 Tiles.Add(tile);
             }
 
-            // A run starts at a full square with none to its left and goes right while they
+            // A run starts at a surface square with none to its left and goes right while they
             // continue. Runs are marked before LoadContent, which places flowers on them.
+            List<Point> surface = new List<Point>();
+            foreach (Point cell in fullSquares.Keys)
+            {
+                if (!fullSquares.ContainsKey(new Point(cell.X, cell.Y - 1)))
+                    surface.Add(cell);
+            }
             List<Tile> runStarts = new List<Tile>();
             Dictionary<Tile, int> runLengths = new Dictionary<Tile, int>();
-            foreach (Tile tile in fullSquares.Values)
+            foreach (Point cell in surface)
             {
-                if (fullSquares.ContainsKey(new Point(tile.TileXY.X - 1, tile.TileXY.Y)))
+                if (surface.Contains(new Point(cell.X - 1, cell.Y)))
                     continue;
+                Tile tile = fullSquares[cell];
                 int length = 1;
-                while (fullSquares.ContainsKey(new Point(tile.TileXY.X + length, tile.TileXY.Y)))
+                while (surface.Contains(new Point(cell.X + length, cell.Y)))
                     length++;
                 if (length < 2)
                     continue;

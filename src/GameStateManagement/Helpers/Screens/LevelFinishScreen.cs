@@ -17,7 +17,7 @@ namespace GameStateManagement.Helpers.Screens
         /// <summary>
         /// Score for finishing a level, on top of the bonuses earned while playing.
         /// </summary>
-        public const int LevelCompletedScore = 1000;
+        const int LevelCompletedScore = 1000;
 
         LevelManager levelManager;
         BaseLevel level;
