@@ -51,7 +51,8 @@ public class GameHost
 
         // The splash scene sets no fields, so its objects wake as they are made.
         GameObject splash = new GameObject("Splash");
-        splash.AddComponent<GUITexture>();
+        // The splash picture is a blank placeholder, as big as the stand-in's textures.
+        splash.AddComponent<GUITexture>().pixelInset = new Rect(0, 0, 64, 64);
         splash.AddComponent<SplashScript>();
         GameObject splashCamera = new GameObject("Main Camera");
         splashCamera.AddComponent<Camera>();
@@ -220,22 +221,22 @@ public class GameHost
     }
 
     /// <summary>
-    /// Press at the start, move in even steps over the given frames, release at the end.
+    /// Press at the start, move in even steps over the given frames, release at the end. The
+    /// finger lifts while it still moves on by one more step, so a fast drag (4 px a frame or
+    /// more, held longer than a tap) also ends in a flick, as on the phone.
     /// </summary>
     void Drag(float x1, float y1, float x2, float y2, int steps)
     {
         Vector2 p = ToScreen(x1, y1);
         Engine.SetMouse(p.x, p.y, true);
         Engine.Frame(FrameTime);
-        for (int i = 1; i <= steps; i++)
+        for (int i = 1; i <= steps + 1; i++)
         {
             float t = (float)i / steps;
             p = ToScreen(x1 + (x2 - x1) * t, y1 + (y2 - y1) * t);
-            Engine.SetMouse(p.x, p.y, true);
+            Engine.SetMouse(p.x, p.y, i <= steps);
             Engine.Frame(FrameTime);
         }
-        Engine.SetMouse(p.x, p.y, false);
-        Engine.Frame(FrameTime);
     }
 
     /// <summary>
