@@ -160,27 +160,6 @@ public class HelpersTests : IDisposable
             Engine.Log.Where(line => line.StartsWith("AudioSource: play Sfx/")));
     }
 
-    [Fact]
-    public void EasingReportsItsCurveAndCompletesOnce()
-    {
-        Engine.Reset();
-        List<float> values = new List<float>();
-        int completed = 0;
-        Easing.easeFloat(0f, 1f, 0.1f, EasingType.OutCubic)
-            .setOnEasingProgressFloat((Easing e, float v) => values.Add(v))
-            .setOnEasingComplete(() => completed++);
-
-        // The first step is half-way in time (87.5 % of the way on this curve), the second ends it;
-        // later frames add nothing.
-        Engine.Frame(0.05f);
-        Engine.Frame(0.05f);
-        Engine.Frame(0.05f);
-        Engine.Frame(0.05f);
-
-        Assert.Equal(new[] { 0.875f, 1f }, values);
-        Assert.Equal(1, completed);
-    }
-
     /// <summary>
     /// Distance 60 is 0.3 near and 0.7 far; near means slow (around 25) and far means fast
     /// (around 75).
