@@ -272,13 +272,14 @@ public class GameHost
     }
 
     /// <summary>
-    /// Holds the key for one frame.
+    /// Holds the key for one frame, then lets it go for one, as Tap does with the mouse.
     /// </summary>
     void Key(KeyCode key)
     {
         Engine.SetKey(key, true);
         Engine.Frame(FrameTime);
         Engine.SetKey(key, false);
+        Engine.Frame(FrameTime);
     }
 
     /// <summary>

@@ -4,16 +4,13 @@ using Microsoft.Xna.Framework.Graphics;
 namespace GameStateManagement
 {
     /// <summary>
-    /// Plain stand-in of the physics library's debug view: it keeps the simulator it was made for
-    /// and draws nothing. The game calls it only while GameCore.debug is on.
+    /// Plain stand-in of the physics library's debug view: it draws nothing. The game calls it
+    /// only while GameCore.debug is on.
     /// </summary>
     public class PhysicsSimulatorView
     {
-        private PhysicsSimulator m_physicsSimulator;
-
         public PhysicsSimulatorView(PhysicsSimulator physicsSimulator)
         {
-            m_physicsSimulator = physicsSimulator;
         }
 
         /// <summary>

@@ -98,29 +98,10 @@ namespace Particles
             for (int i = 0; i < particles.Length; i++)
             {
                 particles[i] = new Particle();
+                freeParticles.Enqueue(particles[i]);
             }
-            FreeAll();
 
             SetTexture(game.Content.Load<Texture2D>(textureFilename));
-        }
-
-        /// <summary>
-        /// Frees every particle of the pool, so the system starts empty.
-        /// </summary>
-        public override void Initialize()
-        {
-            FreeAll();
-            base.Initialize();
-        }
-
-        private void FreeAll()
-        {
-            freeParticles.Clear();
-            foreach (Particle p in particles)
-            {
-                p.Age = p.Lifetime;
-                freeParticles.Enqueue(p);
-            }
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Application-level requests; level loads, quitting and screenshots are recorded in Engine
-    /// and logged, and the host acts on them.
+    /// and logged.
     /// </summary>
     public static class Application
     {

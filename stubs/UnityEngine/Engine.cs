@@ -259,10 +259,6 @@ namespace UnityEngine
 
         internal static Object FindObjectOfType(Type type)
         {
-            if (typeof(GameObject).IsAssignableFrom(type))
-            {
-                return gameObjects.Count > 0 ? gameObjects[0] : null;
-            }
             foreach (Component c in components)
             {
                 if (type.IsInstanceOfType(c))

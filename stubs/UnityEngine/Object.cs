@@ -40,7 +40,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The first live component (or GameObject) of the given type, or null.
+        /// The first live component of the given type, or null.
         /// </summary>
         public static Object FindObjectOfType(Type type)
         {

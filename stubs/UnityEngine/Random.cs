@@ -14,7 +14,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A float from min to max (both included).
+        /// A float from min up to max.
         /// </summary>
         public static float Range(float min, float max)
         {

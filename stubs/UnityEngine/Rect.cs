@@ -26,10 +26,5 @@ namespace UnityEngine
         {
             return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
         }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "(x:{0}, y:{1}, width:{2}, height:{3})", x, y, width, height);
-        }
     }
 }

@@ -30,10 +30,9 @@ namespace GameStateManagement.Helpers.Screens
 
         int stars;
         int shots;
-        int score;
 
         /// <summary>
-        /// Bonuses in the order they are shown; their scores add up to score.
+        /// Bonuses in the order they are shown; their scores add up to the recorded score.
         /// </summary>
         List<BonusScore> bonuses = new List<BonusScore>();
         int nextBonus;
@@ -65,6 +64,7 @@ namespace GameStateManagement.Helpers.Screens
                 BonusScore shotBonus = ShotBonus(shots);
                 if (shotBonus != null)
                     bonuses.Add(shotBonus);
+                int score = 0;
                 foreach (BonusScore bonus in bonuses)
                     score += bonus.Score;
 

@@ -157,10 +157,5 @@ namespace Microsoft.Xna.Framework
         {
             return this.X.GetHashCode() ^ (this.Y.GetHashCode() * 397);
         }
-
-        public override string ToString()
-        {
-            return "{X:" + this.X + " Y:" + this.Y + "}";
-        }
     }
 }

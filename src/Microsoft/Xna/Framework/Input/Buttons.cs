@@ -1,5 +1,5 @@
 /*
- * Game pad buttons; on the phone only Back exists (the hardware back key).
+ * Game pad buttons the game names; on the phone only Back (the hardware back key) is ever pressed.
  */
 namespace Microsoft.Xna.Framework.Input
 {
