@@ -294,9 +294,9 @@ namespace GameStateManagement
             int buffer = 0;
             Rectangle visualRect = new Rectangle((int)upLeftPos.X-buffer, (int)upLeftPos.Y-buffer, 
                                                     (int)CameraVisualWidth+(buffer*2), (int)CameraVisualHeight+(buffer*2));
-            // Dividing by 1/Scale is the same as multiplying by Scale. A radius of 40 at scale 0.5
-            // gives 20.
-            int radiusTransformed = (int)(radiusOfObj / ((1f / Scale)));    //We want the object's boundary in terms of screen space.
+            // The visible rectangle is in world space, so the radius is taken as it is, whatever
+            // the scale.
+            int radiusTransformed = (int)radiusOfObj;    //We want the object's boundary in terms of world space.
             // Only the four axis-extreme points of the object are tested. An object overlapping
             // the view only diagonally at a corner counts as outside.
             if (visualRect.Contains(new Point((int)position.X + radiusTransformed, (int)position.Y)) || //right side

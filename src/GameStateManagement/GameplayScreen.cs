@@ -50,9 +50,9 @@ namespace GameStateManagement
 
         public override void GameDeactivated(object sender, Microsoft.Phone.Shell.DeactivatedEventArgs e)
         {
-            // LevelID is read before the null check below, so a null CurrentlyActiveLevel throws
-            // here before anything is saved; the check only guards the tombstone save.
-            PhoneApplicationService.Current.State["GP_LevelLoad"]   = LevelManager.CurrentlyActiveLevel.LevelID;
+            // The screen's own level ID is kept, so it is saved even while no level is active; the
+            // check below only guards the tombstone save.
+            PhoneApplicationService.Current.State["GP_LevelLoad"]   = levelID;
 
             if (LevelManager.CurrentlyActiveLevel != null)
             {

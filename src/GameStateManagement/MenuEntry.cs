@@ -250,7 +250,7 @@ namespace GameStateManagement
 
             Vector2 origin = new Vector2(0, font.LineSpacing / 2);
 
-            spriteBatch.DrawString2(font, entrytext, position, color, 0, origin,
+            spriteBatch.DrawString2(font, entrytext, position + offsetPosition, color, 0, origin,
                                    Scale, SpriteEffects.None, 0, "menuentry");
 
         }

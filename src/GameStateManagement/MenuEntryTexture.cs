@@ -111,8 +111,8 @@ namespace GameStateManagement
             if (!Available)
                 return;
 
-            // Stores the passed-in flag for Hitbox and the size queries.
-            m_isSelected = isSelected;
+            // Records the state so the size queries match the image chosen below.
+            m_isSelected = IsSelected;
 
             //the texture
             Texture2D tex = IsSelected ? m_selectedTexture : m_notSelectedTexture;

@@ -66,6 +66,10 @@ namespace GameStateManagement
 			
 			Rectangle m_viewport = ScreenManager.GameCore.Viewport;
 
+			// The sliders and entries are made anew if LoadContent runs again.
+			Sliders.Clear();
+			MenuEntries.Clear();
+
 			// Sits right of centre at the music mute button's height, starting at the current
 			// music volume; with a 480-pixel-wide viewport, x = 240 + 45 = 285.
 			Slider m_Slider = new Slider(new Vector2(m_viewport.Width/2 + 45, 180), GlobalStuff.Audio.musicVolume, "Music");

@@ -89,7 +89,8 @@ namespace GameStateManagement
             portraitBG = content.Load< Texture2D >("graphics/pauseOverlay_portrait");
             landscapeBG = content.Load< Texture2D >("graphics/pauseOverlay_landscape");
             // Entry order matters: Draw maps index 0..4 to fixed positions, so adding or
-            // reordering entries moves icons.
+            // reordering entries moves icons. The entries are made anew if LoadContent runs again.
+            MenuEntries.Clear();
             MenuEntryTexture menuEntryTexture = new MenuEntryTexture("graphics/icons/icon_menu", "graphics/icons/icon_menu_s", content);
             menuEntryTexture.Selected += LevelSelectMenuEntrySelected;
             MenuEntries.Add(menuEntryTexture);

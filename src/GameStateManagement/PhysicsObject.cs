@@ -204,9 +204,8 @@ namespace GameStateManagement
         }
 
         /// <summary>
-        /// Contact i is summed once for every later contact j, so early contacts weigh more and the
-        /// last one is never added; a single contact gives zero. A dot under -0.75 means two
-        /// normals point about 139 degrees or more apart.
+        /// Each contact's normal is summed once, and each pair of contacts is compared. A dot under
+        /// -0.75 means two normals point about 139 degrees or more apart.
         /// </summary>
         public Vector2 AverageNormal(ContactList contactList, out bool InsideSomething)
         {
@@ -217,10 +216,10 @@ namespace GameStateManagement
 
             for (int i = 0; i < contactList.Count; i++)
             {
+                result += contactList[i].Normal; //nouveauc vecteur normal du joueur
+
                 for (int j = i + 1; j < contactList.Count; j++) //pour chaque contact, on check si ils ne sont pas les memes
                 {
-                    result += contactList[i].Normal; //nouveauc vecteur normal du joueur
-
                     dot = Vector2.Dot(contactList[i].Normal, contactList[j].Normal); //on check si leurs vecteurs normaux sont 
                     //opposes ou pas
 

@@ -249,7 +249,7 @@ public class Player : PhysicsObject {
     void BonusTracking(float dt)
     {
         //End Of Shot
-        if (Vector2.Distance(StartShootPosition, Position) > MaxSpeed && !TravelledLong)
+        if (Vector2.Distance(StartShootPosition, Position) > longTravelDist && !TravelledLong)
         {
             TravelledLong = true;
             RecieveBonus(new GameObjects.BonusScore(GameObjects.BonusScore.TypeOfBonus.FarTraveller, 750), Position - Vector2.UnitY * 40);
@@ -596,7 +596,7 @@ public class Player : PhysicsObject {
             // 5 rad/s.
             int jit = Mathf.RoundToInt(Mathf.Sin((float)gameTime.TotalGameTime * 5) * 2 - (m_myArrowLeft.Width + 15));
             GlobalStuff.SpriteBatch.Draw3(m_myArrowLeft, Position + new Vector2(jit, 0), Rectangle.Empty, Color.White, 0, new Vector2(myArrowLeftSize.X / 2, myArrowLeftSize.Y / 2), sca, SpriteEffects.None, LayerDepth + 0.02f, true);
-            GlobalStuff.SpriteBatch.Draw3(m_myArrowRight, Position - new Vector2(jit, 0), Rectangle.Empty, Color.White, 0, new Vector2(myArrowRightSize.X / 2, myArrowRightSize.Y / 2), sca, SpriteEffects.None, LayerDepth + 1.2f, true);
+            GlobalStuff.SpriteBatch.Draw3(m_myArrowRight, Position - new Vector2(jit, 0), Rectangle.Empty, Color.White, 0, new Vector2(myArrowRightSize.X / 2, myArrowRightSize.Y / 2), sca, SpriteEffects.None, LayerDepth + 0.02f, true);
             // Taps are tested in Draw because the arrow rectangles are built from this frame's jit
             // offset.
             if (tapped)

@@ -119,7 +119,7 @@ namespace GameStateManagement
 				prevPos = pos;
 			}
 			else
-				prevPos = handlPos;
+				prevPos = pos;
 			
             // Selection starts only by pressing inside the handle. Once held, the drag continues
             // even after leaving it.

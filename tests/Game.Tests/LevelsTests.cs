@@ -2,7 +2,10 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using FarseerGames.FarseerPhysics.Collisions;
 using GameStateManagement;
+using GameStateManagement.GameObjects.LevelObjects;
+using Microsoft.Phone.Shell;
 using Microsoft.Xna.Framework;
 using Vector2 = Microsoft.Xna.Framework.Vector2;
 using UnityEngine;
@@ -207,6 +210,58 @@ public class LevelsTests : IDisposable
     }
 
     [Fact]
+    public void ThePauseMenuLoadedAgainKeepsOneOfEachEntry()
+    {
+        PlayLevel(1);
+        Run(Back, "wait 20");
+        GlobalStuff.ScreenManager.GetScreens().Last().LoadContent();
+        output.GetStringBuilder().Clear();
+        Run("wait 1", "show");
+
+        Assert.Equal(1, output.ToString().Split('\n').Count(l => l.Contains("graphics/icons/icon_retry at")));
+    }
+
+    [Fact]
+    public void DeactivatedWithNoLevelRunningTheGameplayScreenStillKeepsItsLevel()
+    {
+        PlayLevel(1);
+        GameScreen gameplay = GlobalStuff.ScreenManager.GetScreens().Last();
+        GlobalStuff.LevelManager.EndLevel();
+
+        gameplay.GameDeactivated(null, new DeactivatedEventArgs());
+
+        Assert.Equal(1, PhoneApplicationService.Current.State["GP_LevelLoad"]);
+    }
+
+    [Fact]
+    public void TheCameraZoomedOutSeesAnObjectReachingInPastItsEdge()
+    {
+        PlayLevel(1);
+        Camera2D camera = Level.Camera2DWG;
+        camera.Scale = 0.5f;
+        // The visible area follows the scale one update late.
+        camera.Update(new GameTime());
+        camera.Update(new GameTime());
+        Vector2 upLeft = camera.TransformScreenToWorld(Vector2.Zero);
+
+        // A radius of 40 reaches 10 into the view from 30 left of its edge.
+        Assert.True(camera.IsWithinCamera(new Vector2(upLeft.X - 30, upLeft.Y + 100), 40));
+    }
+
+    [Fact]
+    public void TheAverageNormalCountsEveryContactOnce()
+    {
+        PhysicsObject body = new PhysicsObject();
+        ContactList contacts = new ContactList(2) { new Contact { Normal = Vector2.UnitY } };
+        bool inside;
+        Assert.Equal(Vector2.UnitY, body.AverageNormal(contacts, out inside));
+
+        contacts.Add(new Contact { Normal = Vector2.UnitX });
+        Vector2 average = body.AverageNormal(contacts, out inside);
+        Assert.Equal(average.X, average.Y, 4);
+    }
+
+    [Fact]
     public void AFanBlowsTheBallUp()
     {
         // Level 3: the fan lies in cell (6, 6) and blows 384 px up.
@@ -246,6 +301,22 @@ public class LevelsTests : IDisposable
         Run("wait 150");
         Assert.True(Ball.IsDead);
         Assert.False(Level.WonLevel);
+    }
+
+    [Fact]
+    public void ALaserRestoredToItsChargeKeepsCharging()
+    {
+        PlayLevel(1);
+        Laser laser = new Laser(new Vector2(512, 300));
+        Level.AddLinkableObject(laser);
+
+        laser.SetTimerAndPercent(1, 0.5f);
+        int timer;
+        float percent;
+        laser.GetTimerAndPercent(out timer, out percent);
+
+        Assert.Equal(1, timer);
+        Assert.Equal(0.5f, percent);
     }
 
     [Fact]

@@ -156,6 +156,19 @@ public class ScreensTests : IDisposable
     }
 
     [Fact]
+    public void TheOptionsLoadedAgainKeepTwoSlidersAndOneBackEntry()
+    {
+        Run(Options, "wait 20");
+        ScreenNamed("OptionsMenuScreen").LoadContent();
+        output.GetStringBuilder().Clear();
+        Run("wait 1", "show");
+
+        string[] lines = output.ToString().Split('\n');
+        Assert.Equal(2, lines.Count(l => l.Contains("Images/sliderHandle at")));
+        Assert.Equal(1, lines.Count(l => l.Contains("graphics/icons/icon_back at")));
+    }
+
+    [Fact]
     public void TabAsksForAScreenshot()
     {
         Run("key Tab");

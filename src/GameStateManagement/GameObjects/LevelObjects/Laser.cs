@@ -246,7 +246,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
                 NotActiveTimer.Restart(false);
                 NotActiveTimer.SetCounted(percent);
             }
-            else if (!ChargeTimer.Finished)
+            else if (timer == 1)
             {
                 ChargeTimer.Restart(false);
                 ChargeTimer.SetCounted(percent);
