@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using FuzzyLogic;
+using GameStateManagement.Helpers.Audio;
+using Microsoft.Xna.Framework.Media;
 using UnityEngine;
 using Xunit;
 
@@ -158,6 +160,40 @@ public class HelpersTests : IDisposable
 
         Assert.Equal(new[] { "AudioSource: play Sfx/Tap volume 0.8", "AudioSource: play Sfx/Tap volume 0" },
             Engine.Log.Where(line => line.StartsWith("AudioSource: play Sfx/")));
+    }
+
+    [Fact]
+    public void APositionalEffectPlaysAtItsDistanceVolume()
+    {
+        Engine.Reset();
+        MakeAudioManager();
+        AudioHelper helper = new AudioHelper(null);
+
+        // 420 px off, halfway between full volume at 240 and silence at 600.
+        helper.Play3DSoundEffect("Zap", Microsoft.Xna.Framework.Vector2.Zero, new Microsoft.Xna.Framework.Vector2(420, 0), 240f, 600f);
+        helper.Update(new Microsoft.Xna.Framework.GameTime());
+
+        Assert.Contains("AudioSource: play Sfx/Zap volume 0.5", Engine.Log);
+    }
+
+    [Fact]
+    public void APausedSongIsReportedPaused()
+    {
+        Engine.Reset();
+        MakeAudioManager();
+        AudioHelper helper = new AudioHelper(null);
+        helper.PlaySong("Menu");
+
+        // MediaPlayer.Pause only logs here, so the state the player reports is set by hand.
+        MediaPlayer.State = MediaState.Paused;
+        try
+        {
+            Assert.True(helper.CurrentSongPaused());
+        }
+        finally
+        {
+            MediaPlayer.State = MediaState.Stopped;
+        }
     }
 
     /// <summary>

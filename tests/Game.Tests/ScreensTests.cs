@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GameStateManagement;
 using GameStateManagement.States;
+using Microsoft.Phone.Shell;
 using Microsoft.Xna.Framework;
 using UnityEngine;
 using Xunit;
@@ -111,6 +113,18 @@ public class ScreensTests : IDisposable
         // height.
         Run("tap 420 726");
         Assert.Contains(Engine.Log, line => line.StartsWith("EtceteraAndroid: showWebView ") && line.Contains("privacy"));
+    }
+
+    [Fact]
+    public void CreditsSuspendedTwiceSaveOnePositionPerPart()
+    {
+        Run(Credits, "wait 20");
+
+        GlobalStuff.ScreenManager.GameDeactivated(null, new DeactivatedEventArgs());
+        GlobalStuff.ScreenManager.GameActivated(null, new ActivatedEventArgs());
+        GlobalStuff.ScreenManager.GameDeactivated(null, new DeactivatedEventArgs());
+
+        Assert.Equal(9, ((List<Microsoft.Xna.Framework.Vector2>)PhoneApplicationService.Current.State["CS_Positions"]).Count);
     }
 
     [Fact]
@@ -241,6 +255,20 @@ public class StateMachineTests
         Assert.Same(second, machine.CurrentState);
         Assert.Equal(1, first.Exits);
         Assert.Equal(1, second.Enters);
+    }
+
+    [Fact]
+    public void RemovingAStateBeforeTheCurrentOneKeepsTheCurrentState()
+    {
+        TestState first = new TestState(1, 2);
+        TestState second = new TestState(2, 2);
+        FiniteStateMachine machine = new FiniteStateMachine(null, first);
+        machine.AddState(second);
+        machine.Update(new GameTime());
+
+        machine.RemoveState(1);
+
+        Assert.Same(second, machine.CurrentState);
     }
 
     sealed class TestState : State

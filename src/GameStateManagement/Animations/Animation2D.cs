@@ -138,7 +138,7 @@ namespace GameStateManagement.Animations
 
             // The path-based constructor loads its texture straight away through the game's
             // content manager.
-            LoadContent();
+            LoadContent(null);
         }
 
         public Animation2D(GameCore game, string name, int id, Texture2D texture, float FPS, int frames, int columns, int rows, bool playOnce)
@@ -487,11 +487,13 @@ namespace GameStateManagement.Animations
                 m_animationParts.Add(part);
             }
 
-            // The first part added becomes the current part; later additions leave the current
-            // part alone.
+            // The first part added becomes the current part, with its range and loop setting
+            // applied as PlayPart applies them; later additions leave the current part alone.
             if (m_animationParts.Count == 1)
             {
                 CurrentPart = m_animationParts[0];
+                this.Loop = CurrentPart.Loop;
+                Play(CurrentPart.From, CurrentPart.To);
             }
         }
 
@@ -532,9 +534,13 @@ namespace GameStateManagement.Animations
 
         public void Play()
         {
-            // Resets to the full range 0..TotalFrames, dropping any part range.
+            // Resets to the full range 0..TotalFrames, dropping any part range, and undoes an
+            // earlier ping-pong bounce so the new run can bounce again.
             m_currentFrame = m_startFrame = 0;
             m_endFrame = m_totalFrames;
+            if (m_pivot)
+                m_playForward = !m_playForward;
+            m_pivot = false;
 
             m_isPlaying = true;
             m_finished = false;
@@ -553,6 +559,11 @@ namespace GameStateManagement.Animations
             {
                 m_startFrame = fromFrame;
                 m_endFrame = toFrame;
+                // An earlier one-shot ping-pong bounce is undone, so this range plays in the set
+                // direction and bounces again.
+                if (m_pivot)
+                    m_playForward = !m_playForward;
+                m_pivot = false;
 
                 m_isPlaying = true;
                 m_finished = false;
@@ -766,15 +777,27 @@ namespace GameStateManagement.Animations
                                 if (m_currentFrame < m_startFrame)
                                 {
                                     m_finished = true;
-                                    // This path stops on m_endFrame, one past the last frame used
-                                    // elsewhere.
-                                    m_currentFrame = m_endFrame;
+                                    // Stops on the last frame shown, the first of the range.
+                                    m_currentFrame = m_startFrame;
 
                                     this.Visible = false;
                                     this.Enabled = false;
 
                                     this.Dispose();
                                 }
+                            }
+                        }
+                        else
+                        {
+                            if (m_currentFrame < m_startFrame)
+                            {
+                                m_finished = true;
+                                m_currentFrame = m_startFrame;
+
+                                this.Visible = false;
+                                this.Enabled = false;
+
+                                this.Dispose();
                             }
                         }
                     }

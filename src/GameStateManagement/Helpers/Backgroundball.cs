@@ -116,9 +116,8 @@ namespace GameStateManagement.Helpers
 
         public void Draw(GameTime gameTime, float screenAlpha)
         {
-            // The body is drawn at a fixed half alpha and ignores screenAlpha, while the shadow
-            // below does scale with it.
-            GlobalStuff.SpriteBatch.Draw3(tex, position, Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, 0.5f), Rotation,
+            // The body is drawn at half alpha and, like the shadow below, scales with screenAlpha.
+            GlobalStuff.SpriteBatch.Draw3(tex, position, Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, 0.5f * screenAlpha), Rotation,
                 new Vector2(tex.Width / 2, tex.Height / 2), 1f, SpriteEffects.None, 0, true);
 
             #region shadow

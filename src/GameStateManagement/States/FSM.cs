@@ -105,6 +105,10 @@ namespace GameStateManagement.States
                 {
                     if (id == state.ID)
                     {
+                        // States after the removed one move down a place, so the current index
+                        // moves with its state, and stays in the list when the last one goes.
+                        if (m_states.IndexOf(state) < m_currentStateIndex || m_currentStateIndex == m_states.Count - 1)
+                            m_currentStateIndex--;
                         m_states.Remove(state);
                         break; //our job is done!!!
                     }
@@ -118,12 +122,18 @@ namespace GameStateManagement.States
         /// <param name="name">Name of the state we would like to remove.</param>
         public void RemoveState(string name)
         {
+            // Never remove our LAST state, as in the ID overload.
+            if (m_states.Count == 1)
+                return;
+
             foreach (State state in this.m_states)
             {
                 if (name == state.Name)
                 {
-                    // The break is required here too. Unlike the ID overload, this one has no
-                    // check that keeps the last state.
+                    // The break is required here too, and the current index is kept as in the
+                    // ID overload.
+                    if (m_states.IndexOf(state) < m_currentStateIndex || m_currentStateIndex == m_states.Count - 1)
+                        m_currentStateIndex--;
                     m_states.Remove(state);
                     break; //this states job is completed
                 }

@@ -269,16 +269,19 @@ namespace GameStateManagement.Helpers.Audio
 
         public void PlaySoundEffect(string nameOfEffect, float pitch, float _pan)
         {
-            EvilAudioManager.Self.PlaySFX(nameOfEffect, string.Empty, 0f, _pan);
+            EvilAudioManager.Self.PlaySFX(nameOfEffect, string.Empty, pitch, _pan);
         }
 
         /// <summary>
-        /// The volume argument is not passed to PlaySFX, and the three-argument overload above also
-        /// drops pitch.
+        /// PlaySFX takes no volume, so the effect volume is scaled by it for this one effect and
+        /// then set back.
         /// </summary>
         public void PlaySoundEffect(string nameOfEffect, float volume, float pitch, float _pan)
         {
+            float maxVolume = EvilAudioManager.Self.maxSfxVolume;
+            EvilAudioManager.Self.SetMaxSFXsVolume(maxVolume * volume);
             EvilAudioManager.Self.PlaySFX(nameOfEffect, string.Empty, pitch, _pan);
+            EvilAudioManager.Self.SetMaxSFXsVolume(maxVolume);
         }
 
         #endregion play2D
@@ -318,6 +321,7 @@ namespace GameStateManagement.Helpers.Audio
             }
 
             bool felHentet = false;
+            this.LatestSong = _name;
                 MediaPlayer.Play(_name, true);
         }
 
@@ -326,7 +330,7 @@ namespace GameStateManagement.Helpers.Audio
             this.wantToPlayLatest = true;
             this.wantToRepeatLatest = false;
 
-            // Only resumes when paused, using LatestSong, which nothing in this class sets.
+            // Only resumes when paused, with LatestSong, the song last asked for by name.
             if (MediaPlayer.State == MediaState.Paused)
             {
                 MediaPlayer.Play(LatestSong, false);
@@ -343,6 +347,7 @@ namespace GameStateManagement.Helpers.Audio
                 return;
             }
 
+            this.LatestSong = _name;
             MediaPlayer.Play(_name, false);
         }
 

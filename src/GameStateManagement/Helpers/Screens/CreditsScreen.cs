@@ -40,8 +40,9 @@ namespace GameStateManagement.Helpers.Screens
             // First() throws if suspension arrives before LoadContent has filled the list. Only
             // the first part's progress is stored, so all parts are taken to share one timeline.
             PhoneApplicationService.Current.State["CS_PercentPassed"] = endcredits.First().PercentComplete;
-            // Positions are appended to poses, which LoadContent clears after restoring. A second
-            // suspension without a reload in between would store duplicate entries.
+            // Positions are stored afresh, one per part, so a second suspension without a reload
+            // in between does not append a second set.
+            poses.Clear();
             foreach(var part in endcredits){
                 poses.Add(part.Position);
             }

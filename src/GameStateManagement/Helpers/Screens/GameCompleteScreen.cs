@@ -426,7 +426,7 @@ namespace GameStateManagement.Helpers.Screens
             GlobalStuff.SpriteBatch.Draw3(m_congratulationsTex, new Vector2(r.Width / 2, 40f),
                 Rectangle.Empty,
                 EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0,
-                new Vector2(m_creditsTex.Width / 2, m_creditsTex.Height / 2),
+                new Vector2(m_congratulationsTex.Width / 2, m_congratulationsTex.Height / 2),
                 percentScale + sincr * 0.05f,
                 SpriteEffects.None,
                 1f,true);

@@ -649,8 +649,8 @@ namespace GameStateManagement.Helpers.Screens
 					DrawNumber(GlobalStuff.GameCore.StarsToUnlockWorld[i-1],new Vector2(GlobalStuff.GameCore.Viewport.Width * 0.5f,240) + Vector2.UnitX * (offsetX - Position.X + 15) + Vector2.UnitY * (LockTex.Height * 0.5f + 20),batch,TransitionAlpha);
 				}
 				
-				batch.Draw3(World,yValue + Vector2.UnitX * (-offsetX + Position.X),Rectangle.Empty,EvilXNALib.ColorByFloat(Color.White,TransitionAlpha),0f,new Vector2(TitleTexture.Width / 2,TitleTexture.Height /2),1f-xp,SpriteEffects.None,1f,true);
-				batch.Draw3(WorldNumbers[i+1], yValue + Vector2.UnitX * (-offsetX + Position.X + 160),Rectangle.Empty,EvilXNALib.ColorByFloat(Color.White,TransitionAlpha),0f,new Vector2(TitleTexture.Width / 2,TitleTexture.Height /2),1f-xp,SpriteEffects.None,1f,true);
+				batch.Draw3(World,yValue + Vector2.UnitX * (offsetX - Position.X),Rectangle.Empty,EvilXNALib.ColorByFloat(Color.White,TransitionAlpha),0f,new Vector2(TitleTexture.Width / 2,TitleTexture.Height /2),1f-xp,SpriteEffects.None,1f,true);
+				batch.Draw3(WorldNumbers[i+1], yValue + Vector2.UnitX * (offsetX - Position.X + 160),Rectangle.Empty,EvilXNALib.ColorByFloat(Color.White,TransitionAlpha),0f,new Vector2(TitleTexture.Width / 2,TitleTexture.Height /2),1f-xp,SpriteEffects.None,1f,true);
 				// Advances by one page stride so each world header and lock sits over its own
 				// page.
 				offsetX += LevelitemOffsets /Pages;
