@@ -1,5 +1,5 @@
 /*
- * Keeps a fixed array of reusable sprite draw records and hands them out in order.
+ * Keeps an array of reusable sprite draw records, doubled when full, and hands them out in order.
  * GetANewDrawSpriteCall overwrites the slot at lastUsed and advances it, GetDrawSpriteCallByID
  * reads a slot back, and Clear rewinds to slot 0 so the next frame reuses the same objects.
  * maxPoolSize records the highest count reached. The last constructed instance is published
@@ -45,6 +45,13 @@ public class DrawSpriteCallManager : MonoBehaviour {
 	
 	public void GetANewDrawSpriteCall(ref Texture2D texture2D, int _tw, int _th, Vector2 position,Rectangle source, Color _color, Vector2 origin, SpriteEffects spriteEffects, float _depth, float _rotation, Vector2 _scale, Matrix _matrix, Vector2 size, bool _rectNull )
 	{
+		if(lastUsed==drawSpriteCallPool.Length)
+		{
+			System.Array.Resize(ref drawSpriteCallPool, lastUsed*2);
+			for(int i=lastUsed; i<drawSpriteCallPool.Length; i++)
+				drawSpriteCallPool[i]=new DrawSpriteCall();
+		}
+		
 		drawSpriteCallPool[lastUsed].texture2D=texture2D;
 		drawSpriteCallPool[lastUsed].position=position;
 		

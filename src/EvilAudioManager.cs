@@ -3,7 +3,7 @@
  * children of this object. Awake builds the collections and calls Initialize, which finds or
  * creates the "MUSIC" object and puts every channel index into freeSFX. MyPlaySFX moves an index
  * from freeSFX to usedSFX, and Update moves it back once that source stops playing. Clips are
- * loaded through Resources and cached by file name, and the loaded assets are kept so
+ * loaded through Resources and cached by path, and the loaded assets are kept so
  * ReleaseAllResources can unload them. A music change first fades the current volume to zero, with
  * dirtyMusicClip marking that a change is under way.
  */
@@ -30,12 +30,12 @@ public class EvilAudioManager : MonoBehaviour
     protected AudioSource[] channelsAS;
 
     /// <summary>
-    /// Keyed by the clip file name alone, without the path, so a music file and an sfx file with
-    /// the same name share one entry.
+    /// Keyed by the clip's path and file name, so a music file and an sfx file with the same name
+    /// keep an entry each.
     /// </summary>
     protected Dictionary<string,AudioClip> audioclipCache;
     /// <summary>
-    /// Every object returned by Resources.Load is kept here before its type is checked, so
+    /// Every object Resources.Load finds is kept here before its type is checked, so
     /// ReleaseAllResources can unload it.
     /// </summary>
     protected List<Object> AudioClipObjects;
@@ -132,9 +132,11 @@ public class EvilAudioManager : MonoBehaviour
 
     public void Awake()
     {
-        // Above 256 channels this returns before any list is created or Initialize runs.
+        // Above 256 channels this returns before any list is created or Initialize runs, and the
+        // manager is disabled so Update does not run on the missing lists.
         if(maxSfxChannels > 256) {
             EvilLogger.log("EvilAudioManager: too many sfx channels!", LogMode.error);
+            enabled = false;
             return;
         }
 
@@ -157,8 +159,9 @@ public class EvilAudioManager : MonoBehaviour
         camPos = Camera.main.transform.position;
 
         // check used sfxchannels, and release the ones that are done
-        for(int i=0; i<usedSFX.Count; i++) {
-            // A channel that has finished its clip goes back to the free list for reuse.
+        for(int i=usedSFX.Count-1; i>=0; i--) {
+            // A channel that has finished its clip goes back to the free list for reuse; the
+            // loop runs backwards so a release does not skip the next entry.
             if(!channelsAS[usedSFX[i]].isPlaying)
                 MyReleaseAudioSource(usedSFX[i]);
         }
@@ -168,8 +171,7 @@ public class EvilAudioManager : MonoBehaviour
         // debug
 
         if(this.mutedSFXs) {
-            // Global mute only zeroes channels in use; a new effect gets its volume in MyPlaySFX
-            // and is zeroed here on the next Update while mutedSFXs is true.
+            // Global mute zeroes channels in use; MyPlaySFX zeroes a new effect itself.
             for(int i=0; i<usedSFX.Count; i++) {
                 channelsAS[usedSFX[i]].volume = 0;
             }
@@ -255,14 +257,15 @@ public class EvilAudioManager : MonoBehaviour
         // first check cache
         AudioClip res;
         // A cache hit returns before Resources.Load is called.
-        audioclipCache.TryGetValue(_audioclip, out res);
+        audioclipCache.TryGetValue(_path + _audioclip, out res);
         if(res != null) {
             return res;
         }
 
         // load audioclip from resources
         Object myClipAsset = Resources.Load(_path + _audioclip);
-        AudioClipObjects.Add(myClipAsset);
+        if (myClipAsset != null)
+            AudioClipObjects.Add(myClipAsset);
         res = myClipAsset as AudioClip;
         if (res == null) {
             EvilLogger.log("EvilAudioManager: audioclip not found ("+_path + _audioclip+")", LogMode.error);
@@ -270,7 +273,7 @@ public class EvilAudioManager : MonoBehaviour
         }
 
         // add to cache
-        audioclipCache.Add(_audioclip, res);
+        audioclipCache.Add(_path + _audioclip, res);
 
         if (res == null) {
             EvilLogger.log("EvilAudioManager: audioclip not found ("+_path + _audioclip+")", LogMode.error);
@@ -287,10 +290,7 @@ public class EvilAudioManager : MonoBehaviour
 
     public void SetMaxMusicVolume(float _volume)
     {
-        // The clamp's upper bound is the current maximum, so this can only lower it: with a
-        // maximum of 0.8, asking for 1.0 keeps 0.8, asking for 0.5 sets 0.5, and later calls
-        // cannot go above 0.5.
-        _volume = Mathf.Clamp(_volume, 0.0f, maxMusicVolume);
+        _volume = Mathf.Clamp(_volume, 0.0f, 1.0f);
         maxMusicVolume = _volume;
     }
 
@@ -478,11 +478,13 @@ public class EvilAudioManager : MonoBehaviour
 
         // add groupName support
         if(_groupName != string.Empty) {
-            // A named group with no registered volume leaves the channel's volume as its last use
-            // set it.
+            // A named group with no registered volume plays at the global max sfx volume.
             if(perGroupMaxVolumes.TryGetValue(_groupName, out curMaxVol)) {
                 // playback volume equals value per SFX-group
                 channelsAS[myAs].volume = curMaxVol;
+            }
+            else {
+                channelsAS[myAs].volume = maxSfxVolume;
             }
             // if group is active muted
             bool mute = false;
@@ -497,6 +499,10 @@ public class EvilAudioManager : MonoBehaviour
         else {
             // no groupname set. use global max sfx volume.
             channelsAS[myAs].volume = maxSfxVolume;
+        }
+
+        if(mutedSFXs) {
+            channelsAS[myAs].volume = 0;
         }
 
         // some slight pitch scaling

@@ -261,9 +261,9 @@ public class GesturesTracker : MonoBehaviour
 
             if (Input.GetMouseButtonUp(0) || t.phase == TouchPhase.Canceled || t.phase == TouchPhase.Ended)
             {
-                // A release inside the double-tap window takes priority over a plain tap and
+                // A tap released inside the double-tap window takes priority over a plain tap and
                 // returns early, so no Flick is checked on that frame.
-                if (doubleTapRecording && doubleTapCounter >= 0f)
+                if (doubleTapRecording && doubleTapCounter >= 0f && tapCounter >= 0 && tapRecording)
                 {
                     tQueue.Add(
                         new GestureSample(
@@ -296,9 +296,8 @@ public class GesturesTracker : MonoBehaviour
                             )
                         );
 
-                    // Toggles rather than sets. The tap after a completed double tap starts a new
-                    // window, and a tap that follows a lapsed window turns recording off.
-                    doubleTapRecording = !doubleTapRecording;
+                    // Every single tap starts a new double-tap window.
+                    doubleTapRecording = true;
                     doubleTapCounter = doubleTapTimeGap;
                     tapRecording = false;
                     holdRecording = false;
@@ -307,8 +306,9 @@ public class GesturesTracker : MonoBehaviour
             }
 
 
-            // A release with a last-frame movement of at least 4 scaled pixels counts as a flick.
-            // It is reached only when no tap was emitted this frame.
+            // A release with a last-frame movement of at least 4 scaled pixels counts as a flick,
+            // its delta Y negated like a drag's. It is reached only when no tap was emitted this
+            // frame.
             if (posDif.magnitude >= 4)
             {
                 if (t.phase == TouchPhase.Canceled || t.phase == TouchPhase.Ended || Input.GetMouseButtonUp(0))
@@ -319,8 +319,8 @@ public class GesturesTracker : MonoBehaviour
                             TimeSpan.FromMilliseconds(Time.time * 1000f),
                             new Microsoft.Xna.Framework.Vector2(posNow.x, height - posNow.y),
                             new Microsoft.Xna.Framework.Vector2(posNow.x, height - posNow.y),
-                            new Microsoft.Xna.Framework.Vector2(posDif2D.x, posDif.y),
-                            new Microsoft.Xna.Framework.Vector2(posDif2D.x, posDif.y)
+                            new Microsoft.Xna.Framework.Vector2(posDif2D.x, -posDif.y),
+                            new Microsoft.Xna.Framework.Vector2(posDif2D.x, -posDif.y)
                             )
                             );
 

@@ -140,6 +140,9 @@ public class MorphBall_EMURoot : MonoBehaviour
 
 
         spriteDrawCallsDebug = 0;
+        // Other rendering may leave another pass active between frames, so the first sprite of
+        // each frame sets the pass again.
+        oldTexture2D = null;
        
         
         for (int i = 0; i < DrawSpriteCallManager.Self.lastUsed; i++)
@@ -237,7 +240,9 @@ public class MorphBall_EMURoot : MonoBehaviour
 
 
 
-        // Each call sets the GL model matrix for this quad, so no push or pop is needed.
+        // MultMatrix compounds onto the current matrix, so the matrix is pushed before this
+        // quad's transform and popped after the quad.
+        GL.PushMatrix();
         GL.MultMatrix(Matrix4x4.TRS(new Vector3(posX, posY, 0), quat, _scale));
 
 
@@ -256,6 +261,7 @@ public class MorphBall_EMURoot : MonoBehaviour
 
 
         GL.End();
+        GL.PopMatrix();
     }
 
     void OnGUI()

@@ -13,7 +13,7 @@ public class ScreenShotter : MonoBehaviour
 {
 	
 	/*!
-		@brief	key setting; the screen shot is triggered with Tab
+		@brief	key setting; the screen shot is triggered with this key
 	*/
 	public	KeyCode	key;
 	
@@ -28,8 +28,7 @@ public class ScreenShotter : MonoBehaviour
 		if (superSize == 0)
 			superSize = 1;
 		
-        // This is hard-wired to Tab. The key field is not read.
-        if (Input.GetKeyDown(KeyCode.Tab))
+        if (Input.GetKeyDown(key))
         {
             // Slashes and colons in the date are replaced because they are not allowed in file
             // names.

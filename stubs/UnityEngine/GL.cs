@@ -24,6 +24,7 @@ namespace UnityEngine
         static float bottom;
         static float top = 1;
         static readonly List<Vector3> vertices = new List<Vector3>();
+        static readonly Stack<Matrix4x4> stack = new Stack<Matrix4x4>();
 
         internal static void Reset()
         {
@@ -35,6 +36,7 @@ namespace UnityEngine
             bottom = 0;
             top = Screen.height;
             vertices.Clear();
+            stack.Clear();
         }
 
         /// <summary>
@@ -51,11 +53,21 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sets the model matrix to m (it replaces the one before; calls do not pile up).
+        /// Multiplies the model matrix by m, so calls pile up until LoadPixelMatrix or PopMatrix.
         /// </summary>
         public static void MultMatrix(Matrix4x4 m)
         {
-            model = m;
+            model = model * m;
+        }
+
+        public static void PushMatrix()
+        {
+            stack.Push(model);
+        }
+
+        public static void PopMatrix()
+        {
+            model = stack.Pop();
         }
 
         public static void Begin(int mode)

@@ -146,6 +146,19 @@ public class HelpersTests : IDisposable
     }
 
     [Fact]
+    public void AudioManagerRaisesTheMusicMaximumAgainAfterLoweringIt()
+    {
+        Engine.Reset();
+        EvilAudioManager audio = MakeAudioManager();
+
+        audio.SetMaxMusicVolume(0.2f);
+        audio.SetMaxMusicVolume(0.9f);
+        audio.PlayMusic("Menu", true);
+
+        Assert.Contains("AudioSource: play Music/Menu volume 0.9", Engine.Log);
+    }
+
+    [Fact]
     public void AudioManagerMutesAnEffectGroup()
     {
         Engine.Reset();

@@ -70,6 +70,26 @@ public class ScreensTests : IDisposable
         Assert.Null(GameObject.Find("BGLoader"));
         Assert.Contains("graphics/buttons/button_play", output.ToString());
         Assert.Contains("graphics/ingame/subtlebackclouds", output.ToString());
+        // The play button is drawn where a tap on play lands (screen pixels, origin bottom left).
+        Rect play = Engine.Quads.Single(q => q.Texture == "graphics/buttons/button_play").Rect;
+        Assert.True(play.Contains(new UnityEngine.Vector2(240, 800 - 280)));
+    }
+
+    [Fact]
+    public void APictureDrawnAloneKeepsItsTextureFromFrameToFrame()
+    {
+        Run("wait 20");
+        foreach (GameScreen screen in Screens)
+        {
+            GlobalStuff.ScreenManager.RemoveScreen(screen);
+        }
+        // The game's plain loading picture, the only sprite of each frame.
+        Type picture = typeof(GameCore).Assembly.GetType("GameStateManagement.Helpers.Screens.SimpleSplashScreen");
+        GlobalStuff.ScreenManager.AddScreen((GameScreen)Activator.CreateInstance(picture), null);
+
+        Run("wait 2");
+
+        Assert.Equal("graphics/nowLoading", Assert.Single(Engine.Quads).Texture);
     }
 
     [Fact]

@@ -95,6 +95,73 @@ public class XnaTests : IDisposable
         Assert.False(TouchPanel.IsGestureAvailable);
     }
 
+    /// <summary>
+    /// A scene reading the mouse as gestures on an 800 x 480 screen, with the mouse up at x, y
+    /// (screen pixels, origin bottom left) for a second.
+    /// </summary>
+    static void NewInput(float x, float y)
+    {
+        Engine.Reset();
+        Engine.SetScreen(800, 480);
+        GameObject input = new GameObject("input");
+        input.AddComponent<ZoomScreenManager>();
+        input.AddComponent<GesturesTracker>();
+        Mouse(x, y, false, 30);
+    }
+
+    static void Mouse(float x, float y, bool down, int frames = 1)
+    {
+        Engine.SetMouse(x, y, down);
+        for (int i = 0; i < frames; i++)
+        {
+            Engine.Frame(FrameTime);
+        }
+    }
+
+    static void Tap(float x, float y)
+    {
+        Mouse(x, y, true);
+        Mouse(x, y, false);
+    }
+
+    [Fact]
+    public void TwoQuickTapsAfterALapsedWindowAreADoubleTap()
+    {
+        NewInput(100, 200);
+
+        Tap(100, 200);
+        Mouse(100, 200, false, 40);
+        Tap(100, 200);
+        Tap(100, 200);
+
+        Assert.Equal(GestureType.Tap, TouchPanel.ReadGesture().GestureType);
+        Assert.Equal(GestureType.Tap, TouchPanel.ReadGesture().GestureType);
+        Assert.Equal(GestureType.DoubleTap, TouchPanel.ReadGesture().GestureType);
+    }
+
+    [Fact]
+    public void ADragUpSoonAfterATapEndsInAFlickUpTheGameScreen()
+    {
+        NewInput(100, 200);
+
+        Tap(100, 200);
+        Mouse(100, 200, true);
+        for (int i = 1; i <= 10; i++)
+        {
+            Mouse(100, 200 + 20 * i, i < 10);
+        }
+
+        GestureSample last = TouchPanel.ReadGesture();
+        while (TouchPanel.IsGestureAvailable)
+        {
+            last = TouchPanel.ReadGesture();
+            Assert.NotEqual(GestureType.DoubleTap, last.GestureType);
+        }
+        // Up the screen is towards game y 0, as with a drag.
+        Assert.Equal(GestureType.Flick, last.GestureType);
+        Assert.Equal(-20f, last.Delta.Y, 3);
+    }
+
     [Fact]
     public void ASpriteReachesTheRecordPoolWithItsRectanglesDepthAndTransform()
     {
@@ -127,6 +194,23 @@ public class XnaTests : IDisposable
         Assert.Equal(0.25f, sprite.depth, 4);
         Assert.Equal(-30f, sprite.matrix.M41);
         Assert.Equal(40f, sprite.matrix.M42);
+    }
+
+    [Fact]
+    public void AFrameOfMoreSpritesThanThePoolHoldsKeepsThemAll()
+    {
+        SpriteBatch batch = NewBatch(out DrawQueue queue);
+        int count = DrawSpriteCallManager.Self.drawSpriteCallPool.Length + 1;
+
+        batch.Begin();
+        for (int i = 0; i < count; i++)
+        {
+            batch.Draw2(Load("star"), new Vector2(i, 0), Color.White, 0);
+        }
+        batch.End();
+
+        Assert.Equal(count, DrawSpriteCallManager.Self.lastUsed);
+        Assert.Equal(new Vector2(count - 1, 0), Record(count - 1).position);
     }
 
     [Fact]
@@ -208,6 +292,45 @@ public class XnaTests : IDisposable
         Assert.Equal(64, star.Width);
         content.Unload();
         Assert.NotSame(star, content.Load<Texture2D>("Graphics/ingame/star"));
+    }
+
+    class LeavingComponent : DrawableGameComponent
+    {
+        public int Updates;
+
+        public LeavingComponent(Game game) : base(game)
+        {
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            Updates++;
+            Game.Components.Remove(this);
+        }
+    }
+
+    class FrameGame : Game
+    {
+        public void Frame()
+        {
+            Update(new GameTime());
+        }
+    }
+
+    [Fact]
+    public void ComponentsThatLeaveTheGameDuringAFrameDoNotStopIt()
+    {
+        Engine.Reset();
+        FrameGame game = new FrameGame();
+        LeavingComponent first = new LeavingComponent(game);
+        LeavingComponent second = new LeavingComponent(game);
+        game.Components.Add(first);
+        game.Components.Add(second);
+
+        game.Frame();
+
+        Assert.Empty(game.Components);
+        Assert.Equal(new[] { 1, 1 }, new[] { first.Updates, second.Updates });
     }
 
     [Fact]

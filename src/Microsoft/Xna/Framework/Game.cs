@@ -119,10 +119,11 @@ namespace Microsoft.Xna.Framework {
             // Runs first so Activated and Launching fire before any component's first update.
             Microsoft.Phone.Shell.PhoneApplicationService.Current.Update();
 
-            // Count is read once, so components added mid-loop wait a frame; Visible and DrawOrder
-            // are not consulted.
-            for ( int i_ = 0, n_ = Components.Count; i_ < n_; ++i_ ) {
-                DrawableGameComponent c_ = Components [i_];
+            // The list is copied first, so components added or removed mid-loop take effect the
+            // next frame; Visible and DrawOrder are not consulted.
+            DrawableGameComponent[] components_ = Components.ToArray();
+            for ( int i_ = 0, n_ = components_.Length; i_ < n_; ++i_ ) {
+                DrawableGameComponent c_ = components_ [i_];
                 c_.Update(gametime);
                 c_.Draw(gametime);
             }

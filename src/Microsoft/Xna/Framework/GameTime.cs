@@ -79,8 +79,8 @@ namespace Microsoft.Xna.Framework
         {
             get
             {
-                // Same value as TotalGameTime: Unity's scaled game time in seconds since start.
-                return UnityEngine.Time.time;
+                // Unity's real time in seconds since start, unaffected by the time scale.
+                return UnityEngine.Time.realtimeSinceStartup;
             }
         }
     }
