@@ -76,7 +76,7 @@ namespace GameStateManagement.Helpers.Screens
 		public LevelSelectScreen(int world) : base("Level Select")
 		{
 			EnabledGestures = GestureType.Tap | GestureType.DoubleTap | GestureType.Hold | GestureType.FreeDrag | GestureType.Flick;
-			strtwrld = world;
+			startWorld = world;
 			ZoomScreenManager.Self.LockZoom();
 		}
 		
@@ -92,7 +92,7 @@ namespace GameStateManagement.Helpers.Screens
 		{
 			// The cast requires that "LS_StrtWrld" was stored as an int by GameDeactivated;
 			// activation without that key is not handled here.
-			strtwrld = (int)PhoneApplicationService.Current.State["LS_StrtWrld"];
+			startWorld = (int)PhoneApplicationService.Current.State["LS_StrtWrld"];
 			base.GameActivated();
 		}
 		
@@ -109,7 +109,7 @@ namespace GameStateManagement.Helpers.Screens
                	content = new ContentManager(ScreenManager.Game.Services, "Content", GlobalStuff.guiSkin);
 			}
 			
-			var unglocked = GlobalStuff.GameCore.LevelsUnlockedHelper.UnlockedLvls;
+			var unlocked = GlobalStuff.GameCore.LevelsUnlockedHelper.UnlockedLvls;
 			
             var back = new MenuEntryTexture("graphics/icons/icon_back"
                                      , "graphics/icons/icon_back_s"
@@ -146,28 +146,28 @@ namespace GameStateManagement.Helpers.Screens
 			
 			for (int i = 0; i < maxItems; i++) 
 			{
-				LevelButtonItem lvlbutt = new LevelButtonItem("Level" + (i+1).ToString());
+				LevelButtonItem levelButton = new LevelButtonItem("Level" + (i+1).ToString());
 				int stars,shots,other;
 				if(GlobalStuff.GameCore.LevelsUnlockedHelper.TryGetValue(i,out stars,out shots,out other))
 				{
 					if(stars >=0 )
-						lvlbutt.SetStars(stars);
+						levelButton.SetStars(stars);
 					if(shots >=0 )
-						lvlbutt.Shots = shots;
+						levelButton.Shots = shots;
 				}
 					// Levels with an index below the unlocked count are playable. The rest stay
 					// locked unless LevelButtonItem defaults otherwise.
-					if(i < unglocked)
-						lvlbutt.IsLocked = false;
+					if(i < unlocked)
+						levelButton.IsLocked = false;
 				
-				lvlbutt.LoadContent(content);
+				levelButton.LoadContent(content);
 				
-				lvlbutt.Position = UpdatePosition(i);
+				levelButton.Position = UpdatePosition(i);
 				
-				ButtonItems.Add(lvlbutt);
+				ButtonItems.Add(levelButton);
 			}
 			int k = 0;
-			int maxShotsPerLevel = 8;
+			int levelsPerPage = 8;
 			foreach (var item in ButtonItems) 
 			{
 				int page;
@@ -181,7 +181,7 @@ namespace GameStateManagement.Helpers.Screens
 				item.ShownLevel = num;
 				// Eight levels per page, so Level equals the item index + 1. For example, index 9
 				// gives page 2, num 2 and Level 8*1+2 = 10.
-				item.Level = maxShotsPerLevel * (page - 1) + num;
+				item.Level = levelsPerPage * (page - 1) + num;
                  
 				k ++;
 			}
@@ -229,9 +229,9 @@ namespace GameStateManagement.Helpers.Screens
 			
 			// Steps forward one page per world above 1; NextPage stops at the last page, so an
 			// out-of-range world lands on the last page.
-			while(strtwrld>1)
+			while(startWorld>1)
 			{
-				strtwrld--;
+				startWorld--;
 				NextPage();
 			}
 			
@@ -259,7 +259,7 @@ namespace GameStateManagement.Helpers.Screens
 			if(CurrentPage > 0)
 				CurrentPage--;
 		}
-		private int strtwrld = 0;
+		private int startWorld = 0;
 		
 		private void CheckStars()
 		{
@@ -289,9 +289,9 @@ namespace GameStateManagement.Helpers.Screens
 			{
 				// Eases 17% of the remaining distance to the current page's centre each frame.
 				// This runs only when input has not set Move to false since the last reset below.
-				var time = CurrentPageCenter - Position;
+				var toPageCenter = CurrentPageCenter - Position;
 				
-				Position += (time) * 0.17f;
+				Position += (toPageCenter) * 0.17f;
 			}
 				if(Position.X < 0f)
 				{
@@ -321,14 +321,14 @@ namespace GameStateManagement.Helpers.Screens
 			// row 1, column 2.
 			i++;
 			
-			int rowsChecker = widthSplit * heightSplit;
+			int itemsPerPage = widthSplit * heightSplit;
 			
 			int pageNum = 0;
 			
-			while (i > rowsChecker) 
+			while (i > itemsPerPage) 
 			{
 				pageNum++;
-				i -= rowsChecker;
+				i -= itemsPerPage;
 			}
 			int row = 0;
 			
@@ -363,14 +363,14 @@ namespace GameStateManagement.Helpers.Screens
 		{
 			i++;
 			
-			int rowsChecker = widthSplit * heightSplit;
+			int itemsPerPage = widthSplit * heightSplit;
 			
 			int pageNum = 0;
 			
-			while (i > rowsChecker) 
+			while (i > itemsPerPage) 
 			{
 				pageNum++;
-				i -= rowsChecker;
+				i -= itemsPerPage;
 			}
 			int row = 0;
 			
@@ -629,8 +629,8 @@ namespace GameStateManagement.Helpers.Screens
 			
 			float xp = (float)Math.Pow(TransitionPosition, 2f);
 			
-			var yValue = new Vector2(GlobalStuff.GameCore.Viewport.Width / 2,80);
-			yValue.Y -= xp * 100;
+			var headerPosition = new Vector2(GlobalStuff.GameCore.Viewport.Width / 2,80);
+			headerPosition.Y -= xp * 100;
 			
 			float offsetX = 0f;
 			
@@ -649,8 +649,8 @@ namespace GameStateManagement.Helpers.Screens
 					DrawNumber(GlobalStuff.GameCore.StarsToUnlockWorld[i-1],new Vector2(GlobalStuff.GameCore.Viewport.Width * 0.5f,240) + Vector2.UnitX * (offsetX - Position.X + 15) + Vector2.UnitY * (LockTex.Height * 0.5f + 20),batch,TransitionAlpha);
 				}
 				
-				batch.Draw3(World,yValue + Vector2.UnitX * (offsetX - Position.X),Rectangle.Empty,EvilXNALib.ColorByFloat(Color.White,TransitionAlpha),0f,new Vector2(TitleTexture.Width / 2,TitleTexture.Height /2),1f-xp,SpriteEffects.None,1f,true);
-				batch.Draw3(WorldNumbers[i+1], yValue + Vector2.UnitX * (offsetX - Position.X + 160),Rectangle.Empty,EvilXNALib.ColorByFloat(Color.White,TransitionAlpha),0f,new Vector2(TitleTexture.Width / 2,TitleTexture.Height /2),1f-xp,SpriteEffects.None,1f,true);
+				batch.Draw3(World,headerPosition + Vector2.UnitX * (offsetX - Position.X),Rectangle.Empty,EvilXNALib.ColorByFloat(Color.White,TransitionAlpha),0f,new Vector2(TitleTexture.Width / 2,TitleTexture.Height /2),1f-xp,SpriteEffects.None,1f,true);
+				batch.Draw3(WorldNumbers[i+1], headerPosition + Vector2.UnitX * (offsetX - Position.X + 160),Rectangle.Empty,EvilXNALib.ColorByFloat(Color.White,TransitionAlpha),0f,new Vector2(TitleTexture.Width / 2,TitleTexture.Height /2),1f-xp,SpriteEffects.None,1f,true);
 				// Advances by one page stride so each world header and lock sits over its own
 				// page.
 				offsetX += LevelitemOffsets /Pages;
@@ -715,7 +715,7 @@ namespace GameStateManagement.Helpers.Screens
 					// step is taken toward it, and easing then returns to that page.
 					float PageOffsetWidth = LevelitemOffsets / Pages;
 				
-					float NewPageOffsetWidth = PageOffsetWidth * 0.5f;
+					float halfPageWidth = PageOffsetWidth * 0.5f;
 					bool getPage = false;
 					int pagesearch = 0;
 					// A flick or arrow press has already changed CurrentPage, so the distance snap
@@ -724,8 +724,8 @@ namespace GameStateManagement.Helpers.Screens
 					{
 						for (int i = 0; i < Pages+1; i++) 
 						{
-							float dist = MathHelper.Distance(Position.X,NewPageOffsetWidth*2*i);
-							if(dist <= NewPageOffsetWidth)
+							float dist = MathHelper.Distance(Position.X,halfPageWidth*2*i);
+							if(dist <= halfPageWidth)
 							{
 								getPage = true;
 								pagesearch = i;
@@ -748,7 +748,7 @@ namespace GameStateManagement.Helpers.Screens
 					}
 					else
 					{
-						float dist = MathHelper.Distance(Position.X, NewPageOffsetWidth*2*CurrentPage);
+						float dist = MathHelper.Distance(Position.X, halfPageWidth*2*CurrentPage);
 						flicked = false;
 					}
 				}
