@@ -28,7 +28,7 @@ namespace GameStateManagement.Helpers.Screens
         ContentManager content;
         Texture2D m_creditsTex = null;
 
-        private List<Vector2> poses = new List<Vector2>();
+        private List<Vector2> savedPositions = new List<Vector2>();
 
         public CreditsScreen() : base("Credits")
         {
@@ -42,11 +42,11 @@ namespace GameStateManagement.Helpers.Screens
             PhoneApplicationService.Current.State["CS_PercentPassed"] = endcredits.First().PercentComplete;
             // Positions are stored afresh, one per part, so a second suspension without a reload
             // in between does not append a second set.
-            poses.Clear();
+            savedPositions.Clear();
             foreach(var part in endcredits){
-                poses.Add(part.Position);
+                savedPositions.Add(part.Position);
             }
-            PhoneApplicationService.Current.State["CS_Positions"] = poses;
+            PhoneApplicationService.Current.State["CS_Positions"] = savedPositions;
 
             base.GameDeactivated(sender, e);
         }
@@ -56,7 +56,7 @@ namespace GameStateManagement.Helpers.Screens
             // Both keys are cast without a presence check, so activation assumes a matching
             // deactivation wrote them first. A missing key or a different stored type throws here.
             percentComplete = (float)PhoneApplicationService.Current.State["CS_PercentPassed"];
-            poses = (List<Vector2>)PhoneApplicationService.Current.State["CS_Positions"];
+            savedPositions = (List<Vector2>)PhoneApplicationService.Current.State["CS_Positions"];
             base.GameActivated();
         }
 
@@ -76,59 +76,59 @@ namespace GameStateManagement.Helpers.Screens
 
             GraphicsDevice graphicsDevice = ScreenManager.GraphicsDevice;
             Vector2 pos = new Vector2(GlobalStuff.GameCore.Viewport.Width * 0.5f, 480f);
-            float fadeInTime = 60f;
-            float fadeAlpha = 53f;
+            float scrollSpeed = 60f;
+            float showTime = 53f;
             float spacing = 50f;
 
             Texture2D tex;
 
             tex = content.Load<Texture2D>("graphics/buttons/head_credits"); //graphics/buttons/head_credits
-            // The fade length shrinks by the saved progress so a resumed run finishes on schedule.
+            // The show time shrinks by the saved progress so a resumed run finishes on schedule.
             // For example, with percentComplete 0.4 the value is 53 * 0.6 = 31.8.
-            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, fadeAlpha * (1.0f - percentComplete), MoveDir.Down, fadeInTime, 1f, 1f, tex));
+            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, showTime * (1.0f - percentComplete), MoveDir.Down, scrollSpeed, 1f, 1f, tex));
 
             tex = content.Load<Texture2D>("graphics/published_by");
             // Each part is centred below the previous one, a half-height of each plus the spacing.
             // For example, heights 100 and 60 move pos.Y down by 50 + 30 + 50 = 130.
             pos.Y += endcredits.Last().tex.Height * 0.5f + tex.Height * 0.5f + spacing;
-            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, fadeAlpha * (1.0f - percentComplete), MoveDir.Down, fadeInTime, 1f, 1f, tex));
+            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, showTime * (1.0f - percentComplete), MoveDir.Down, scrollSpeed, 1f, 1f, tex));
        
             tex = content.Load<Texture2D>("graphics/credits_version");
             pos.Y += endcredits.Last().tex.Height * 0.5f + tex.Height * 0.5f + spacing;
-            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, fadeAlpha * (1.0f - percentComplete), MoveDir.Down, fadeInTime, 1f, 1f, tex));
+            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, showTime * (1.0f - percentComplete), MoveDir.Down, scrollSpeed, 1f, 1f, tex));
 
             tex = content.Load<Texture2D>("graphics/credits_sponsor");
             pos.Y += endcredits.Last().tex.Height * 0.5f + tex.Height * 0.5f + spacing;
-            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, fadeAlpha * (1.0f - percentComplete), MoveDir.Down, fadeInTime, 1f, 1f, tex));
+            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, showTime * (1.0f - percentComplete), MoveDir.Down, scrollSpeed, 1f, 1f, tex));
 
             tex = content.Load<Texture2D>("graphics/credits");
             pos.Y += endcredits.Last().tex.Height * 0.5f + tex.Height * 0.5f + spacing;
-            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, fadeAlpha * (1.0f - percentComplete), MoveDir.Down, fadeInTime, 1f, 1f, tex));
+            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, showTime * (1.0f - percentComplete), MoveDir.Down, scrollSpeed, 1f, 1f, tex));
 
             tex = content.Load<Texture2D>("graphics/credits_music");
             pos.Y += endcredits.Last().tex.Height * 0.5f + tex.Height * 0.5f + spacing;
-            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, fadeAlpha * (1.0f - percentComplete), MoveDir.Down, fadeInTime, 1f, 1f, tex));
+            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, showTime * (1.0f - percentComplete), MoveDir.Down, scrollSpeed, 1f, 1f, tex));
 
             tex = content.Load<Texture2D>("graphics/credits_thanks");
             pos.Y += endcredits.Last().tex.Height * 0.5f + tex.Height * 0.5f + spacing;
-            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, fadeAlpha * (1.0f - percentComplete), MoveDir.Down, fadeInTime, 1f, 1f, tex));
+            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, showTime * (1.0f - percentComplete), MoveDir.Down, scrollSpeed, 1f, 1f, tex));
 
             tex = content.Load<Texture2D>("graphics/credits_jalvavo_text");
             pos.Y += endcredits.Last().tex.Height * 0.5f + tex.Height * 0.5f + spacing;
-            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, fadeAlpha * (1.0f - percentComplete), MoveDir.Down, fadeInTime, 1f, 1f, tex));
+            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, showTime * (1.0f - percentComplete), MoveDir.Down, scrollSpeed, 1f, 1f, tex));
 
             tex = content.Load<Texture2D>("graphics/credits_jalvavo_logo");
             pos.Y += endcredits.Last().tex.Height * 0.5f + tex.Height * 0.5f + spacing;
-            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, fadeAlpha * (1.0f - percentComplete), MoveDir.Down, fadeInTime, 1f, 1f, tex));
+            endcredits.Add(new CutscenePart(pos, 0.5f, 0.5f, showTime * (1.0f - percentComplete), MoveDir.Down, scrollSpeed, 1f, 1f, tex));
 
             // Saved positions are applied by index, so the order and count of parts above must
             // match what was saved. More saved entries than parts would throw.
-            for(int i=0; i<poses.Count; ++i){
-                endcredits[i].Position = poses[i];
+            for(int i=0; i<savedPositions.Count; ++i){
+                endcredits[i].Position = savedPositions[i];
             }
             // Resume state is reset after one use so a later fresh load starts from the top.
             percentComplete = 0f;
-            poses.Clear();
+            savedPositions.Clear();
             MenuEntry privacyButton = new MenuEntryTexture("graphics/buttons/button_privacy", "graphics/buttons/button_privacy", content);
             privacyButton.customPosition = true;
             // The privacy button sits one eighth of the width in from the right, at the back
