@@ -19,8 +19,8 @@ namespace GameStateManagement.Helpers.Screens
     class CollectMoreStarsScreen : MenuScreen
     {
         Texture2D tex_bg;
-        Texture2D tex_purchaseText;
-        Texture2D tex_purchaseTitle;
+        Texture2D tex_text;
+        Texture2D tex_title;
         ContentManager content;
 
         public CollectMoreStarsScreen()
@@ -37,13 +37,13 @@ namespace GameStateManagement.Helpers.Screens
                 content = new ContentManager(ScreenManager.Game.Services, "Content", GlobalStuff.guiSkin);
 
             tex_bg = content.Load<Texture2D>("graphics/UI/level_bg_finish");
-            tex_purchaseText = content.Load<Texture2D>("graphics/UI/collectStars_text");
-            tex_purchaseTitle = content.Load<Texture2D>("graphics/UI/collectStars_title");
+            tex_text = content.Load<Texture2D>("graphics/UI/collectStars_text");
+            tex_title = content.Load<Texture2D>("graphics/UI/collectStars_title");
 
-            MenuEntry btn_visitSite = new MenuEntryTexture("graphics/icons/icon_accept", "graphics/icons/icon_accept_s", content);
+            MenuEntry btn_accept = new MenuEntryTexture("graphics/icons/icon_accept", "graphics/icons/icon_accept_s", content);
             // The accept button is wired to OnCancel, so pressing it dismisses the popup.
-            btn_visitSite.Selected += OnCancel;
-            MenuEntries.Add(btn_visitSite);
+            btn_accept.Selected += OnCancel;
+            MenuEntries.Add(btn_accept);
 
             base.LoadContent();
         }
@@ -77,8 +77,8 @@ namespace GameStateManagement.Helpers.Screens
 
             // The title is drawn from its top-left corner at a fixed offset of (-190, -85) from
             // centre, so it does not scale with the panel.
-            batch.Draw3(tex_purchaseTitle, new Vector2(viewport.Width / 2, viewport.Height / 2) + new Vector2(-190, -85), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, Vector2.Zero, 1, SpriteEffects.None, 1, true);
-            batch.Draw3(tex_purchaseText, new Vector2(viewport.Width / 2, viewport.Height / 2) + new Vector2(0, 0), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(tex_purchaseText.Width * 0.5f, tex_purchaseText.Height * 0.5f), 1, SpriteEffects.None, 1, true);
+            batch.Draw3(tex_title, new Vector2(viewport.Width / 2, viewport.Height / 2) + new Vector2(-190, -85), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, Vector2.Zero, 1, SpriteEffects.None, 1, true);
+            batch.Draw3(tex_text, new Vector2(viewport.Width / 2, viewport.Height / 2) + new Vector2(0, 0), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(tex_text.Width * 0.5f, tex_text.Height * 0.5f), 1, SpriteEffects.None, 1, true);
 
             // Draw each menu entry in turn.
             float separation = 125;

@@ -11,8 +11,8 @@ namespace GameStateManagement.Helpers.Screens
     class ResetCompleteScreen : MenuScreen
     {
         Texture2D tex_bg;
-        Texture2D tex_purchaseText;
-        Texture2D tex_purchaseTitle;
+        Texture2D tex_text;
+        Texture2D tex_title;
         Microsoft.Xna.Framework.Content.ContentManager content;
 
         public ResetCompleteScreen() : base( String.Empty) 
@@ -28,8 +28,8 @@ namespace GameStateManagement.Helpers.Screens
             }
 
             tex_bg = content.Load<Texture2D>("graphics/UI/level_bg_finish");
-            tex_purchaseText = content.Load<Texture2D>("graphics/UI/resetCompScr_text");
-            tex_purchaseTitle = content.Load<Texture2D>("graphics/UI/resetScr_title");
+            tex_text = content.Load<Texture2D>("graphics/UI/resetCompScr_text");
+            tex_title = content.Load<Texture2D>("graphics/UI/resetScr_title");
 
             MenuEntry me = new MenuEntryTexture( "graphics/icons/icon_accept", "graphics/icons/icon_accept_s", content );
             // Accept only closes the popup; nothing else happens.
@@ -77,7 +77,7 @@ namespace GameStateManagement.Helpers.Screens
             );
 
             l_spriteBatch.Draw3(
-                        tex_purchaseTitle,
+                        tex_title,
                         new Vector2(l_vp.Width / 2, l_vp.Height / 2) - new Vector2( 190,85),
                         Rectangle.Empty,
                         GlobalStuff.ColorByFloat(Color.White, TransitionAlpha),
@@ -89,12 +89,12 @@ namespace GameStateManagement.Helpers.Screens
                         true
             );
             l_spriteBatch.Draw3(
-                        tex_purchaseText,
+                        tex_text,
                         new Vector2(l_vp.Width / 2, l_vp.Height / 2) - new Vector2( 0,0),
                         Rectangle.Empty,
                         GlobalStuff.ColorByFloat(Color.White, TransitionAlpha),
                         0,
-                        new Vector2( tex_purchaseText.Width*0.5f, tex_purchaseText.Height*0.5f),
+                        new Vector2( tex_text.Width*0.5f, tex_text.Height*0.5f),
                         1,
                         SpriteEffects.None,
                         1.0f,
@@ -102,8 +102,8 @@ namespace GameStateManagement.Helpers.Screens
             );
 
             float l_entrywidth = 125;
-            // With one entry y starts at 0, so the button is centred horizontally.
-            float y = ((MenuEntries.Count) * (l_entrywidth*0.5f)- l_entrywidth*0.5f);
+            // With one entry x starts at 0, so the button is centred horizontally.
+            float x = ((MenuEntries.Count) * (l_entrywidth*0.5f)- l_entrywidth*0.5f);
 
             // Draw each menu entry in turn.
             for (int i = 0; i < MenuEntries.Count; i++)
@@ -116,10 +116,10 @@ namespace GameStateManagement.Helpers.Screens
                     l_vp.Height / 2
                 )
                     +
-                    new Vector2(y,tex_bg.Height*0.5f-15) );
+                    new Vector2(x,tex_bg.Height*0.5f-15) );
                 menuEntry.Scale = l_f;
                 menuEntry.Draw(this, p , isSelected, gameTime);
-                y = y - l_entrywidth;
+                x = x - l_entrywidth;
             }
             l_spriteBatch.End();
         }
