@@ -275,13 +275,13 @@ namespace GameStateManagement.Helpers.Screens
             // the back button.
             if(GameOptions.Self.facebookON)
             {
-                MenuEntry playnow = new MenuEntryTexture("graphics/buttons/button_facebook", "graphics/buttons/button_facebook", content);
-                playnow.customPosition = true;
-                playnow.Scale = 1.5f;
-                playnow.customScale = true;
-                playnow.Selected += facebookButtonSelected;
-                playnow.Position = new Vector2(back.GetWidth(this) + 3, r.Height - back.GetHeight(this) - 10);
-                MenuEntries.Add(playnow);
+                MenuEntry facebookButton = new MenuEntryTexture("graphics/buttons/button_facebook", "graphics/buttons/button_facebook", content);
+                facebookButton.customPosition = true;
+                facebookButton.Scale = 1.5f;
+                facebookButton.customScale = true;
+                facebookButton.Selected += facebookButtonSelected;
+                facebookButton.Position = new Vector2(back.GetWidth(this) + 3, r.Height - back.GetHeight(this) - 10);
+                MenuEntries.Add(facebookButton);
             }
         }
 
