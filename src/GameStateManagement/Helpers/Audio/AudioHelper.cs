@@ -234,17 +234,17 @@ namespace GameStateManagement.Helpers.Audio
                 pan = Vector2.Dot(diffPos, Vector2.UnitX);
             }
 
-            AudioSoundEffectHelper temp;
+            AudioSoundEffectHelper queued;
 
             // Only one entry per effect name per frame; a louder request replaces the quieter
             // one's pan and pitch.
-            if (SoundEffectsFake3D.TryGetValue(nameOfEffect, out temp))
+            if (SoundEffectsFake3D.TryGetValue(nameOfEffect, out queued))
             {
-                if (temp.Volume < vol)
+                if (queued.Volume < vol)
                 {
-                    temp.Volume = vol;
-                    temp.Pan = pan;
-                    temp.Pitch = pitch;
+                    queued.Volume = vol;
+                    queued.Pan = pan;
+                    queued.Pitch = pitch;
                 }
             }
             else
@@ -320,7 +320,6 @@ namespace GameStateManagement.Helpers.Audio
                 return;
             }
 
-            bool felHentet = false;
             this.LatestSong = _name;
                 MediaPlayer.Play(_name, true);
         }
