@@ -384,8 +384,7 @@ namespace GameStateManagement.Animations
             {
                 // Based on total frames, not the current part's range, so a part plays in less
                 // time than this.
-                float time = (float)m_totalFrames / FPS;
-                return time;
+                return m_totalFrames / FPS;
             }
         }
 
@@ -814,19 +813,19 @@ namespace GameStateManagement.Animations
         public override void Draw(GameTime gameTime)
         {
             // find the current frame rectangle
-            int columns = m_currentFrame % m_columns;
+            int column = m_currentFrame % m_columns;
             // Row-major cell lookup, e.g. frame 7 in a 4-column sheet is column 3, row 1.
-            int rows = m_currentFrame / m_columns;
+            int row = m_currentFrame / m_columns;
 
             // calculate single dimensions
-            float widthInverse = 1.0f / (float)m_columns;
-            float heightInverse = 1.0f / (float)m_rows;
+            float widthInverse = 1.0f / m_columns;
+            float heightInverse = 1.0f / m_rows;
 
-            int sourceWidth = (int)((float)m_texture.Width * widthInverse);
-            int sourceHeight = (int)((float)m_texture.Height * heightInverse);
+            int sourceWidth = (int)(m_texture.Width * widthInverse);
+            int sourceHeight = (int)(m_texture.Height * heightInverse);
 
-            int sourceX = sourceWidth * columns;
-            int sourceY = sourceHeight * rows;
+            int sourceX = sourceWidth * column;
+            int sourceY = sourceHeight * row;
 
             Rectangle source = new Rectangle(
                 sourceX,
@@ -837,8 +836,8 @@ namespace GameStateManagement.Animations
             // Drawn around the cell centre, so Position is the sprite's centre and rotation turns
             // it in place.
             Vector2 origin = new Vector2(
-                (float)sourceWidth * 0.5f,
-                (float)sourceHeight * 0.5f);
+                sourceWidth * 0.5f,
+                sourceHeight * 0.5f);
             Vector2 pOffset = PositionOffset;
             // When flipped horizontally the X offset is mirrored, so the offset stays on the same
             // side of the sprite.
@@ -902,13 +901,13 @@ namespace GameStateManagement.Animations
                 m_currentAnimation.Update(gameTime);
         }
 
-        public void Draw(GameTime gameTime, Vector2 position, float rotation, Color color, Vector2 zScale, SpriteEffects spriteEffect, float layerDepth)
+        public void Draw(GameTime gameTime, Vector2 position, float rotation, Color color, Vector2 scale, SpriteEffects spriteEffect, float layerDepth)
         {
             if (m_currentAnimation != null)
             {
                 m_currentAnimation.Position = position;
                 m_currentAnimation.Rotation = rotation;
-                m_currentAnimation.Scale = zScale;
+                m_currentAnimation.Scale = scale;
                 m_currentAnimation.SpriteEffect = spriteEffect;
                 m_currentAnimation.LayerDepth = layerDepth;
                 m_currentAnimation.Color = color;
