@@ -52,7 +52,7 @@ namespace GameStateManagement.Helpers
 
         public void Update(GameTime gameTime)
         {
-            float elapsedTime = (float)gameTime.ElapsedGameTime;
+            float elapsedTime = gameTime.ElapsedGameTime;
 
             this.position += Velocity * elapsedTime;
             // Frame-rate dependent damping: at 1/60 s velocity is multiplied by about 0.985 each

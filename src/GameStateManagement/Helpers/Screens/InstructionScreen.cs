@@ -207,7 +207,7 @@ namespace GameStateManagement.Helpers.Screens
 
             spriteBatch.Begin();
 
-            spriteBatch.Draw3(textureToDraw, new Vector2(viewport.Width / 2, viewport.Height / 2), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, transitionAlpha), 0, new Vector2(textureToDraw.Width / 2, textureToDraw.Height / 2), (float)(increase), SpriteEffects.None, 1.0f, true);
+            spriteBatch.Draw3(textureToDraw, new Vector2(viewport.Width / 2, viewport.Height / 2), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, transitionAlpha), 0, new Vector2(textureToDraw.Width / 2, textureToDraw.Height / 2), increase, SpriteEffects.None, 1.0f, true);
             // Draw all MENU ENTRIES
             value           = modifiedPosition;
             value           = 1 - value;
