@@ -294,7 +294,7 @@ namespace GameStateManagement.Helpers.Screens
             int all_items_even_locked = 0;
             // Fifty level slots are queried. The first total counts collected items and the second
             // sums the unlocked value, which is used in the message as the possible total.
-            for (int i = 0; i < 50; ++i)
+            for (int i = 0; i < Stats.LevelsTotal; ++i)
             {
                 int level_even_locked = 0, unlocked = 0, items = 0;
                 GlobalStuff.GameCore.LevelsUnlockedHelper.TryGetValue(i, out unlocked, out level_even_locked,out items);

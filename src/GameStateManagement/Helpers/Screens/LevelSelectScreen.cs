@@ -34,8 +34,8 @@ namespace GameStateManagement.Helpers.Screens
 		
 		private float m_currOffset;
 		
-		private int widthSplit = 4;
-		private int heightSplit = 2;
+		private int widthSplit = Stats.WidthSplit;
+		private int heightSplit = Stats.HeightSplit;
 		
 		private int Pages;
 		
@@ -127,7 +127,7 @@ namespace GameStateManagement.Helpers.Screens
 			
 			var vp = GlobalStuff.GameCore.Viewport;
 			
-			var maxItems = 50;
+			var maxItems = Stats.LevelsTotal;
 			
 			var oneArraySize = widthSplit * heightSplit;
 			
