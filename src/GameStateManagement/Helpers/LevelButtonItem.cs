@@ -10,7 +10,7 @@ namespace GameStateManagement.Helpers
     /// <summary>
     /// One level's button on level select, drawn centred on Position with its number on the page.
     /// It starts locked; unlocked buttons also show the best stars and shots through
-    /// DrawlevelInfo.
+    /// DrawLevelInfo.
     /// </summary>
     public class LevelButtonItem : DrawableObject
     {
@@ -99,7 +99,7 @@ namespace GameStateManagement.Helpers
         /// more than 99 shots shows as 99 and a plus. The position is the left stars' centre line,
         /// and everything grows in as the screen's transition ends.
         /// </summary>
-        public void DrawlevelInfo(SpriteBatch batch, Vector2 position, List<Texture2D> numbers, Texture2D plus, float transitionPosition)
+        public void DrawLevelInfo(SpriteBatch batch, Vector2 position, List<Texture2D> numbers, Texture2D plus, float transitionPosition)
         {
             float scale = 1f - (float)Math.Pow(transitionPosition, 2);
             float alpha = 1f - transitionPosition;

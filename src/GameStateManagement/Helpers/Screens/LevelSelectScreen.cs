@@ -456,7 +456,7 @@ namespace GameStateManagement.Helpers.Screens
 				// Stars and shot counts are drawn only for unlocked levels, offset 15 px left of
 				// the button centre.
 				if(!item.IsLocked)
-					item.DrawlevelInfo(spriteBatch,pos - new Vector2(15f,0f),Numbers,Plus, TransitionPosition);
+					item.DrawLevelInfo(spriteBatch,pos - new Vector2(15f,0f),Numbers,Plus, TransitionPosition);
 				 
 				i++;
 			}
