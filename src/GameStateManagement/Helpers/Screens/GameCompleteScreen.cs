@@ -275,13 +275,13 @@ namespace GameStateManagement.Helpers.Screens
             // the back button.
             if(GameOptions.Self.facebookON)
             {
-                MenuEntry playnow = new MenuEntryTexture("graphics/buttons/button_facebook", "graphics/buttons/button_facebook", content);
-                playnow.customPosition = true;
-                playnow.Scale = 1.5f;
-                playnow.customScale = true;
-                playnow.Selected += facebookButtonSelected;
-                playnow.Position = new Vector2(back.GetWidth(this) + 3, r.Height - back.GetHeight(this) - 10);
-                MenuEntries.Add(playnow);
+                MenuEntry facebookButton = new MenuEntryTexture("graphics/buttons/button_facebook", "graphics/buttons/button_facebook", content);
+                facebookButton.customPosition = true;
+                facebookButton.Scale = 1.5f;
+                facebookButton.customScale = true;
+                facebookButton.Selected += facebookButtonSelected;
+                facebookButton.Position = new Vector2(back.GetWidth(this) + 3, r.Height - back.GetHeight(this) - 10);
+                MenuEntries.Add(facebookButton);
             }
         }
 
@@ -294,7 +294,7 @@ namespace GameStateManagement.Helpers.Screens
             int all_items_even_locked = 0;
             // Fifty level slots are queried. The first total counts collected items and the second
             // sums the unlocked value, which is used in the message as the possible total.
-            for (int i = 0; i < 50; ++i)
+            for (int i = 0; i < Stats.LevelsTotal; ++i)
             {
                 int level_even_locked = 0, unlocked = 0, items = 0;
                 GlobalStuff.GameCore.LevelsUnlockedHelper.TryGetValue(i, out unlocked, out level_even_locked,out items);
