@@ -71,9 +71,7 @@ namespace GameStateManagement.GameObjects
             {
                 return;
             }
-            // Relies on an explicit conversion from ElapsedGameTime to float.
-            var elapsedTime = (float)(gameTime.ElapsedGameTime);
-            m_timeLeft -= elapsedTime;
+            m_timeLeft -= gameTime.ElapsedGameTime;
             if (m_timeLeft <= 0)
             {
                 m_dead = true;
@@ -82,12 +80,12 @@ namespace GameStateManagement.GameObjects
         public void Draw(GameTime gameTime, SpriteBatch batch, float layerDepth)
         {
 
-            float vivid = (float)1;
+            float vivid = 1f;
             // Permanent markers keep full scale; this check also avoids dividing by zero.
             if (maxLifeTime != 0)
             {
                 // Fraction of life left, e.g. 1.5 of 3 seconds gives 0.5, drawn at half size.
-                vivid = (float)m_timeLeft / maxLifeTime;
+                vivid = m_timeLeft / maxLifeTime;
         
             }
 

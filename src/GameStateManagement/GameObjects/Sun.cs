@@ -50,7 +50,7 @@ namespace GameStateManagement.GameObjects
         public override void Update(GameTime gameTime)
         {
             // ElapsedGameTime is read as seconds here, so the sun turns 0.05 radians per second.
-            VisualRotation += (float)gameTime.ElapsedGameTime * 0.05f;
+            VisualRotation += gameTime.ElapsedGameTime * 0.05f;
  	        base.Update(gameTime);
         }
 

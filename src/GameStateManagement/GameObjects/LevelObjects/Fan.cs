@@ -70,7 +70,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
         public override void LoadContent(ContentManager content)
         {
-            Animation2D anim = new Animation2D(GlobalStuff.GameCore, "Idle", 0, "Graphics/ingame/fan", (float)animSpeed, 6, 1, 6, false);
+            Animation2D anim = new Animation2D(GlobalStuff.GameCore, "Idle", 0, "Graphics/ingame/fan", animSpeed, 6, 1, 6, false);
             anim.LoadContent(content);
             AnimationHelper = new Animation2DHelper(GlobalStuff.GameCore, anim);
             anim = new Animation2D(GlobalStuff.GameCore, "Broken", 1, "Graphics/ingame/fan_broken", 1, 1, 1, 1, false);
@@ -98,11 +98,11 @@ namespace GameStateManagement.GameObjects.LevelObjects
                 Animation2D windy;
                 if (i == 1 && dist >= 128)
                 {
-                    windy = new Animation2D(GlobalStuff.GameCore, "wind", 1, "Graphics/ingame/wind1", (float)animSpeed, 12, 2, 6, false);
+                    windy = new Animation2D(GlobalStuff.GameCore, "wind", 1, "Graphics/ingame/wind1", animSpeed, 12, 2, 6, false);
                 }
                 else
                 {
-                    windy = new Animation2D(GlobalStuff.GameCore, "wind", 1, "Graphics/ingame/wind2", (float)animSpeed, 10, 2, 5, false);
+                    windy = new Animation2D(GlobalStuff.GameCore, "wind", 1, "Graphics/ingame/wind2", animSpeed, 10, 2, 5, false);
                 }
                 // Random start frames keep neighbouring wind sprites out of step.
                 int rand = GlobalStuff.Random.Next(windy.TotalFrames);
