@@ -78,7 +78,6 @@ namespace GameStateManagement.GameObjects.LevelObjects
             AnimationHelper.AddAnimation(anim);
 
             Vector2 dir = Vector2.Transform(Vector2.UnitX, Matrix.CreateRotationZ(Rotation));
-            Vector2 dir2 = Vector2.Transform(dir, Matrix.CreateRotationZ((float)Math.PI / 2));
 
             GeneralBody = BodyFactory.Instance.CreateRectangleBody(GlobalStuff.PhysicsSimulator, 32, 32, 1);
             GeneralGeom = GeomFactory.Instance.CreateRectangleGeom(GlobalStuff.PhysicsSimulator, GeneralBody, 36, 128, -1);

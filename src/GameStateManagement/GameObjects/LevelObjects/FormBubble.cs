@@ -91,8 +91,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
             double time = gameTime.TotalGameTime;
             // Sine shifted into 0..2, giving a vertical bob of 0..6 units.
             float waveform = (float)Math.Sin(time * 3.0f) + 1;
-            Vector2 offset = Vector2.UnitY * waveform * 3;
-            DrawOffset = offset;
+            DrawOffset = Vector2.UnitY * waveform * 3;
 
             base.Update(gameTime);
         }

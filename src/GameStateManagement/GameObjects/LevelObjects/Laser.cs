@@ -292,7 +292,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
                 // Stretches the repeat texture horizontally to fill the beam width; the division
                 // is integer.
-                GlobalStuff.SpriteBatch.Draw4(texRepeat, new Vector2(Position.X, Position.Y), Rectangle.Empty, myColor, Rotation, new Vector2(texRepeat.Width / 2f, texRepeat.Height / 2f), new Vector2(laserWidth / (texRepeat.Width - 1), 1), SpriteEffects.None, LayerDepth + 0.01f, true);
+                GlobalStuff.SpriteBatch.Draw4(texRepeat, Position, Rectangle.Empty, myColor, Rotation, new Vector2(texRepeat.Width / 2f, texRepeat.Height / 2f), new Vector2(laserWidth / (texRepeat.Width - 1), 1), SpriteEffects.None, LayerDepth + 0.01f, true);
             }
         }
 
