@@ -101,27 +101,27 @@ namespace GameStateManagement.GameObjects.Helpers
         /// returns the object with the most object attached, used for the first object that is found 
         /// in the level editor so that we know which one is the first object
         /// </summary>
-        public LinkableObject FindBestAttacherAndAttachAll(List<LinkableObject> LinkableObjects)
+        public LinkableObject FindBestAttacher(List<LinkableObject> linkableObjects)
         {
-            int numberOfLinkedObjects = 0;
-            int objectsWithMostLinkedObjects = 0;
+            int mostLinks = 0;
+            int indexWithMostLinks = 0;
 
             // Indexes must be valid in the list passed in, or the lookup throws. If no partner has
             // any links, index 0 is returned.
             foreach (int currentObjectIndex in LinkedObjectsIntegers)
             {
-                if (LinkableObjects[currentObjectIndex].LinkedObjectsIntegers.Count > numberOfLinkedObjects)
+                if (linkableObjects[currentObjectIndex].LinkedObjectsIntegers.Count > mostLinks)
                 {
-                    objectsWithMostLinkedObjects = currentObjectIndex;
-                    numberOfLinkedObjects = LinkableObjects[currentObjectIndex].LinkedObjectsIntegers.Count;
+                    indexWithMostLinks = currentObjectIndex;
+                    mostLinks = linkableObjects[currentObjectIndex].LinkedObjectsIntegers.Count;
                 }
             }
 
             // Only a strict majority makes this object the best one; on a tie the partner wins.
-            if (this.LinkedObjectsIntegers.Count > numberOfLinkedObjects)
+            if (this.LinkedObjectsIntegers.Count > mostLinks)
                 return this;
 
-            return LinkableObjects[objectsWithMostLinkedObjects];
+            return linkableObjects[indexWithMostLinks];
         }
 
         public virtual void CheckAttachedObject(LinkableObject obj)
@@ -132,10 +132,10 @@ namespace GameStateManagement.GameObjects.Helpers
         /// Each AttachObject also adds the reverse link, so calling this on both ends of a saved
         /// pair doubles the link.
         /// </summary>
-        public void AttachAll(List<LinkableObject> LinkableObjects)
+        public void AttachAll(List<LinkableObject> linkableObjects)
         {
             foreach (int linkableObjectIndex in this.LinkedObjectsIntegers)
-                AttachObject(LinkableObjects[linkableObjectIndex]);
+                AttachObject(linkableObjects[linkableObjectIndex]);
         }
 
         /// <summary>
@@ -228,18 +228,18 @@ namespace GameStateManagement.GameObjects.Helpers
         {
             if (Satisfied)
             {
-                bool temp = true;
+                bool allLinkedSatisfied = true;
                 if (LinkedObjects.Count == 0)
-                    temp = false;
+                    allLinkedSatisfied = false;
 
                 for (int i = 0; i < LinkedObjects.Count; i++)
                     if (LinkedObjects[i].Satisfied == false)
                     {
-                        temp = false;
+                        allLinkedSatisfied = false;
                         break;
                     }
 
-                if (temp != AllObjectsWereSatisfied && temp == true)
+                if (allLinkedSatisfied != AllObjectsWereSatisfied && allLinkedSatisfied == true)
                 {
                     this.Activate();
                     // Each linked object is activated here too, so linked objects that run this
@@ -247,26 +247,26 @@ namespace GameStateManagement.GameObjects.Helpers
                     for (int i = 0; i < LinkedObjects.Count; i++) LinkedObjects[i].Activate();
                 }
 
-                AllObjectsWereSatisfied = temp;
+                AllObjectsWereSatisfied = allLinkedSatisfied;
             }
             else
             {
-                bool temp = true;
+                bool allLinkedUnsatisfied = true;
                 for (int i = 0; i < LinkedObjects.Count; i++)
                     if (LinkedObjects[i].Satisfied == true)
                     {
-                        temp = false;
+                        allLinkedUnsatisfied = false;
                         break;
                     }
 
-                if (temp != AllObjectsWereSatisfied && temp == true)
+                if (allLinkedUnsatisfied != AllObjectsWereSatisfied && allLinkedUnsatisfied == true)
                 {
                     this.Deactivate();
                     for (int i = 0; i < LinkedObjects.Count; i++)
                         LinkedObjects[i].Deactivate();
                 }
 
-                AllObjectsWereSatisfied = temp;
+                AllObjectsWereSatisfied = allLinkedUnsatisfied;
             }
         }
         #endregion
