@@ -30,12 +30,12 @@ namespace GameStateManagement.GameObjects
         [XmlIgnoreAttribute]
         private float tOffsetRot;
         [XmlIgnoreAttribute]
-        private bool plussingrot;
+        private bool tiltIncreasing;
         /// <summary>
         /// Seconds the pickup burst keeps emitting after collection.
         /// </summary>
         [XmlIgnoreAttribute]
-        private float currentTimeEmitt = 0.5f;
+        private float pickupEmitTimeLeft = 0.5f;
 
         public Star() { }
         public Star(Vector2 position): base(position) { }
@@ -88,8 +88,8 @@ namespace GameStateManagement.GameObjects
 
             // The glow emitter is placed at Position when loaded and is moved to the pulsing
             // position each frame in Update.
-            ParticleEmitter em1 = new ParticleEmitter(glow, 30.0f, Position);
-            Part_Effect_Glow.AddEmitter(em1);
+            ParticleEmitter glowEmitter = new ParticleEmitter(glow, 30.0f, Position);
+            Part_Effect_Glow.AddEmitter(glowEmitter);
 
             ParticleSettings set2 = new ParticleSettings();
             set2.TextureFilename = "graphics/particles/particle_star";
@@ -117,12 +117,12 @@ namespace GameStateManagement.GameObjects
             ParticleSystem pointPartSys = new PointParticleSystem(GlobalStuff.GameCore, set2, 1);
             // Burst emitter made at the origin; its helper is given the star position and Update
             // moves it there.
-            ParticleEmitter emFireRed = new ParticleEmitter(pointPartSys, 40.0f, Vector2.Zero);
+            ParticleEmitter pickupEmitter = new ParticleEmitter(pointPartSys, 40.0f, Vector2.Zero);
             pointPartSys.Initialize();
             pointPartSys.LoadContent(content);
 
             Part_Effect_Pickup = new EmitterHelper(Position);
-            Part_Effect_Pickup.AddEmitter(emFireRed);
+            Part_Effect_Pickup.AddEmitter(pickupEmitter);
             #endregion
             CollisionHelper.SetCollisions(GeneralGeom, OurCollisionCategories.All, this);
             base.LoadContent(content);
@@ -135,11 +135,11 @@ namespace GameStateManagement.GameObjects
                 // Glow stops emitting once taken, but existing glow particles keep updating and
                 // fading.
                 Part_Effect_Glow.Trigger = false;
-                currentTimeEmitt -= gameTime.ElapsedGameTime;
+                pickupEmitTimeLeft -= gameTime.ElapsedGameTime;
                 Part_Effect_Pickup.Update(gameTime, Position);
                 // After the emit time, new particles stop; removal waits until the last burst
                 // particle has died.
-                if (currentTimeEmitt < 0)
+                if (pickupEmitTimeLeft < 0)
                 {
                     Part_Effect_Pickup.Trigger = false;
                     if (Part_Effect_Pickup.IsClean()) //die partikel msesn noch weg gehen waren emitter leer :D
@@ -166,17 +166,17 @@ namespace GameStateManagement.GameObjects
             
             // Tilt swings between about -0.3 and 0.3 rad at 0.5 rad per second, about 1.2 s per
             // full swing.
-            if (plussingrot)
+            if (tiltIncreasing)
             {
                 tOffsetRot += gameTime.ElapsedGameTime * 0.5f;
                 if (tOffsetRot > 0.3f)
-                    plussingrot = false;
+                    tiltIncreasing = false;
             }
             else
             {
                 tOffsetRot -= gameTime.ElapsedGameTime * 0.5f;
                 if (tOffsetRot < -0.3f)
-                    plussingrot = true;
+                    tiltIncreasing = true;
             }
 
             VisualRotation = tOffsetRot;
