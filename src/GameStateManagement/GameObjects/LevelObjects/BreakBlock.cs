@@ -26,7 +26,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
         [XmlIgnore]
         public bool IsBreaking;
         [XmlIgnore]
-        private EmitterHelper Part_Effect_Pickup;
+        private EmitterHelper Part_Effect_Debris;
 
         public BreakBlock() { }
         public BreakBlock(Vector2 position) : base(position) { }
@@ -67,12 +67,12 @@ namespace GameStateManagement.GameObjects.LevelObjects
             settinga.MinRotationSpeed = (float)-(Math.PI * 2);
             settinga.MaxRotationSpeed = (float)Math.PI * 2;
             settinga.SpriteBlendMode = BlendState.AlphaBlend;
-            ParticleSystem emita = new RectangleParticleSystem(GlobalStuff.GameCore, settinga, 1);
-            (emita as RectangleParticleSystem).Width = 50;
-            (emita as RectangleParticleSystem).Height = 50;
-            emita.Initialize();
-            emita.LoadContent(content);
-            ParticleEmitter emitta = new ParticleEmitter(emita, 15, Vector2.Zero);
+            ParticleSystem systemA = new RectangleParticleSystem(GlobalStuff.GameCore, settinga, 1);
+            (systemA as RectangleParticleSystem).Width = 50;
+            (systemA as RectangleParticleSystem).Height = 50;
+            systemA.Initialize();
+            systemA.LoadContent(content);
+            ParticleEmitter emitterA = new ParticleEmitter(systemA, 15, Vector2.Zero);
 
 
             ParticleSettings settingb = new ParticleSettings();
@@ -97,12 +97,12 @@ namespace GameStateManagement.GameObjects.LevelObjects
             settingb.MinRotationSpeed = (float)-(Math.PI * 2);
             settingb.MaxRotationSpeed = (float)Math.PI * 2;
             settingb.SpriteBlendMode = BlendState.AlphaBlend;
-            ParticleSystem emitb = new RectangleParticleSystem(GlobalStuff.GameCore, settingb, 1);
-            (emitb as RectangleParticleSystem).Width = 50;
-            (emitb as RectangleParticleSystem).Height = 50;
-            emitb.Initialize();
-            emitb.LoadContent(content);
-            ParticleEmitter emitb2 = new ParticleEmitter(emitb, 15, Vector2.Zero);
+            ParticleSystem systemB = new RectangleParticleSystem(GlobalStuff.GameCore, settingb, 1);
+            (systemB as RectangleParticleSystem).Width = 50;
+            (systemB as RectangleParticleSystem).Height = 50;
+            systemB.Initialize();
+            systemB.LoadContent(content);
+            ParticleEmitter emitterB = new ParticleEmitter(systemB, 15, Vector2.Zero);
 
             ParticleSettings settingc = new ParticleSettings();
             settingc.TextureFilename = "graphics/particles/particle_crack1";
@@ -126,18 +126,18 @@ namespace GameStateManagement.GameObjects.LevelObjects
             settingc.MinRotationSpeed = (float)-Math.PI / 2;
             settingc.MaxRotationSpeed = (float)Math.PI;
             settingc.SpriteBlendMode = BlendState.AlphaBlend;
-            ParticleSystem emitc = new RectangleParticleSystem(GlobalStuff.GameCore, settingc, 1);
-            (emitc as RectangleParticleSystem).Width = 50;
-            (emitc as RectangleParticleSystem).Height = 50;
-            emitc.Initialize();
-            emitc.LoadContent(content);
-            ParticleEmitter emitc2 = new ParticleEmitter(emitc, 30, Vector2.Zero);
+            ParticleSystem systemC = new RectangleParticleSystem(GlobalStuff.GameCore, settingc, 1);
+            (systemC as RectangleParticleSystem).Width = 50;
+            (systemC as RectangleParticleSystem).Height = 50;
+            systemC.Initialize();
+            systemC.LoadContent(content);
+            ParticleEmitter emitterC = new ParticleEmitter(systemC, 30, Vector2.Zero);
             // Three debris emitters share one trigger so the effect starts and stops as a unit.
-            Part_Effect_Pickup = new EmitterHelper();
-            Part_Effect_Pickup.AddEmitter(emitta);
-            Part_Effect_Pickup.AddEmitter(emitb2);
-            Part_Effect_Pickup.AddEmitter(emitc2);
-            Part_Effect_Pickup.Trigger = false;
+            Part_Effect_Debris = new EmitterHelper();
+            Part_Effect_Debris.AddEmitter(emitterA);
+            Part_Effect_Debris.AddEmitter(emitterB);
+            Part_Effect_Debris.AddEmitter(emitterC);
+            Part_Effect_Debris.Trigger = false;
 
             base.LoadContent(content);
         }
@@ -153,25 +153,25 @@ namespace GameStateManagement.GameObjects.LevelObjects
         {
             // Emitters update every frame, also after breaking, so live particles keep moving
             // until they fade.
-            Part_Effect_Pickup.Update(gameTime, Position);
+            Part_Effect_Debris.Update(gameTime, Position);
             if (IsBreaking)
             {
                 // While the crack animation plays debris keeps spawning; after it ends spawning
                 // stops and the sprite is hidden.
                 if (AnimationHelper.CurrentAnimation.IsFinished)
                 {
-                    Part_Effect_Pickup.Trigger = false;
+                    Part_Effect_Debris.Trigger = false;
                     DrawAnimation = false;
                     // Removal waits until every particle is gone, otherwise the debris would
                     // vanish mid-air.
-                    if (Part_Effect_Pickup.IsClean())
+                    if (Part_Effect_Debris.IsClean())
                     {
                         RemoveMe = true;
                     }
                 }
                 else
                 {
-                    Part_Effect_Pickup.Trigger = true;
+                    Part_Effect_Debris.Trigger = true;
                 }
             }
             base.Update(gameTime);
@@ -179,7 +179,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
         public override void Draw(GameTime gameTime)
         {
-            Part_Effect_Pickup.Draw(gameTime, GlobalStuff.SpriteBatch, LayerDepth + 0.001f); 
+            Part_Effect_Debris.Draw(gameTime, GlobalStuff.SpriteBatch, LayerDepth + 0.001f); 
             base.Draw(gameTime);
         }
 
