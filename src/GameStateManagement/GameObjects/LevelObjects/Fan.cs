@@ -44,7 +44,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
         private int animSpeed = 20;
 
         [XmlIgnore]
-        private int prevAnimInt;
+        private int prevAnimFrame;
 
         public Fan() { }
         public Fan(Vector2 position) : base(position) { }
@@ -142,12 +142,12 @@ namespace GameStateManagement.GameObjects.LevelObjects
                 // there.
                 if (AnimationHelper.CurrentAnimation.CurrentFrame == 0 || AnimationHelper.CurrentAnimation.CurrentFrame == 3)
                 {
-                    if (prevAnimInt != AnimationHelper.CurrentAnimation.CurrentFrame)
+                    if (prevAnimFrame != AnimationHelper.CurrentAnimation.CurrentFrame)
                     {
                         GlobalStuff.Audio.Play3DSoundEffect("Fan_Wave", GlobalStuff.LevelManager.CurrentlyActiveLevel.Camera2DWG.Position, Position, 240, 600);
                     }
                 }
-                prevAnimInt = AnimationHelper.CurrentAnimation.CurrentFrame;
+                prevAnimFrame = AnimationHelper.CurrentAnimation.CurrentFrame;
                 foreach (Animation2D wanim in windanimations)
                 {
                     wanim.Update(gameTime);

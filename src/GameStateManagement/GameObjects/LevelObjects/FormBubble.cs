@@ -100,21 +100,21 @@ namespace GameStateManagement.GameObjects.LevelObjects
         {
             if (otherGeom.Tag is Player)
             {
-                Player temp = (Player)otherGeom.Tag;
+                Player player = (Player)otherGeom.Tag;
                 // Counts transforms in the current shot; the second and later earn 1500 instead of
                 // 750.
-                temp.TransformsThisShot++;
-                if (temp.TransformsThisShot > 1)
+                player.TransformsThisShot++;
+                if (player.TransformsThisShot > 1)
                 {
-                        temp.RecieveBonus(new BonusScore(BonusScore.TypeOfBonus.MultiTransformer, 1500),
-                            temp.Position + (Vector2.UnitY * 40));
+                        player.RecieveBonus(new BonusScore(BonusScore.TypeOfBonus.MultiTransformer, 1500),
+                            player.Position + (Vector2.UnitY * 40));
                 }
                 else
                 {
-                    temp.RecieveBonus(new BonusScore(BonusScore.TypeOfBonus.Transformer, 750),
-                            temp.Position + (Vector2.UnitY * 40));
+                    player.RecieveBonus(new BonusScore(BonusScore.TypeOfBonus.Transformer, 750),
+                            player.Position + (Vector2.UnitY * 40));
                 }
-                temp.ChangeForm(PlayerForm);
+                player.ChangeForm(PlayerForm);
                 // Each bubble is used once; it is removed right after it transforms the player.
                 this.RemoveMe = true;
 

@@ -28,7 +28,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
         [XmlAttribute(AttributeName = "LSBPPower")]
         public float ShootPower;    
         [XmlIgnore]
-        private Timer CreateTimer;
+        private Timer SpawnTimer;
         [XmlAttribute(AttributeName = "LSBPNAStartPercent")]
         public float NotActiveStartPercent = 0f;
 
@@ -64,9 +64,9 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
             GeneralBody.IsStatic = true;
 
-            this.CreateTimer = new Timer(CreationTime, false);
+            this.SpawnTimer = new Timer(CreationTime, false);
             // Start offset lets pipes in one level drop out of step.
-            CreateTimer.SetCounted(NotActiveStartPercent);
+            SpawnTimer.SetCounted(NotActiveStartPercent);
 
 
 
@@ -79,9 +79,9 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
 
 
-            CreateTimer.Update(gameTime);
+            SpawnTimer.Update(gameTime);
 
-            if (CreateTimer.FinishedThisFrame)
+            if (SpawnTimer.FinishedThisFrame)
             {
                 GlobalStuff.Audio.Play3DSoundEffect("DropSpikeBall", GlobalStuff.LevelManager.CurrentlyActiveLevel.Camera2DWG.Position, Position, 240f, 600f);
 
@@ -96,7 +96,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
                     // Impulse is applied after the ball is added to the level.
                     ball.GeneralBody.ApplyImpulse(dir * ShootPower);
                 }
-                CreateTimer.Restart(false);
+                SpawnTimer.Restart(false);
             }
 
             base.Update(gameTime);
