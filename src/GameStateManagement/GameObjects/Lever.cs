@@ -39,10 +39,10 @@ namespace GameStateManagement.GameObjects
 
         public override LinkableObject  GetCopy()
         {
-            Lever cs = new Lever();
-            cs.Position = this.Position;
-            cs.LinkedObjectsIntegers = this.LinkedObjectsIntegers;
-            return cs;
+            Lever copy = new Lever();
+            copy.Position = this.Position;
+            copy.LinkedObjectsIntegers = this.LinkedObjectsIntegers;
+            return copy;
         }
 
         protected override void SharedConstruct()

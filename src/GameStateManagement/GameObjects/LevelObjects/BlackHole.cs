@@ -48,9 +48,9 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
         public override LinkableObject GetCopy()
         {
-            BlackHole obj = new BlackHole();
-            obj.Position = Position;
-            return obj;
+            BlackHole copy = new BlackHole();
+            copy.Position = Position;
+            return copy;
         }
 
         protected override void SharedConstruct()

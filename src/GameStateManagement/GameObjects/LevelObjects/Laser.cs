@@ -64,15 +64,15 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
         public override LinkableObject GetCopy()
         {
-            Laser cs = new Laser();
-            cs.Position = Position;
-            cs.LinkedObjectsIntegers = LinkedObjectsIntegers;
-            cs.Rotation = this.Rotation;
-            cs.TimeActive = this.TimeActive;
-            cs.TimeNotActive = this.TimeNotActive;
-            cs.Length = Length;
-            cs.NotActiveStartPercent = NotActiveStartPercent;
-            return cs;
+            Laser copy = new Laser();
+            copy.Position = Position;
+            copy.LinkedObjectsIntegers = LinkedObjectsIntegers;
+            copy.Rotation = this.Rotation;
+            copy.TimeActive = this.TimeActive;
+            copy.TimeNotActive = this.TimeNotActive;
+            copy.Length = Length;
+            copy.NotActiveStartPercent = NotActiveStartPercent;
+            return copy;
         }
         public override void LoadContent(ContentManager content)
         {

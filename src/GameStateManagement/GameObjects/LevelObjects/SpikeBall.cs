@@ -64,9 +64,9 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
         public override LinkableObject GetCopy()
         {
-            SpikeBall cs = new SpikeBall();
-            cs.Position = Position;
-            return cs;
+            SpikeBall copy = new SpikeBall();
+            copy.Position = Position;
+            return copy;
         }
 
         public override void Draw(GameTime gameTime)

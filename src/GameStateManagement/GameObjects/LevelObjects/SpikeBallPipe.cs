@@ -103,14 +103,14 @@ namespace GameStateManagement.GameObjects.LevelObjects
         }
         public override LinkableObject GetCopy()
         {
-            SpikeBallPipe cs = new SpikeBallPipe();
-            cs.Position = Position;
-            cs.Rotation = Rotation;
-            cs.LaunchToRight = this.LaunchToRight;
-            cs.ShootPower = this.ShootPower;
-            cs.CreationTime = this.CreationTime;
-            cs.NotActiveStartPercent = this.NotActiveStartPercent;
-            return cs;
+            SpikeBallPipe copy = new SpikeBallPipe();
+            copy.Position = Position;
+            copy.Rotation = Rotation;
+            copy.LaunchToRight = this.LaunchToRight;
+            copy.ShootPower = this.ShootPower;
+            copy.CreationTime = this.CreationTime;
+            copy.NotActiveStartPercent = this.NotActiveStartPercent;
+            return copy;
         }
 
         public override bool HitBoxOnCollision(Geom thisGeom, Geom otherGeom, ContactList contactList)

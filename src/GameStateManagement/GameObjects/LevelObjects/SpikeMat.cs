@@ -76,11 +76,11 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
         public override LinkableObject GetCopy()
         {
-            SpikeMat cs = new SpikeMat();
-            cs.Position = Position;
-            cs.Rotation = Rotation;
-            cs.Length = Length;
-            return cs;
+            SpikeMat copy = new SpikeMat();
+            copy.Position = Position;
+            copy.Rotation = Rotation;
+            copy.Length = Length;
+            return copy;
         }
 
         public override void Update(GameTime gameTime)

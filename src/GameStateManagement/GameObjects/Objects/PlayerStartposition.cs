@@ -65,9 +65,9 @@ namespace  GameStateManagement.GameObjects.Objects
         /// </summary>
         public override LinkableObject GetCopy()
         {
-            PlayerStartposition cs = new PlayerStartposition();
-            cs.Position = this.Position;
-            return cs;
+            PlayerStartposition copy = new PlayerStartposition();
+            copy.Position = this.Position;
+            return copy;
         }
 
         #endregion
