@@ -385,7 +385,7 @@ public class Player : PhysicsObject {
                 float am = 0.6f / Breadcrumbs.Count;
                 foreach (GameObjects.BreadCrumb dangit in Breadcrumbs)
                 {
-                    dangit.SetExistance(BreadCrumbDropTimer.CountTo + k * am);
+                    dangit.SetExistence(BreadCrumbDropTimer.CountTo + k * am);
                     k++;
                 }
                 BreadCrumbDropTimer.Restart();

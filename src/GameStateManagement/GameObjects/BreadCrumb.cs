@@ -137,7 +137,7 @@ namespace GameStateManagement.GameObjects
         /// Resets both the countdown and the scale reference, and re-derives the permanent flag,
         /// but leaves Dead unchanged.
         /// </summary>
-        public void SetExistance(float timeToExist)
+        public void SetExistence(float timeToExist)
         {
             maxLifeTime = timeToExist;
             m_timeLeft = timeToExist;
