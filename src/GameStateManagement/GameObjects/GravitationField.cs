@@ -70,7 +70,7 @@ namespace GameStateManagement.GameObjects
             arrowTex = content.Load<Texture2D>("Graphics/ingame/gravity_arrow");
 
             GeneralBody = BodyFactory.Instance.CreateRectangleBody(GlobalStuff.PhysicsSimulator, 32, 32, 1);
-            GeneralGeom = GeomFactory.Instance.CreateRectangleGeom(GlobalStuff.PhysicsSimulator, GeneralBody, Width * 64, Height * 64);
+            GeneralGeom = GeomFactory.Instance.CreateRectangleGeom(GlobalStuff.PhysicsSimulator, GeneralBody, Width * Tile.SizeNormal, Height * Tile.SizeNormal);
             GeneralBody.IsStatic = true;
             
             //und nach 90* wieder -90, da wir mitm boden eine gravitation von 90* ausgehen und nicht von 0*
@@ -85,10 +85,10 @@ namespace GameStateManagement.GameObjects
 
             // Screen rectangle centred on Position; a 3x3 field at (200,200) spans 104..296 on
             // both axes. Position is read here, so it must be set before LoadContent.
-            FieldHitbox = new Rectangle((int)Position.X - (int)(Width * 64 * 0.5f),
-                                        (int)Position.Y - (int)(Height * 64 * 0.5f),
-                                        Width * 64,
-                                        Height * 64);
+            FieldHitbox = new Rectangle((int)Position.X - (int)(Width * Tile.SizeNormal * 0.5f),
+                                        (int)Position.Y - (int)(Height * Tile.SizeNormal * 0.5f),
+                                        Width * Tile.SizeNormal,
+                                        Height * Tile.SizeNormal);
 
             //Arrow stuff
             int numOfArrows = (int)(Width * Height * 0.5f);
@@ -117,8 +117,8 @@ namespace GameStateManagement.GameObjects
         {
             Vector2 rnd = Vector2.Zero;
 
-            float halfWidth = Width * 64 * 0.5f;
-            float halfHeight = Height * 64 * 0.5f;
+            float halfWidth = Width * Tile.SizeNormal * 0.5f;
+            float halfHeight = Height * Tile.SizeNormal * 0.5f;
 
             // Half the diagonal, so points laid out from the centre by this distance reach past
             // every edge before clamping.
@@ -152,7 +152,7 @@ namespace GameStateManagement.GameObjects
         protected override void SharedConstruct()
         {
             // Half the field diagonal; a 3x3 field gives about 135.8.
-            RadiusOfObject = Vector2.Distance(Vector2.Zero, new Vector2(64 * Width * 0.5f, 64 * Height * 0.5f));
+            RadiusOfObject = Vector2.Distance(Vector2.Zero, new Vector2(Tile.SizeNormal * Width * 0.5f, Tile.SizeNormal * Height * 0.5f));
             base.SharedConstruct();
         }
         
@@ -201,7 +201,7 @@ namespace GameStateManagement.GameObjects
         public override void Draw(GameTime gameTime)
         {
             Temp.Vector3 = new Vector2(arrowTex.Width * 0.5f, arrowTex.Height * 0.5f);
-            Temp.Vector1 = new Vector2(64 * Width * 0.5f, 64 * Height * 0.5f) - Vector2.One * 32;
+            Temp.Vector1 = new Vector2(Tile.SizeNormal * Width * 0.5f, Tile.SizeNormal * Height * 0.5f) - Vector2.One * 32;
 
             for (int i = 0; i < Arrows.Count; ++i)
             {

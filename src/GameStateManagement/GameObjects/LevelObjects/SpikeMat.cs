@@ -43,7 +43,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
             GeneralBody = BodyFactory.Instance.CreateRectangleBody(GlobalStuff.PhysicsSimulator, 32f, 32f, 1f);
             // Collision shape is 64 per block wide and 22 high.
-            GeneralGeom = GeomFactory.Instance.CreateRectangleGeom(GlobalStuff.PhysicsSimulator, GeneralBody, 64 * Length, 22, -1f);
+            GeneralGeom = GeomFactory.Instance.CreateRectangleGeom(GlobalStuff.PhysicsSimulator, GeneralBody, Tile.SizeNormal * Length, 22, -1f);
             GeneralGeom.FrictionCoefficient = 3000;
             CollisionHelper.SetCollisions(GeneralGeom, OurCollisionCategories.All, this);
 
@@ -61,7 +61,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
             {
                 // Tiles are centred on Position; for example Length 3 puts tile centres at -64, 0
                 // and 64 along the mat.
-                AnimationHelper.Draw(gameTime, Position - dir * (Length * 64 * 0.5f) + dir * (i * 64 + 32f), Rotation, myColor, Vector2.One, SpriteEffects.None, LayerDepth);
+                AnimationHelper.Draw(gameTime, Position - dir * (Length * Tile.SizeNormal * 0.5f) + dir * (i * Tile.SizeNormal + 32f), Rotation, myColor, Vector2.One, SpriteEffects.None, LayerDepth);
             }
 
         }
