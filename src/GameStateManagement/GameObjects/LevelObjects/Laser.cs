@@ -179,9 +179,9 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
                             // Projects onto the beam's normal, so distance becomes the
                             // perpendicular gap to the beam line.
-                            float direction = Vector2.Dot(dir, Vector2.Transform(DirectionOfLaser, Matrix.CreateRotationZ(MathHelper.PiOver2)));
+                            float normalComponent = Vector2.Dot(dir, Vector2.Transform(DirectionOfLaser, Matrix.CreateRotationZ(MathHelper.PiOver2)));
 
-                            distance = Math.Abs(distance * direction);
+                            distance = Math.Abs(distance * normalComponent);
 
                             // Near means within 90 units of the line at a speed above about 70.7
                             // (squared 5000); the bonus is paid on the first frame after that
