@@ -48,9 +48,9 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
         public override LinkableObject GetCopy()
         {
-            BlackHole obj = new BlackHole();
-            obj.Position = Position;
-            return obj;
+            BlackHole copy = new BlackHole();
+            copy.Position = Position;
+            return copy;
         }
 
         protected override void SharedConstruct()
@@ -74,32 +74,32 @@ namespace GameStateManagement.GameObjects.LevelObjects
             GeneralBody.IsStatic = true;
             CollisionHelper.SetCollisions(GeneralGeom, OurCollisionCategories.All, this);
 
-            ParticleSettings settingc = new ParticleSettings();
-            settingc.TextureFilename = "graphics/particles/particle_glow2";
-            settingc.Direction = -(float)Math.PI/2;
-            settingc.DirectionSpread = (float)Math.PI;
-            settingc.Gravity = 0.0f;
-            settingc.Wind = 0;
-            settingc.MinInitialSpeed = 20;
-            settingc.MaxInitialSpeed = 20;
-            settingc.MinAcceleration = 0;
-            settingc.MaxAcceleration = 0;
-            settingc.MinLifetime = 0.75f;
-            settingc.MaxLifetime = 1.5f;
-            settingc.StartScale = 1.0f;
-            settingc.EndScale = 0f;
-            settingc.StartAlpha = 1f;
-            settingc.EndAlpha = 1f;
-            settingc.FadeInAndOutAlpha = false;
-            settingc.MinNumParticles = 10;
-            settingc.MaxNumParticles = 10;
-            settingc.MinRotationSpeed = (float)Math.PI / 4;
-            settingc.MaxRotationSpeed = (float)Math.PI/4;
-            settingc.SpriteBlendMode = BlendState.AlphaBlend;
-            settingc.colors.Add(Microsoft.Xna.Framework.Graphics.Color.White);
-            ParticleSystem emit = new CircleParticleSystem(GlobalStuff.GameCore, settingc, 1);
-            (emit as CircleParticleSystem).Radius = 100;
-            trailEm = new ParticleEmitter(emit, 200, Vector2.Zero);
+            ParticleSettings settings = new ParticleSettings();
+            settings.TextureFilename = "graphics/particles/particle_glow2";
+            settings.Direction = -(float)Math.PI/2;
+            settings.DirectionSpread = (float)Math.PI;
+            settings.Gravity = 0.0f;
+            settings.Wind = 0;
+            settings.MinInitialSpeed = 20;
+            settings.MaxInitialSpeed = 20;
+            settings.MinAcceleration = 0;
+            settings.MaxAcceleration = 0;
+            settings.MinLifetime = 0.75f;
+            settings.MaxLifetime = 1.5f;
+            settings.StartScale = 1.0f;
+            settings.EndScale = 0f;
+            settings.StartAlpha = 1f;
+            settings.EndAlpha = 1f;
+            settings.FadeInAndOutAlpha = false;
+            settings.MinNumParticles = 10;
+            settings.MaxNumParticles = 10;
+            settings.MinRotationSpeed = (float)Math.PI / 4;
+            settings.MaxRotationSpeed = (float)Math.PI/4;
+            settings.SpriteBlendMode = BlendState.AlphaBlend;
+            settings.colors.Add(Microsoft.Xna.Framework.Graphics.Color.White);
+            ParticleSystem trailSystem = new CircleParticleSystem(GlobalStuff.GameCore, settings, 1);
+            (trailSystem as CircleParticleSystem).Radius = 100;
+            trailEm = new ParticleEmitter(trailSystem, 200, Vector2.Zero);
 
             base.LoadContent(content);
         }

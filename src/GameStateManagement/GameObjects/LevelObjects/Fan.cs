@@ -44,7 +44,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
         private int animSpeed = 20;
 
         [XmlIgnore]
-        private int prevAnimInt;
+        private int prevAnimFrame;
 
         public Fan() { }
         public Fan(Vector2 position) : base(position) { }
@@ -70,7 +70,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
         public override void LoadContent(ContentManager content)
         {
-            Animation2D anim = new Animation2D(GlobalStuff.GameCore, "Idle", 0, "Graphics/ingame/fan", (float)animSpeed, 6, 1, 6, false);
+            Animation2D anim = new Animation2D(GlobalStuff.GameCore, "Idle", 0, "Graphics/ingame/fan", animSpeed, 6, 1, 6, false);
             anim.LoadContent(content);
             AnimationHelper = new Animation2DHelper(GlobalStuff.GameCore, anim);
             anim = new Animation2D(GlobalStuff.GameCore, "Broken", 1, "Graphics/ingame/fan_broken", 1, 1, 1, 1, false);
@@ -78,7 +78,6 @@ namespace GameStateManagement.GameObjects.LevelObjects
             AnimationHelper.AddAnimation(anim);
 
             Vector2 dir = Vector2.Transform(Vector2.UnitX, Matrix.CreateRotationZ(Rotation));
-            Vector2 dir2 = Vector2.Transform(dir, Matrix.CreateRotationZ((float)Math.PI / 2));
 
             GeneralBody = BodyFactory.Instance.CreateRectangleBody(GlobalStuff.PhysicsSimulator, 32, 32, 1);
             GeneralGeom = GeomFactory.Instance.CreateRectangleGeom(GlobalStuff.PhysicsSimulator, GeneralBody, 36, 128, -1);
@@ -98,11 +97,11 @@ namespace GameStateManagement.GameObjects.LevelObjects
                 Animation2D windy;
                 if (i == 1 && dist >= 128)
                 {
-                    windy = new Animation2D(GlobalStuff.GameCore, "wind", 1, "Graphics/ingame/wind1", (float)animSpeed, 12, 2, 6, false);
+                    windy = new Animation2D(GlobalStuff.GameCore, "wind", 1, "Graphics/ingame/wind1", animSpeed, 12, 2, 6, false);
                 }
                 else
                 {
-                    windy = new Animation2D(GlobalStuff.GameCore, "wind", 1, "Graphics/ingame/wind2", (float)animSpeed, 10, 2, 5, false);
+                    windy = new Animation2D(GlobalStuff.GameCore, "wind", 1, "Graphics/ingame/wind2", animSpeed, 10, 2, 5, false);
                 }
                 // Random start frames keep neighbouring wind sprites out of step.
                 int rand = GlobalStuff.Random.Next(windy.TotalFrames);
@@ -143,12 +142,12 @@ namespace GameStateManagement.GameObjects.LevelObjects
                 // there.
                 if (AnimationHelper.CurrentAnimation.CurrentFrame == 0 || AnimationHelper.CurrentAnimation.CurrentFrame == 3)
                 {
-                    if (prevAnimInt != AnimationHelper.CurrentAnimation.CurrentFrame)
+                    if (prevAnimFrame != AnimationHelper.CurrentAnimation.CurrentFrame)
                     {
                         GlobalStuff.Audio.Play3DSoundEffect("Fan_Wave", GlobalStuff.LevelManager.CurrentlyActiveLevel.Camera2DWG.Position, Position, 240, 600);
                     }
                 }
-                prevAnimInt = AnimationHelper.CurrentAnimation.CurrentFrame;
+                prevAnimFrame = AnimationHelper.CurrentAnimation.CurrentFrame;
                 foreach (Animation2D wanim in windanimations)
                 {
                     wanim.Update(gameTime);

@@ -64,15 +64,15 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
         public override LinkableObject GetCopy()
         {
-            Laser cs = new Laser();
-            cs.Position = Position;
-            cs.LinkedObjectsIntegers = LinkedObjectsIntegers;
-            cs.Rotation = this.Rotation;
-            cs.TimeActive = this.TimeActive;
-            cs.TimeNotActive = this.TimeNotActive;
-            cs.Length = Length;
-            cs.NotActiveStartPercent = NotActiveStartPercent;
-            return cs;
+            Laser copy = new Laser();
+            copy.Position = Position;
+            copy.LinkedObjectsIntegers = LinkedObjectsIntegers;
+            copy.Rotation = this.Rotation;
+            copy.TimeActive = this.TimeActive;
+            copy.TimeNotActive = this.TimeNotActive;
+            copy.Length = Length;
+            copy.NotActiveStartPercent = NotActiveStartPercent;
+            return copy;
         }
         public override void LoadContent(ContentManager content)
         {
@@ -179,9 +179,9 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
                             // Projects onto the beam's normal, so distance becomes the
                             // perpendicular gap to the beam line.
-                            float direction = Vector2.Dot(dir, Vector2.Transform(DirectionOfLaser, Matrix.CreateRotationZ(MathHelper.PiOver2)));
+                            float normalComponent = Vector2.Dot(dir, Vector2.Transform(DirectionOfLaser, Matrix.CreateRotationZ(MathHelper.PiOver2)));
 
-                            distance = Math.Abs(distance * direction);
+                            distance = Math.Abs(distance * normalComponent);
 
                             // Near means within 90 units of the line at a speed above about 70.7
                             // (squared 5000); the bonus is paid on the first frame after that
@@ -292,7 +292,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
                 // Stretches the repeat texture horizontally to fill the beam width; the division
                 // is integer.
-                GlobalStuff.SpriteBatch.Draw4(texRepeat, new Vector2(Position.X, Position.Y), Rectangle.Empty, myColor, Rotation, new Vector2(texRepeat.Width / 2f, texRepeat.Height / 2f), new Vector2(laserWidth / (texRepeat.Width - 1), 1), SpriteEffects.None, LayerDepth + 0.01f, true);
+                GlobalStuff.SpriteBatch.Draw4(texRepeat, Position, Rectangle.Empty, myColor, Rotation, new Vector2(texRepeat.Width / 2f, texRepeat.Height / 2f), new Vector2(laserWidth / (texRepeat.Width - 1), 1), SpriteEffects.None, LayerDepth + 0.01f, true);
             }
         }
 

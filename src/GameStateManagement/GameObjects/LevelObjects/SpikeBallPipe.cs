@@ -28,7 +28,7 @@ namespace GameStateManagement.GameObjects.LevelObjects
         [XmlAttribute(AttributeName = "LSBPPower")]
         public float ShootPower;    
         [XmlIgnore]
-        private Timer CreateTimer;
+        private Timer SpawnTimer;
         [XmlAttribute(AttributeName = "LSBPNAStartPercent")]
         public float NotActiveStartPercent = 0f;
 
@@ -64,9 +64,9 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
             GeneralBody.IsStatic = true;
 
-            this.CreateTimer = new Timer(CreationTime, false);
+            this.SpawnTimer = new Timer(CreationTime, false);
             // Start offset lets pipes in one level drop out of step.
-            CreateTimer.SetCounted(NotActiveStartPercent);
+            SpawnTimer.SetCounted(NotActiveStartPercent);
 
 
 
@@ -79,9 +79,9 @@ namespace GameStateManagement.GameObjects.LevelObjects
 
 
 
-            CreateTimer.Update(gameTime);
+            SpawnTimer.Update(gameTime);
 
-            if (CreateTimer.FinishedThisFrame)
+            if (SpawnTimer.FinishedThisFrame)
             {
                 GlobalStuff.Audio.Play3DSoundEffect("DropSpikeBall", GlobalStuff.LevelManager.CurrentlyActiveLevel.Camera2DWG.Position, Position, 240f, 600f);
 
@@ -96,21 +96,21 @@ namespace GameStateManagement.GameObjects.LevelObjects
                     // Impulse is applied after the ball is added to the level.
                     ball.GeneralBody.ApplyImpulse(dir * ShootPower);
                 }
-                CreateTimer.Restart(false);
+                SpawnTimer.Restart(false);
             }
 
             base.Update(gameTime);
         }
         public override LinkableObject GetCopy()
         {
-            SpikeBallPipe cs = new SpikeBallPipe();
-            cs.Position = Position;
-            cs.Rotation = Rotation;
-            cs.LaunchToRight = this.LaunchToRight;
-            cs.ShootPower = this.ShootPower;
-            cs.CreationTime = this.CreationTime;
-            cs.NotActiveStartPercent = this.NotActiveStartPercent;
-            return cs;
+            SpikeBallPipe copy = new SpikeBallPipe();
+            copy.Position = Position;
+            copy.Rotation = Rotation;
+            copy.LaunchToRight = this.LaunchToRight;
+            copy.ShootPower = this.ShootPower;
+            copy.CreationTime = this.CreationTime;
+            copy.NotActiveStartPercent = this.NotActiveStartPercent;
+            return copy;
         }
 
         public override bool HitBoxOnCollision(Geom thisGeom, Geom otherGeom, ContactList contactList)
