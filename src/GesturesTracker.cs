@@ -50,11 +50,11 @@ public class GesturesTracker : MonoBehaviour
 
     #region Gestures handling
 
-    private List<GestureSample> tQueue = new List<GestureSample>();
+    private List<GestureSample> gestureQueue = new List<GestureSample>();
 
     public bool gestureAvailable()
     {
-        return tQueue.Count > 0;
+        return gestureQueue.Count > 0;
     }
 
     /// <summary>
@@ -64,14 +64,14 @@ public class GesturesTracker : MonoBehaviour
     public GestureSample getGesture()
     {
 
-        GestureSample sample = tQueue[0];
-        tQueue.RemoveAt(0);
+        GestureSample sample = gestureQueue[0];
+        gestureQueue.RemoveAt(0);
         return sample;
     }
 
     public void flushGestures()
     {
-        tQueue.Clear();
+        gestureQueue.Clear();
     }
 
 
@@ -223,7 +223,7 @@ public class GesturesTracker : MonoBehaviour
 
             if (holdRecording && holdCounter <= 0)
             {
-                tQueue.Add(
+                gestureQueue.Add(
                     new GestureSample(
                         GestureType.Hold,
                         TimeSpan.FromMilliseconds(Time.time * 1000f),
@@ -245,7 +245,7 @@ public class GesturesTracker : MonoBehaviour
                 if (posDif.magnitude > 0)
                 {
                     holdRecording = false;
-                    tQueue.Add(
+                    gestureQueue.Add(
                     new GestureSample(
                         GestureType.FreeDrag,
                         TimeSpan.FromMilliseconds(Time.time * 1000f),
@@ -265,7 +265,7 @@ public class GesturesTracker : MonoBehaviour
                 // returns early, so no Flick is checked on that frame.
                 if (doubleTapRecording && doubleTapCounter >= 0f && tapCounter >= 0 && tapRecording)
                 {
-                    tQueue.Add(
+                    gestureQueue.Add(
                         new GestureSample(
                              GestureType.DoubleTap,
                              TimeSpan.FromMilliseconds(Time.time * 1000f),
@@ -285,7 +285,7 @@ public class GesturesTracker : MonoBehaviour
                 else
                 if (tapCounter >= 0 && tapRecording)
                 {
-                    tQueue.Add(
+                    gestureQueue.Add(
                         new GestureSample(
                             GestureType.Tap,
                             TimeSpan.FromMilliseconds(Time.time * 1000f),
@@ -313,7 +313,7 @@ public class GesturesTracker : MonoBehaviour
             {
                 if (t.phase == TouchPhase.Canceled || t.phase == TouchPhase.Ended || Input.GetMouseButtonUp(0))
                 {
-                    tQueue.Add(
+                    gestureQueue.Add(
                         new GestureSample(
                             GestureType.Flick,
                             TimeSpan.FromMilliseconds(Time.time * 1000f),
