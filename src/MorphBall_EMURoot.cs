@@ -45,12 +45,12 @@ public class MorphBall_EMURoot : MonoBehaviour
 
     UnityEngine.Texture2D oldTexture2D;
 	
-	bool BGtappo = true;
+	bool bgLoaderPending = true;
 	
     // Use this for initialization
     void Start()
     {
-		BGtappo = true;
+		bgLoaderPending = true;
 		
         ChartBoostAndroid.init(GameOptions.Self.currentChartBoostAppID, GameOptions.Self.currentchartBoostAppSignature);
         ChartBoostAndroid.cacheInterstitial("MAINMENU");
@@ -121,14 +121,14 @@ public class MorphBall_EMURoot : MonoBehaviour
         ViewPortHeight = ZoomScreenManager.Self.screenWH.y;
 		
 		// The BGLoader object is removed once, on the first frame after the game core has started.
-		if(BGtappo)
+		if(bgLoaderPending)
 		{
-			GameObject GBGLoader = GameObject.Find("BGLoader");		
+			GameObject bgLoader = GameObject.Find("BGLoader");		
 		
-			if(GBGLoader != null)
-				Destroy(GBGLoader);
+			if(bgLoader != null)
+				Destroy(bgLoader);
 			
-			BGtappo = false;
+			bgLoaderPending = false;
 		}
     }
 
@@ -136,7 +136,7 @@ public class MorphBall_EMURoot : MonoBehaviour
     {
         // Pixel-space projection with its origin at the bottom left. DrawQuad flips y to match the
         // top-left sprite coordinates.
-        GL.LoadPixelMatrix(0, ViewPortWidth * 1, 0, ViewPortHeight * 1);
+        GL.LoadPixelMatrix(0, ViewPortWidth, 0, ViewPortHeight);
 
 
         spriteDrawCallsDebug = 0;
@@ -215,13 +215,11 @@ public class MorphBall_EMURoot : MonoBehaviour
 
         float u = _sourceRect.x;
         float v = _sourceRect.y;
-        float vHeigth = _sourceRect.height;
+        float vHeight = _sourceRect.height;
         float uWidth = _sourceRect.width;
 
-        // The names are swapped: "width" holds the destination height and "height" the destination
-        // width. The vertices below use them that way.
-        float width = _destRect.height;
-        float height = _destRect.width;
+        float quadHeight = _destRect.height;
+        float quadWidth = _destRect.width;
 
         float posX = x + _offset.x;
         float posY = ViewPortHeight - (y + _offset.y);
@@ -230,7 +228,7 @@ public class MorphBall_EMURoot : MonoBehaviour
 
         // GL's y runs up, so the quad hangs down from the origin: its top edge is origin.y above.
         x = -_offset.x;
-        y = _offset.y - width;
+        y = _offset.y - quadHeight;
 
         Quaternion quat = new Quaternion(0, 0, 0, 1);
         if (_rotation != 0)
@@ -251,13 +249,13 @@ public class MorphBall_EMURoot : MonoBehaviour
         GL.TexCoord2(u, v); GL.Vertex3(x, y, 0);
 
 
-        GL.TexCoord2(u, v + vHeigth); GL.Vertex3(x, y + width, 0);
+        GL.TexCoord2(u, v + vHeight); GL.Vertex3(x, y + quadHeight, 0);
 
 
-        GL.TexCoord2(u + uWidth, v + vHeigth); GL.Vertex3(x + height, y + width, 0);
+        GL.TexCoord2(u + uWidth, v + vHeight); GL.Vertex3(x + quadWidth, y + quadHeight, 0);
 
 
-        GL.TexCoord2(u + uWidth, v); GL.Vertex3(x + height, y, 0);
+        GL.TexCoord2(u + uWidth, v); GL.Vertex3(x + quadWidth, y, 0);
 
 
         GL.End();
