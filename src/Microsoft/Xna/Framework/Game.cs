@@ -26,8 +26,7 @@ namespace Microsoft.Xna.Framework {
         public bool IsActive;
 
         public Game() {
-            GUISkin sk = new GUISkin ();
-            this.content = new ContentManager(null, string.Empty, sk);
+            this.content = new ContentManager(null, string.Empty, new GUISkin ());
             this.Components = new List<DrawableGameComponent>();
             this.IsActive = true;
         }
@@ -111,7 +110,6 @@ namespace Microsoft.Xna.Framework {
         internal void Begin()
         {
             LoadContent();
-            var gameTime=new GameTime(new TimeSpan(0), new TimeSpan(0), new TimeSpan(0, 0, 0, 0, 0), new TimeSpan(0, 0, 0, 0, 0));
         }
 
      protected virtual void Update(GameTime gametime)
@@ -121,11 +119,11 @@ namespace Microsoft.Xna.Framework {
 
             // The list is copied first, so components added or removed mid-loop take effect the
             // next frame; Visible and DrawOrder are not consulted.
-            DrawableGameComponent[] components_ = Components.ToArray();
-            for ( int i_ = 0, n_ = components_.Length; i_ < n_; ++i_ ) {
-                DrawableGameComponent c_ = components_ [i_];
-                c_.Update(gametime);
-                c_.Draw(gametime);
+            DrawableGameComponent[] components = Components.ToArray();
+            for ( int i = 0, n = components.Length; i < n; ++i ) {
+                DrawableGameComponent component = components [i];
+                component.Update(gametime);
+                component.Draw(gametime);
             }
         }
 
