@@ -71,9 +71,9 @@ public class DrawQueue
     	
 	}
 	
-	public int EnqueueString(DrawStringCall drawStringQueue)
+	public int EnqueueString(DrawStringCall drawStringCall)
 	{
-		stringQueue.Add(drawStringQueue);
+		stringQueue.Add(drawStringCall);
 		return stringQueue.Count-1;
 	}
 }
