@@ -25,10 +25,10 @@ namespace Microsoft.Xna.Framework
 
         public object GetService(Type type)
         {
-            object obj;
-            if (this.services.TryGetValue(type, out obj))
+            object provider;
+            if (this.services.TryGetValue(type, out provider))
             {
-                return obj;
+                return provider;
             }
             return null;
         }

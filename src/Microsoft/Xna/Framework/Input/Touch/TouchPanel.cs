@@ -117,7 +117,7 @@ namespace Microsoft.Xna.Framework.Input.Touch
         {
             get
             {
-                return (object)Current;
+                return Current;
             }
         }
 
