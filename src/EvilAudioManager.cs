@@ -539,11 +539,11 @@ public class EvilAudioManager : MonoBehaviour
         return ret;
     }
 
-    private void MyReleaseAudioSource(int _ass)
+    private void MyReleaseAudioSource(int _channel)
     {
         // Removes the first matching index from usedSFX.
-        usedSFX.Remove(_ass);
-        freeSFX.Add(_ass);
+        usedSFX.Remove(_channel);
+        freeSFX.Add(_channel);
     }
 
 }
