@@ -462,9 +462,9 @@ public class EvilAudioManager : MonoBehaviour
         }
 
         // The channel is taken from the pool here, before its volume and clip are set.
-        int myAs = MyGetFreeAudioSource();
+        int channel = MyGetFreeAudioSource();
 
-        if (myAs == -1) {
+        if (channel == -1) {
             EvilLogger.log("EvilAudioManager: out of free sfx channels", LogMode.warning);
             return;
         }
@@ -481,10 +481,10 @@ public class EvilAudioManager : MonoBehaviour
             // A named group with no registered volume plays at the global max sfx volume.
             if(perGroupMaxVolumes.TryGetValue(_groupName, out curMaxVol)) {
                 // playback volume equals value per SFX-group
-                channelsAS[myAs].volume = curMaxVol;
+                channelsAS[channel].volume = curMaxVol;
             }
             else {
-                channelsAS[myAs].volume = maxSfxVolume;
+                channelsAS[channel].volume = maxSfxVolume;
             }
             // if group is active muted
             bool mute = false;
@@ -492,36 +492,36 @@ public class EvilAudioManager : MonoBehaviour
             // volume it has.
             if(perGroupMuting.TryGetValue(_groupName, out mute)) {
                 if(mute) {
-                    channelsAS[myAs].volume = 0;
+                    channelsAS[channel].volume = 0;
                 }
             }
         }
         else {
             // no groupname set. use global max sfx volume.
-            channelsAS[myAs].volume = maxSfxVolume;
+            channelsAS[channel].volume = maxSfxVolume;
         }
 
         if(mutedSFXs) {
-            channelsAS[myAs].volume = 0;
+            channelsAS[channel].volume = 0;
         }
 
         // some slight pitch scaling
         if(_randomPitchVar > 0) {
             // With _randomPitchVar 0.1 the pitch falls anywhere from 0.9 to 1.1; zero or negative
             // gives exactly 1.
-            channelsAS[myAs].pitch = 1.0f + UnityEngine.Random.Range(-_randomPitchVar, _randomPitchVar);
+            channelsAS[channel].pitch = 1.0f + UnityEngine.Random.Range(-_randomPitchVar, _randomPitchVar);
         }
         else {
-            channelsAS[myAs].pitch = 1.0f;
+            channelsAS[channel].pitch = 1.0f;
         }
 
-        channelsAS[myAs].dopplerLevel = _dopplerValue;
-        channelsAS[myAs].clip = mclip;
-        channelsAS[myAs].pan = _pan;
+        channelsAS[channel].dopplerLevel = _dopplerValue;
+        channelsAS[channel].clip = mclip;
+        channelsAS[channel].pan = _pan;
         // Moving the channel's GameObject is what places the sound in the world.
-        channelsAS[myAs].transform.position = _position;
+        channelsAS[channel].transform.position = _position;
         
-        channelsAS[myAs].Play();
+        channelsAS[channel].Play();
     }
     
 // audiosource management
