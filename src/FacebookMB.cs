@@ -51,12 +51,12 @@ public class FacebookMB {
 		}
 		else 
 		{
-			string[] perm = new string[2];
-			perm[0] = "publish_actions";
-			perm[1] = "publish_stream";
+			string[] publishPermissions = new string[2];
+			publishPermissions[0] = "publish_actions";
+			publishPermissions[1] = "publish_stream";
 			
 			Debug.Log("Calling reauthorizewithpublishpermissions");
-			FacebookAndroid.reauthorizeWithPublishPermissions(perm, FacebookSessionDefaultAudience.FRIENDS); 
+			FacebookAndroid.reauthorizeWithPublishPermissions(publishPermissions, FacebookSessionDefaultAudience.FRIENDS); 
 			Debug.Log("Called reauthorizewithpublishpermissions");
 		}
 	}
