@@ -52,13 +52,13 @@ namespace FuzzyLogic
         /// <summary>
         /// Adds a rule to the module
         /// </summary>
-        /// <param name="previous">The antecedent</param>
-        /// <param name="result">The consequence</param>
-        public void AddRule(FuzzyTerm previous, FuzzyTerm result)
+        /// <param name="antecedent">The antecedent</param>
+        /// <param name="consequent">The consequence</param>
+        public void AddRule(FuzzyTerm antecedent, FuzzyTerm consequent)
         {
             // Terms are stored as given, not cloned, so they keep sharing the sets of their
             // variables.
-            FuzzyRules.Add(new FuzzyRule(previous, result));
+            FuzzyRules.Add(new FuzzyRule(antecedent, consequent));
         }
 
         /// <summary>
@@ -347,18 +347,18 @@ namespace FuzzyLogic
         /// <summary>
         /// Both terms are kept by reference, not cloned.
         /// </summary>
-        private FuzzyTerm PreviousTerm;
-        private FuzzyTerm ResultTerm;
+        private FuzzyTerm Antecedent;
+        private FuzzyTerm Consequent;
 
         /// <summary>
         /// Constructs a fuzzy rule taking in 2 FuzzyTerms
         /// </summary>
-        /// <param name="previous">the antecedent or IF "condition"</param>
-        /// <param name="result">the consequent or THEN "hypothesis"</param>
-        public FuzzyRule(FuzzyTerm previous, FuzzyTerm result)
+        /// <param name="antecedent">the antecedent or IF "condition"</param>
+        /// <param name="consequent">the consequent or THEN "hypothesis"</param>
+        public FuzzyRule(FuzzyTerm antecedent, FuzzyTerm consequent)
         {
-            this.PreviousTerm = previous;
-            this.ResultTerm = result;
+            this.Antecedent = antecedent;
+            this.Consequent = consequent;
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace FuzzyLogic
         /// </summary>
         public void ClearDegreeOfMembership()
         {
-            this.ResultTerm.ClearDegreeOfMembership();
+            this.Consequent.ClearDegreeOfMembership();
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace FuzzyLogic
         {
             // Firing never lowers a consequent. Several rules that hit the same set keep the
             // strongest result.
-            this.ResultTerm.OrWithDegreeOfMembership(this.PreviousTerm.GetDegreeOfMembership());
+            this.Consequent.OrWithDegreeOfMembership(this.Antecedent.GetDegreeOfMembership());
         }
     }
 
