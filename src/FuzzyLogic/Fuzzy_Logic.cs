@@ -253,11 +253,11 @@ namespace FuzzyLogic
         /// <summary>
         /// Clones a FuzzyOr object
         /// </summary>
-        /// <param name="and">The FuzzyOr we want to clone</param>
-        public FuzzyOr(FuzzyOr and)
+        /// <param name="other">The FuzzyOr we want to clone</param>
+        public FuzzyOr(FuzzyOr other)
         {
             this.FuzzyTerms = new List<FuzzyTerm>();
-            foreach (FuzzyTerm term in and.FuzzyTerms)
+            foreach (FuzzyTerm term in other.FuzzyTerms)
                 this.FuzzyTerms.Add(term);
         }
 
@@ -422,7 +422,7 @@ namespace FuzzyLogic
         /// <summary>
         /// Calculates the DOM of a value in a member set
         /// </summary>
-        /// <param name="val">Value we wish to compare to the member sets DOM</param>
+        /// <param name="value">Value we wish to compare to the member sets DOM</param>
         /// <returns>The DOM of a value in a member set</returns>
         public virtual float CalculateDegreeOfMembership(float value)
         {
@@ -763,8 +763,7 @@ namespace FuzzyLogic
 
 		        case Hedge.Fairly:
                     // Fairly takes the square root, so 0.36 becomes 0.6.
-                    double dob = Math.Sqrt(this.FuzzySet.DegreeOfMembership);
-                    return (float)dob;
+                    return (float)Math.Sqrt(this.FuzzySet.DegreeOfMembership);
 
 		        case Hedge.Normal:
 		        default:
@@ -795,9 +794,7 @@ namespace FuzzyLogic
 		            break;
 
 		        case Hedge.Fairly:
-                    double sqrt = Math.Sqrt(value);
-                    float dom = (float)sqrt;
-                    this.FuzzySet.OrWithDegreeOfMembership(dom);
+                    this.FuzzySet.OrWithDegreeOfMembership((float)Math.Sqrt(value));
 		            break;
 
 		        case Hedge.Normal:
