@@ -11,7 +11,7 @@ using Microsoft.Xna.Framework.Graphics;
 
 public class DrawQueue
 {
-	public int									spriteQueue;
+	public int									spriteCount;
 	public List<DrawStringCall>	stringQueue=new List<DrawStringCall>();
 	
 	public DrawQueue()
@@ -21,14 +21,14 @@ public class DrawQueue
 	
 	public void Clear()
 	{
-		spriteQueue=0;
+		spriteCount=0;
 		stringQueue.Clear();
 	}
 	
 	public int EnqueueSprite()
 	{
-		spriteQueue++;
-		return spriteQueue-1;
+		spriteCount++;
+		return spriteCount-1;
 	}
 	
 	/// <summary>
