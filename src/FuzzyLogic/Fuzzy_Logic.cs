@@ -52,13 +52,13 @@ namespace FuzzyLogic
         /// <summary>
         /// Adds a rule to the module
         /// </summary>
-        /// <param name="previous">The antecedent</param>
-        /// <param name="result">The consequence</param>
-        public void AddRule(FuzzyTerm previous, FuzzyTerm result)
+        /// <param name="antecedent">The antecedent</param>
+        /// <param name="consequent">The consequence</param>
+        public void AddRule(FuzzyTerm antecedent, FuzzyTerm consequent)
         {
             // Terms are stored as given, not cloned, so they keep sharing the sets of their
             // variables.
-            FuzzyRules.Add(new FuzzyRule(previous, result));
+            FuzzyRules.Add(new FuzzyRule(antecedent, consequent));
         }
 
         /// <summary>
@@ -253,11 +253,11 @@ namespace FuzzyLogic
         /// <summary>
         /// Clones a FuzzyOr object
         /// </summary>
-        /// <param name="and">The FuzzyOr we want to clone</param>
-        public FuzzyOr(FuzzyOr and)
+        /// <param name="other">The FuzzyOr we want to clone</param>
+        public FuzzyOr(FuzzyOr other)
         {
             this.FuzzyTerms = new List<FuzzyTerm>();
-            foreach (FuzzyTerm term in and.FuzzyTerms)
+            foreach (FuzzyTerm term in other.FuzzyTerms)
                 this.FuzzyTerms.Add(term);
         }
 
@@ -347,18 +347,18 @@ namespace FuzzyLogic
         /// <summary>
         /// Both terms are kept by reference, not cloned.
         /// </summary>
-        private FuzzyTerm PreviousTerm;
-        private FuzzyTerm ResultTerm;
+        private FuzzyTerm Antecedent;
+        private FuzzyTerm Consequent;
 
         /// <summary>
         /// Constructs a fuzzy rule taking in 2 FuzzyTerms
         /// </summary>
-        /// <param name="previous">the antecedent or IF "condition"</param>
-        /// <param name="result">the consequent or THEN "hypothesis"</param>
-        public FuzzyRule(FuzzyTerm previous, FuzzyTerm result)
+        /// <param name="antecedent">the antecedent or IF "condition"</param>
+        /// <param name="consequent">the consequent or THEN "hypothesis"</param>
+        public FuzzyRule(FuzzyTerm antecedent, FuzzyTerm consequent)
         {
-            this.PreviousTerm = previous;
-            this.ResultTerm = result;
+            this.Antecedent = antecedent;
+            this.Consequent = consequent;
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace FuzzyLogic
         /// </summary>
         public void ClearDegreeOfMembership()
         {
-            this.ResultTerm.ClearDegreeOfMembership();
+            this.Consequent.ClearDegreeOfMembership();
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace FuzzyLogic
         {
             // Firing never lowers a consequent. Several rules that hit the same set keep the
             // strongest result.
-            this.ResultTerm.OrWithDegreeOfMembership(this.PreviousTerm.GetDegreeOfMembership());
+            this.Consequent.OrWithDegreeOfMembership(this.Antecedent.GetDegreeOfMembership());
         }
     }
 
@@ -422,7 +422,7 @@ namespace FuzzyLogic
         /// <summary>
         /// Calculates the DOM of a value in a member set
         /// </summary>
-        /// <param name="val">Value we wish to compare to the member sets DOM</param>
+        /// <param name="value">Value we wish to compare to the member sets DOM</param>
         /// <returns>The DOM of a value in a member set</returns>
         public virtual float CalculateDegreeOfMembership(float value)
         {
@@ -763,8 +763,7 @@ namespace FuzzyLogic
 
 		        case Hedge.Fairly:
                     // Fairly takes the square root, so 0.36 becomes 0.6.
-                    double dob = Math.Sqrt(this.FuzzySet.DegreeOfMembership);
-                    return (float)dob;
+                    return (float)Math.Sqrt(this.FuzzySet.DegreeOfMembership);
 
 		        case Hedge.Normal:
 		        default:
@@ -795,9 +794,7 @@ namespace FuzzyLogic
 		            break;
 
 		        case Hedge.Fairly:
-                    double sqrt = Math.Sqrt(value);
-                    float dom = (float)sqrt;
-                    this.FuzzySet.OrWithDegreeOfMembership(dom);
+                    this.FuzzySet.OrWithDegreeOfMembership((float)Math.Sqrt(value));
 		            break;
 
 		        case Hedge.Normal:
