@@ -160,7 +160,7 @@ namespace GameStateManagement
             // focus even while input is not handled.
             LevelManager.Paused = OtherScreenFocus = otherScreenHasFocus;
 
-            float elapsedGameTime = (float)gameTime.ElapsedGameTime;
+            float elapsedGameTime = gameTime.ElapsedGameTime;
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
 
             if (IsActive)

@@ -133,7 +133,7 @@ namespace GameStateManagement
         public virtual void Update(MenuScreen screen, bool isSelected, GameTime gameTime)
         {
             // The selection fade follows whether the entry is selected.
-            float fadeSpeed = (float)gameTime.ElapsedGameTime * 4;
+            float fadeSpeed = gameTime.ElapsedGameTime * 4;
 
             // Fade the entry in and out.
             if (isSelected)

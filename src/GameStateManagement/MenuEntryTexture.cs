@@ -49,7 +49,7 @@ namespace GameStateManagement
             // When the menu selection changes, entries gradually fade between
             // their selected and deselected appearance, rather than instantly
             // popping to the new state.
-            float fadeSpeed = (float)gameTime.ElapsedGameTime * 4;
+            float fadeSpeed = gameTime.ElapsedGameTime * 4;
 
             // This uses the same fade as the base class: four times the elapsed time per frame,
             // kept between 0 and 1.

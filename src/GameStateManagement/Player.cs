@@ -594,7 +594,7 @@ public class Player : PhysicsObject {
             float sca = 0.7f;
             // The arrows sit the width of the arrow plus 15 to each side. They bob by ±2 pixels at
             // 5 rad/s.
-            int jit = Mathf.RoundToInt(Mathf.Sin((float)gameTime.TotalGameTime * 5) * 2 - (m_myArrowLeft.Width + 15));
+            int jit = Mathf.RoundToInt(Mathf.Sin(gameTime.TotalGameTime * 5) * 2 - (m_myArrowLeft.Width + 15));
             GlobalStuff.SpriteBatch.Draw3(m_myArrowLeft, Position + new Vector2(jit, 0), Rectangle.Empty, Color.White, 0, new Vector2(myArrowLeftSize.X / 2, myArrowLeftSize.Y / 2), sca, SpriteEffects.None, LayerDepth + 0.02f, true);
             GlobalStuff.SpriteBatch.Draw3(m_myArrowRight, Position - new Vector2(jit, 0), Rectangle.Empty, Color.White, 0, new Vector2(myArrowRightSize.X / 2, myArrowRightSize.Y / 2), sca, SpriteEffects.None, LayerDepth + 0.02f, true);
             // Taps are tested in Draw because the arrow rectangles are built from this frame's jit
@@ -671,7 +671,7 @@ public class Player : PhysicsObject {
                 float alphaD = alpha / total;
                 for (int i = 0; i < total; i++)
                 {
-                    float posf = 2 + Mathf.Sin((float)gameTime.TotalGameTime * 2) / 10;
+                    float posf = 2 + Mathf.Sin(gameTime.TotalGameTime * 2) / 10;
                     drop += dropVel * posf + 0.5f * gravityCom * posf * posf;
                     dropVel += gravityCom * posf;
                     alpha -= alphaD;

@@ -86,7 +86,7 @@ namespace GameStateManagement
         public override void Update(GameTime gameTime)
         {
             // The elapsed time is read as seconds, the same unit as the three phase durations.
-            float m_elapsedTime = (float)gameTime.ElapsedGameTime;
+            float m_elapsedTime = gameTime.ElapsedGameTime;
 
             switch (m_state)
             {

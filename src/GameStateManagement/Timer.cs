@@ -36,7 +36,7 @@ namespace GameStateManagement
 
             if (!m_paused)
             {
-                m_counted += (float)gameTime.ElapsedGameTime;
+                m_counted += gameTime.ElapsedGameTime;
             }
 
             if (m_counted >= m_countTo)
