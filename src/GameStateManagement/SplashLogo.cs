@@ -86,12 +86,12 @@ namespace GameStateManagement
         public override void Update(GameTime gameTime)
         {
             // The elapsed time is read as seconds, the same unit as the three phase durations.
-            float m_elapsedTime = gameTime.ElapsedGameTime;
+            float elapsedTime = gameTime.ElapsedGameTime;
 
             switch (m_state)
             {
                 case SplashLogoState.TransitionOn:
-                    m_currentTime += m_elapsedTime;
+                    m_currentTime += elapsedTime;
                     // With transitionOnTime 2 and 0.5 s elapsed, alpha is 0.25. A zero duration
                     // divides by zero.
                     m_alpha = CalculateAlpha(m_currentTime, m_transitionOnTime);
@@ -112,7 +112,7 @@ namespace GameStateManagement
 
                     break;
                 case SplashLogoState.Active:
-                    m_currentTime += m_elapsedTime;
+                    m_currentTime += elapsedTime;
                     m_alpha = 1f;
 
                     if (m_currentTime > m_showTime)
@@ -122,7 +122,7 @@ namespace GameStateManagement
                     }
                     break;
                 case SplashLogoState.TransitionOff:
-                    m_currentTime += m_elapsedTime;
+                    m_currentTime += elapsedTime;
                     // This is not clamped: on the overshooting frame alpha dips slightly below 0
                     // before Finished is set.
                     m_alpha = 1f - CalculateAlpha(m_currentTime, m_transitionOffTime);
@@ -145,10 +145,10 @@ namespace GameStateManagement
         {
             // Integer halving centres the texture. For a 1280-wide viewport and a 300-wide logo, x
             // is 640 - 150 = 490.
-            Vector2 m_logoPos = new Vector2((m_gameCore.Viewport.Width / 2) - (m_width / 2), (m_gameCore.Viewport.Height / 2) - (m_height / 2));
+            Vector2 logoPos = new Vector2((m_gameCore.Viewport.Width / 2) - (m_width / 2), (m_gameCore.Viewport.Height / 2) - (m_height / 2));
 
             m_gameCore.gamecore_screenManager.SpriteBatch.Draw2(
-            m_texture, m_logoPos, EvilXNALib.ColorByFloat(new Color(1f, 1f, 1f), m_alpha), 0f); 
+            m_texture, logoPos, EvilXNALib.ColorByFloat(new Color(1f, 1f, 1f), m_alpha), 0f); 
         }
 
         /*
@@ -156,11 +156,7 @@ namespace GameStateManagement
          * */
         private float CalculateAlpha(float currentTime, float maxTime)
         {
-            float alpha = 0f;
-
-            alpha = currentTime / maxTime;
-
-            return alpha;
+            return currentTime / maxTime;
         }
 
         /*
