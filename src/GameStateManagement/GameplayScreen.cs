@@ -112,11 +112,11 @@ namespace GameStateManagement
 
             PauseButton.Position = new Vector2(PauseButton.GetWidth() + 10, GlobalStuff.GameCore.Viewport.Height - PauseButton.GetHeight() - 10);
 
-            int levelIndex, levelxp, totalxp;
+            int stars, shots, highscore;
             // Unlock data is keyed by levelID - 1, which suggests a zero-based table while level
-            // IDs start at 1. Only totalxp is passed on.
-            GlobalStuff.GameCore.LevelsUnlockedHelper.TryGetValue(levelID - 1, out levelIndex, out levelxp, out totalxp);
-            LevelManager.StartLevel(levelID, totalxp);
+            // IDs start at 1. Only highscore is passed on.
+            GlobalStuff.GameCore.LevelsUnlockedHelper.TryGetValue(levelID - 1, out stars, out shots, out highscore);
+            LevelManager.StartLevel(levelID, highscore);
 
             // Tombstone data is applied after StartLevel, so the restored state overwrites the
             // fresh level rather than being reset by it.
