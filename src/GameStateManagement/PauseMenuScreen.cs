@@ -135,10 +135,10 @@ namespace GameStateManagement
         public override
         void ExitScreen() {
             if (AudioChanged) {
-                OptionsSettings l_opt = GameCore.CreateOptionSettings();
+                OptionsSettings options = GameCore.CreateOptionSettings();
                 // Deletes before saving so the new settings fully replace the old file.
                 GameCore.DeleteFile("Optionsettings");
-                GameCore.Save<OptionsSettings>("Optionsettings",l_opt);
+                GameCore.Save<OptionsSettings>("Optionsettings",options);
             }
             base.ExitScreen();
         }
@@ -198,11 +198,11 @@ namespace GameStateManagement
 
         public override void HandleInput(InputState input)
         {
-            PlayerIndex l_tmpplayer;
+            PlayerIndex playerIndex;
             // Back button acts like resume.
-            if( input.IsNewButtonPress( Buttons.Back, ControllingPlayer, out l_tmpplayer ) )
+            if( input.IsNewButtonPress( Buttons.Back, ControllingPlayer, out playerIndex ) )
             {
-                OnCancel( l_tmpplayer  );
+                OnCancel( playerIndex  );
             }
             base.HandleInput(input);
             // A released touch that hit no entry counts as a tap outside the menu.
@@ -265,11 +265,11 @@ namespace GameStateManagement
         void Draw(Microsoft.Xna.Framework.GameTime
         gameTime)
         {
-            // Squaring the transition position eases the slide, e.g. 0.5 gives 0.25, so scale
-            // factor l_tmp is 0.75 before FadeInOut adds to it.
-            float l_t2 = (float)Math.Pow( TransitionPosition,2 );
-            float l_tmp = 1-l_t2;
-            float l_f = l_tmp + GlobalStuff.FadeInOut( l_tmp );
+            // Squaring the transition position eases the slide, e.g. 0.5 gives 0.25, so the
+            // scale starts from alpha = 0.75 before FadeInOut adds to it.
+            float transitionOffset = (float)Math.Pow( TransitionPosition,2 );
+            float alpha = 1-transitionOffset;
+            float scale = alpha + GlobalStuff.FadeInOut( alpha );
 
             // Dims the level to at most two thirds black, scaled by transition.
             ScreenManager.FadeBackBufferToBlack( TransitionAlpha * 2/3 ); 
@@ -278,25 +278,25 @@ namespace GameStateManagement
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             SpriteFont font = ScreenManager.spFont;
 
-            Rectangle l_vp = GlobalStuff.GameCore.Viewport;
+            Rectangle viewport = GlobalStuff.GameCore.Viewport;
 
 
             spriteBatch.Begin();
             //Draw background
-            Vector2 lyercenter = new Vector2(0, (-portraitBG.Height)*(1-TransitionAlpha));
+            Vector2 slideOffset = new Vector2(0, (-portraitBG.Height)*(1-TransitionAlpha));
             if( GlobalStuff.GameCore.CurrentOrientation == DisplayOrientation.Portrait )
             {
 
                 spriteBatch.Draw3(
                     portraitBG,
 
-                    new Vector2(l_vp.Width / 2, l_vp.Height-portraitBG.Height/2),
+                    new Vector2(viewport.Width / 2, viewport.Height-portraitBG.Height/2),
 
                     Rectangle.Empty,
                     GlobalStuff.ColorByFloat(Color.White, TransitionAlpha),
                     0.0f,
-                    new Vector2(portraitBG.Width / 2, portraitBG.Height / 2)+lyercenter,
-                    l_f,
+                    new Vector2(portraitBG.Width / 2, portraitBG.Height / 2)+slideOffset,
+                    scale,
                     SpriteEffects.None,
                     1.0f,
                     true
@@ -305,17 +305,17 @@ namespace GameStateManagement
             else
             {
                 // Landscape uses its own texture height for the slide offset.
-                lyercenter = new Vector2(0, -landscapeBG.Height*(1-TransitionAlpha));
+                slideOffset = new Vector2(0, -landscapeBG.Height*(1-TransitionAlpha));
                 spriteBatch.Draw3(
                     landscapeBG,
 
-                    new Vector2(l_vp.Width / 2, l_vp.Height-landscapeBG.Height/2),
+                    new Vector2(viewport.Width / 2, viewport.Height-landscapeBG.Height/2),
 
                     Rectangle.Empty,
                     GlobalStuff.ColorByFloat(Color.White, TransitionAlpha),
                     0.0f,
-                    new Vector2(landscapeBG.Width / 2, landscapeBG.Height / 2)+lyercenter,
-                    l_f,
+                    new Vector2(landscapeBG.Width / 2, landscapeBG.Height / 2)+slideOffset,
+                    scale,
                     SpriteEffects.None,
                     1.0f,
                     true
@@ -335,41 +335,41 @@ namespace GameStateManagement
                     // Any index past 4 falls back to the first slot and would overlap it.
                     default:
                     p = (new Vector2(
-                        l_vp.Width / 2-192,
-                        l_vp.Height-portraitBG.Height/4
+                        viewport.Width / 2-192,
+                        viewport.Height-portraitBG.Height/4
                     ));
                     break;
                     case 1:
                     p = (new Vector2(
-                        l_vp.Width / 2+64,
-                        l_vp.Height-portraitBG.Height/4
+                        viewport.Width / 2+64,
+                        viewport.Height-portraitBG.Height/4
                     ));
                     break;
                     case 2:
                     p = (new Vector2(
-                        l_vp.Width / 2 + 192,
-                        l_vp.Height-portraitBG.Height/4
+                        viewport.Width / 2 + 192,
+                        viewport.Height-portraitBG.Height/4
                     ));
                     break;
                     case 3:
                     p = (new Vector2(
-                        l_vp.Width / 2,
-                        l_vp.Height-portraitBG.Height+16
+                        viewport.Width / 2,
+                        viewport.Height-portraitBG.Height+16
                     ));
                     break;
                     case 4:
                     p = (new Vector2(
-                        l_vp.Width / 2 - 64,
-                        l_vp.Height-portraitBG.Height/4
+                        viewport.Width / 2 - 64,
+                        viewport.Height-portraitBG.Height/4
                     ));
                         break;
                 }
                 
                 // Moves entries with the sliding background so they stay aligned during
                 // transition.
-                p = p - lyercenter;
+                p = p - slideOffset;
 
-                menuEntry.Scale = l_f;
+                menuEntry.Scale = scale;
                 menuEntry.Draw(this, p , isSelected, gameTime);
             }
 
@@ -380,14 +380,14 @@ namespace GameStateManagement
                 GlobalStuff.SpriteBatch.Draw3( 
                         m_tex_MuteCross,
 
-                        new Vector2(l_vp.Width / 2 + 64,
-                                    l_vp.Height - portraitBG.Height / 4) - lyercenter,
+                        new Vector2(viewport.Width / 2 + 64,
+                                    viewport.Height - portraitBG.Height / 4) - slideOffset,
 
                         Rectangle.Empty,
                         GlobalStuff.ColorByFloat(Color.White, TransitionAlpha),
                         0.0f,
                         new Vector2(m_tex_MuteCross.Width / 2, m_tex_MuteCross.Height / 2),
-                        l_f,
+                        scale,
                         SpriteEffects.None,
                         0.0f,
                         true
