@@ -64,7 +64,7 @@ namespace GameStateManagement
 			if (content == null) 
 				content = new ContentManager(ScreenManager.Game.Services, "Content", GlobalStuff.guiSkin);
 			
-			Rectangle m_viewport = ScreenManager.GameCore.Viewport;
+			Rectangle viewport = ScreenManager.GameCore.Viewport;
 
 			// The sliders and entries are made anew if LoadContent runs again.
 			Sliders.Clear();
@@ -72,17 +72,17 @@ namespace GameStateManagement
 
 			// Sits right of centre at the music mute button's height, starting at the current
 			// music volume; with a 480-pixel-wide viewport, x = 240 + 45 = 285.
-			Slider m_Slider = new Slider(new Vector2(m_viewport.Width/2 + 45, 180), GlobalStuff.Audio.musicVolume, "Music");
+			Slider volumeSlider = new Slider(new Vector2(viewport.Width/2 + 45, 180), GlobalStuff.Audio.musicVolume, "Music");
 			// Dragging writes the volume, and releasing either slider plays the shared preview
 			// sound.
-			m_Slider.OnValueChanged += new EventHandler<EventArgs>(this.SliderMusicVolumeChanged);
-			m_Slider.OnRelease += new EventHandler<EventArgs>(this.SliderSoundEffectPlayTest);
-			Sliders.Add(m_Slider);
+			volumeSlider.OnValueChanged += new EventHandler<EventArgs>(this.SliderMusicVolumeChanged);
+			volumeSlider.OnRelease += new EventHandler<EventArgs>(this.SliderSoundEffectPlayTest);
+			Sliders.Add(volumeSlider);
 
-			m_Slider = new Slider(new Vector2(m_viewport.Width/2 + 45, 280), GlobalStuff.Audio.soundEffectVolume, "SFX");
-			m_Slider.OnValueChanged += new EventHandler<EventArgs>(this.SliderSoundEffectVolumeChanged);
-			m_Slider.OnRelease += new EventHandler<EventArgs>(this.SliderSoundEffectPlayTest);
-			Sliders.Add(m_Slider);
+			volumeSlider = new Slider(new Vector2(viewport.Width/2 + 45, 280), GlobalStuff.Audio.soundEffectVolume, "SFX");
+			volumeSlider.OnValueChanged += new EventHandler<EventArgs>(this.SliderSoundEffectVolumeChanged);
+			volumeSlider.OnRelease += new EventHandler<EventArgs>(this.SliderSoundEffectPlayTest);
+			Sliders.Add(volumeSlider);
 
 			// Load Textures
 			m_tex_music = content.Load<Texture2D>(@"graphics/buttons/button_music");
@@ -94,35 +94,35 @@ namespace GameStateManagement
 				slider.LoadContent(this.content);
 
 			// Index 0: back entry, inset from the bottom-left corner by its own width and height.
-			MenuEntryTexture ex = new MenuEntryTexture(@"graphics/icons/icon_back", @"graphics/icons/icon_back_s", content);
-			ex.Selected += MainMenuEntrySelected;
-			ex.Position = new Vector2(ex.GetWidth(this) + 10, m_viewport.Height - ex.GetHeight(this) - 10);
-			MenuEntries.Add(ex);
+			MenuEntryTexture entry = new MenuEntryTexture(@"graphics/icons/icon_back", @"graphics/icons/icon_back_s", content);
+			entry.Selected += MainMenuEntrySelected;
+			entry.Position = new Vector2(entry.GetWidth(this) + 10, viewport.Height - entry.GetHeight(this) - 10);
+			MenuEntries.Add(entry);
 
 			
 			// Indexes 1 and 2 are the mute toggles, placed left of the sliders at the same heights
 			// (180 and 280).
-			ex = new MenuEntryTexture(@"graphics/icons/icon_mute", @"graphics/icons/icon_mute_s", content);
-			ex.Position = new Vector2(m_viewport.Width/2 - 150, 180);
-			ex.Text = "Music";
-			ex.Selected += MusicMuteButton;
-			MenuEntries.Add(ex);
+			entry = new MenuEntryTexture(@"graphics/icons/icon_mute", @"graphics/icons/icon_mute_s", content);
+			entry.Position = new Vector2(viewport.Width/2 - 150, 180);
+			entry.Text = "Music";
+			entry.Selected += MusicMuteButton;
+			MenuEntries.Add(entry);
 			
-			ex = new MenuEntryTexture(@"graphics/icons/icon_mute", @"graphics/icons/icon_mute_s", content);
-			ex.Selected += SFXMuteButton;
-			ex.Position = new Vector2(m_viewport.Width / 2 - 150, 280);
-			ex.Text = "SFX";
-			MenuEntries.Add(ex);
+			entry = new MenuEntryTexture(@"graphics/icons/icon_mute", @"graphics/icons/icon_mute_s", content);
+			entry.Selected += SFXMuteButton;
+			entry.Position = new Vector2(viewport.Width / 2 - 150, 280);
+			entry.Text = "SFX";
+			MenuEntries.Add(entry);
 
 			// Index 3: reset entry.
-			ex = new MenuEntryTexture(@"graphics/buttons/button_reset", @"graphics/buttons/button_reset_s", content);
-			ex.Selected += ResetButton;
-			ex.Position = new Vector2(m_viewport.Width / 2, 430);
+			entry = new MenuEntryTexture(@"graphics/buttons/button_reset", @"graphics/buttons/button_reset_s", content);
+			entry.Selected += ResetButton;
+			entry.Position = new Vector2(viewport.Width / 2, 430);
 
 			if (ScreenManager.GameCore.OrientationLocked)
-				ex.ForceSelected = true;
+				entry.ForceSelected = true;
 
-			MenuEntries.Add(ex);
+			MenuEntries.Add(entry);
 			
 			m_tex_MuteCross = content.Load<Texture2D>(@"graphics/icons/icon_crossed");
 			TitleTexture = content.Load<Texture2D>(@"graphics/buttons/head_options");
@@ -205,16 +205,16 @@ namespace GameStateManagement
 		{
 			// Only the first touch point is used. The base class handles the menu entries before
 			// the sliders see the touch.
-			TouchCollection m_Touches = input.TouchState;
+			TouchCollection touches = input.TouchState;
 			
 			base.HandleInput(input);
 
 			// Every slider gets the same position. When there are no touches, each slider is told
 			// it is not pressed.
-			if (m_Touches.Count > 0) {
-				Point pos = new Point(((int)m_Touches[0].Position.X), (int)m_Touches[0].Position.Y);
+			if (touches.Count > 0) {
+				Point pos = new Point(((int)touches[0].Position.X), (int)touches[0].Position.Y);
 				foreach(Slider slider in Sliders)
-					slider.OnPressed(m_Touches[0].Position);
+					slider.OnPressed(touches[0].Position);
 			} else {
 				foreach(Slider slider in Sliders)
 					slider.OnNotPressed();
@@ -223,21 +223,21 @@ namespace GameStateManagement
 		
 		public override void Draw(GameTime gameTime)
 		{
-			Rectangle m_viewport = GlobalStuff.GameCore.Viewport;
+			Rectangle viewport = GlobalStuff.GameCore.Viewport;
 
 			// Squaring eases the transition. For example, a TransitionPosition of 0.5 gives 0.25,
 			// so alpha is 0.75 and the scale is 0.75 + FadeInOut(0.75).
-			float fixedPosition = (float)Math.Pow(TransitionPosition, 2);
-			float alpha = 1 - fixedPosition;
-			float fScaleF = alpha + GlobalStuff.FadeInOut(alpha);
+			float transitionOffset = (float)Math.Pow(TransitionPosition, 2);
+			float alpha = 1 - transitionOffset;
+			float scale = alpha + GlobalStuff.FadeInOut(alpha);
 
 			// One Begin/End pair covers the labels, sliders, entries, crosses and title.
 			GlobalStuff.SpriteBatch.Begin();
 			
 			// Text "Music"
-			GlobalStuff.SpriteBatch.Draw3(m_tex_music, new Vector2(m_viewport.Width/2, 130), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(m_tex_music.Width/2, m_tex_music.Height/2), fScaleF, SpriteEffects.None, 1, true);
+			GlobalStuff.SpriteBatch.Draw3(m_tex_music, new Vector2(viewport.Width/2, 130), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(m_tex_music.Width/2, m_tex_music.Height/2), scale, SpriteEffects.None, 1, true);
 			// Text "SFX"
-			GlobalStuff.SpriteBatch.Draw3(m_tex_sfx, new Vector2(m_viewport.Width/2, 230), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(m_tex_sfx.Width/2, m_tex_sfx.Height/2), fScaleF, SpriteEffects.None, 1, true);
+			GlobalStuff.SpriteBatch.Draw3(m_tex_sfx, new Vector2(viewport.Width/2, 230), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(m_tex_sfx.Width/2, m_tex_sfx.Height/2), scale, SpriteEffects.None, 1, true);
 
 			
 			foreach(Slider slider in Sliders)
@@ -246,7 +246,7 @@ namespace GameStateManagement
 				// changes.
 				slider.Position.X = GlobalStuff.GameCore.Viewport.Width/2 + 45;
 				slider.Alpha = TransitionAlpha;
-				slider.Scale = fScaleF;
+				slider.Scale = scale;
 
 				slider.Draw(gameTime, GlobalStuff.SpriteBatch);
 			}
@@ -256,7 +256,6 @@ namespace GameStateManagement
 			SpriteBatch sBatch = this.ScreenManager.SpriteBatch;
 			SpriteFont spFont = this.ScreenManager.spFont;
 
-			Rectangle Viewport = GlobalStuff.GameCore.Viewport;
             
 			// Lets draw
 			for(int i = 0; i < MenuEntries.Count; i++)
@@ -268,19 +267,19 @@ namespace GameStateManagement
 				switch(i)
 				{
 					case 0:
-						menuEntry.Position = new Vector2(menuEntry.GetWidth(this) + 10, m_viewport.Height - menuEntry.GetHeight(this) - 10);
+						menuEntry.Position = new Vector2(menuEntry.GetWidth(this) + 10, viewport.Height - menuEntry.GetHeight(this) - 10);
 						break;
 					case 1:
-						menuEntry.Position = new Vector2(m_viewport.Width/2 - 150, 180);
+						menuEntry.Position = new Vector2(viewport.Width/2 - 150, 180);
 						break;
 					case 2:
-						menuEntry.Position = new Vector2(m_viewport.Width/2 - 150, 280);
+						menuEntry.Position = new Vector2(viewport.Width/2 - 150, 280);
 						break;
 					case 3:
-						menuEntry.Position = new Vector2(m_viewport.Width/2, 380);
+						menuEntry.Position = new Vector2(viewport.Width/2, 380);
 						break;
 					case 4:
-						menuEntry.Position = new Vector2(m_viewport.Width/2, 430);
+						menuEntry.Position = new Vector2(viewport.Width/2, 430);
 						break;
 				}
 
@@ -288,16 +287,16 @@ namespace GameStateManagement
                     Vector2 DrawPosition = Vector2.Zero;
 
 				// Entries use the same transition scale as the sliders.
-				menuEntry.Scale = fScaleF;
+				menuEntry.Scale = scale;
 				menuEntry.Draw(this, DrawPosition, gameTime);
 
 			}
 
 			// Crosses are drawn at the mute buttons' positions.
 			if (GlobalStuff.Audio.IsMusicMuted) 
-				GlobalStuff.SpriteBatch.Draw3(m_tex_MuteCross, new Vector2(m_viewport.Width / 2 - 150, 180), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(m_tex_MuteCross.Width/2, m_tex_MuteCross.Height/2), fScaleF, SpriteEffects.None, 0, true);
+				GlobalStuff.SpriteBatch.Draw3(m_tex_MuteCross, new Vector2(viewport.Width / 2 - 150, 180), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(m_tex_MuteCross.Width/2, m_tex_MuteCross.Height/2), scale, SpriteEffects.None, 0, true);
 			if (GlobalStuff.Audio.IsSFXMuted)
-				GlobalStuff.SpriteBatch.Draw3(m_tex_MuteCross, new Vector2(m_viewport.Width / 2 - 150, 280), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(m_tex_MuteCross.Width/2, m_tex_MuteCross.Height/2), fScaleF, SpriteEffects.None, 0, true);
+				GlobalStuff.SpriteBatch.Draw3(m_tex_MuteCross, new Vector2(viewport.Width / 2 - 150, 280), Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, TransitionAlpha), 0, new Vector2(m_tex_MuteCross.Width/2, m_tex_MuteCross.Height/2), scale, SpriteEffects.None, 0, true);
 
 			this.DrawTitle();
 
