@@ -66,7 +66,7 @@ namespace GameStateManagement
 			GlobalStuff.GameCore = this;
 
 			// Gravity points along +Y, which is down in screen coordinates.
-			m_physicsSimulator = new PhysicsSimulator(new Microsoft.Xna.Framework.Vector2(0, 500));
+			m_physicsSimulator = new PhysicsSimulator(new Microsoft.Xna.Framework.Vector2(Stats.GravityX, Stats.GravityY));
 			m_physicsSimulatorView = new PhysicsSimulatorView(m_physicsSimulator);
 			GlobalStuff.PhysicsSimulator = m_physicsSimulator;
 			GlobalStuff.PhysicsSimulatorView = m_physicsSimulatorView;
@@ -176,7 +176,7 @@ namespace GameStateManagement
 
         private void CalcStarsNeeded()
         {
-            int levels = 50;
+            int levels = Stats.LevelsTotal;
             int coursesPerWorld = 8;
             int starsPerWorld = coursesPerWorld * 3;
             int remaining = levels;
@@ -548,12 +548,12 @@ namespace GameStateManagement
 
     internal void Tick(float deltaTime)
     {
-        long elapsedTicks =
+        long elapsedMicroseconds =
         (int)(deltaTime * 1000000);
-        long targettedElapsedTime = elapsedTicks * 10;
-        totalTicks += targettedElapsedTime;      // may overflow, but ignored      
-        GameTime targettedGameTime = new GameTime(new TimeSpan(0), new TimeSpan(0), new TimeSpan(totalTicks),new TimeSpan(targettedElapsedTime));
-        this.Update(targettedGameTime);
+        long elapsedTicks = elapsedMicroseconds * 10;
+        totalTicks += elapsedTicks;      // may overflow, but ignored      
+        GameTime gameTime = new GameTime(new TimeSpan(0), new TimeSpan(0), new TimeSpan(totalTicks),new TimeSpan(elapsedTicks));
+        this.Update(gameTime);
     }
 }
 }
