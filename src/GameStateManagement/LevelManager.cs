@@ -111,7 +111,7 @@ namespace GameStateManagement
             {
                 throw new Exception("A level is already active, you cannot have two levels active at the same time! Did you forget to call 'EndLevel()'?");
             }
-            if (levelID > 50)
+            if (levelID > Stats.LevelsTotal)
             {
                 return false;
             }
