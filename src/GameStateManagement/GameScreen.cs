@@ -246,7 +246,7 @@ namespace GameStateManagement
         /// <summary>
         /// Shows the interstitial ad cached under this location, when the options allow ads.
         /// </summary>
-        public void myShowBannerChartBoosta(string location)
+        public void ShowInterstitial(string location)
         {
             if (GameOptions.Self.showInterstitials)
             {

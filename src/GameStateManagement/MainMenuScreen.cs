@@ -25,7 +25,7 @@ namespace GameStateManagement
         {
             // The interstitial cached under "MAINMENU" at start is shown whenever the main menu
             // is opened.
-            myShowBannerChartBoosta("MAINMENU");
+            ShowInterstitial("MAINMENU");
         }
 
         public override void LoadContent()

@@ -781,7 +781,7 @@ namespace GameStateManagement.Helpers.Screens
 							else
 							if(!item.IsLocked)
 							{
-								this.myShowBannerChartBoosta("LEVELSELECTIONMENU");
+								this.ShowInterstitial("LEVELSELECTIONMENU");
 								// Starts the level through the loading screen. The loop keeps
 								// testing other buttons, so overlapping buttons could each act on
 								// one tap.
