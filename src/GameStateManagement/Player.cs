@@ -150,46 +150,46 @@ public class Player : PhysicsObject {
         CollisionHelper.SetCollisions(GeneralGeom, OurCollisionCategories.Player, this);
         Part_Effect_Transform = new EmitterHelper();
         ParticleSystem system;
-        ParticleSettings ParCol = new ParticleSettings();
-        ParCol.TextureFilename = "graphics/particles/particle_dust";
-        ParCol.Direction = MathHelper.PiOver2 + MathHelper.PiOver2;
-        ParCol.DirectionSpread = MathHelper.PiOver2 + MathHelper.PiOver2;
-        ParCol.Gravity = 0;
-        ParCol.Wind = 0;
-        ParCol.MinInitialSpeed = 20;
-        ParCol.MaxInitialSpeed = 20;
-        ParCol.MinAcceleration = 0;
-        ParCol.MaxAcceleration = 0;
-        ParCol.MinLifetime = 1;
-        ParCol.MaxLifetime = 1.5f;
-        ParCol.StartScale = 1.5f;
-        ParCol.EndScale = 0.5f;
-        ParCol.StartAlpha = 1;
-        ParCol.EndAlpha = 1;
-        ParCol.FadeInAndOutAlpha = false;
-        ParCol.MinNumParticles = 20;
-        ParCol.MaxNumParticles = 40;
-        ParCol.MinRotationSpeed = -MathHelper.PiOver2;
-        ParCol.MaxRotationSpeed = MathHelper.Pi;
-        ParCol.SpriteBlendMode = BlendState.AlphaBlend;
-        system = new CircleParticleSystem(GlobalStuff.GameCore, ParCol, 1);
+        ParticleSettings dustSettings = new ParticleSettings();
+        dustSettings.TextureFilename = "graphics/particles/particle_dust";
+        dustSettings.Direction = MathHelper.PiOver2 + MathHelper.PiOver2;
+        dustSettings.DirectionSpread = MathHelper.PiOver2 + MathHelper.PiOver2;
+        dustSettings.Gravity = 0;
+        dustSettings.Wind = 0;
+        dustSettings.MinInitialSpeed = 20;
+        dustSettings.MaxInitialSpeed = 20;
+        dustSettings.MinAcceleration = 0;
+        dustSettings.MaxAcceleration = 0;
+        dustSettings.MinLifetime = 1;
+        dustSettings.MaxLifetime = 1.5f;
+        dustSettings.StartScale = 1.5f;
+        dustSettings.EndScale = 0.5f;
+        dustSettings.StartAlpha = 1;
+        dustSettings.EndAlpha = 1;
+        dustSettings.FadeInAndOutAlpha = false;
+        dustSettings.MinNumParticles = 20;
+        dustSettings.MaxNumParticles = 40;
+        dustSettings.MinRotationSpeed = -MathHelper.PiOver2;
+        dustSettings.MaxRotationSpeed = MathHelper.Pi;
+        dustSettings.SpriteBlendMode = BlendState.AlphaBlend;
+        system = new CircleParticleSystem(GlobalStuff.GameCore, dustSettings, 1);
         (system as CircleParticleSystem).Radius = Radius;
         system.Initialize();
         system.LoadContent(content);
-        ParticleEmitter emr = new ParticleEmitter(system, 30, Position);
-        Part_Effect_Transform.AddEmitter(emr);
+        ParticleEmitter emitter = new ParticleEmitter(system, 30, Position);
+        Part_Effect_Transform.AddEmitter(emitter);
         Part_Effect_Transform.Trigger = false;
         base.LoadContent(content);
     }
     public void RecieveBonus(GameObjects.BonusScore bonus, Vector2 pos)
     {
-        int CountSameBonus = 0;
-        foreach (GameObjects.BonusScore _bonus in Bonuses)
-            if (_bonus.Bonus == bonus.Bonus)
-                CountSameBonus++;
+        int sameBonusCount = 0;
+        foreach (GameObjects.BonusScore existing in Bonuses)
+            if (existing.Bonus == bonus.Bonus)
+                sameBonusCount++;
         // Allows up to 11 bonuses of the same type per level. The check is done before adding, so
         // a count of 10 still passes.
-        if (CountSameBonus <= 10)
+        if (sameBonusCount <= 10)
         {
             // The sound plays only when the popup queue was empty. Queued popups play it when they
             // reach the front, as handled in Update.
@@ -217,14 +217,14 @@ public class Player : PhysicsObject {
         fanBonusTimer.Restart();
         gravityBonusTimer.Restart();
         //Line up bonus
-        bool lined_up = false;
+        bool linedUp = false;
         // Lined up means within 150 units of the goal. The value is compared squared, so the limit
         // is 22500.
         if (Vector2.DistanceSquared(Position, GoalPosition) < Math.Pow(150, 2))
-            lined_up = true;
+            linedUp = true;
         // OhSoClose also needs the ball to have travelled more than 350 units, so a shot from next
         // to the goal gets nothing.
-        if (lined_up && Vector2.Distance(Position, StartShootPosition) > 350)
+        if (linedUp && Vector2.Distance(Position, StartShootPosition) > 350)
             RecieveBonus(new GameObjects.BonusScore(GameObjects.BonusScore.TypeOfBonus.OhSoClose, 700), Position - Vector2.UnitY * 70);
         switch (StarsCollectedThisShot)
         {
@@ -239,7 +239,7 @@ public class Player : PhysicsObject {
             case 3:
                 // With three stars, landing near the goal upgrades ExcellentShot (1500) to
                 // BrilliantShot (2000). Four or more stars gives no star bonus.
-                if (lined_up)
+                if (linedUp)
                     RecieveBonus(new GameObjects.BonusScore(GameObjects.BonusScore.TypeOfBonus.BrilliantShot, 2000), Position - Vector2.UnitY * 70);
                 else
                     RecieveBonus(new GameObjects.BonusScore(GameObjects.BonusScore.TypeOfBonus.ExcellentShot, 1500), Position - Vector2.UnitY * 70);
@@ -343,23 +343,23 @@ public class Player : PhysicsObject {
         if (tempDir != Vector2.Zero)
             MoveDir = tempDir;
         //Breadcrumbs
-        List<GameObjects.BreadCrumb> cruzbe = new List<GameObjects.BreadCrumb>();
-        foreach (GameObjects.BreadCrumb cruzby in Breadcrumbs)
+        List<GameObjects.BreadCrumb> deadCrumbs = new List<GameObjects.BreadCrumb>();
+        foreach (GameObjects.BreadCrumb crumb in Breadcrumbs)
         {
-            cruzby.Update(gameTime);
-            if (cruzby.Dead)
-                cruzbe.Add(cruzby);
+            crumb.Update(gameTime);
+            if (crumb.Dead)
+                deadCrumbs.Add(crumb);
         }
-        foreach (GameObjects.BreadCrumb foo in cruzbe)
-            Breadcrumbs.Remove(foo);
+        foreach (GameObjects.BreadCrumb crumb in deadCrumbs)
+            Breadcrumbs.Remove(crumb);
 
         //Stop Moving?
         StopMovingTimer.Update(gameTime);
         // Squared speed, so 500 means a speed under about 22.4 units per second. The ball only
         // counts as stopped after StopMovingTimer runs its full 0.5 seconds with no frame at or
         // above that speed.
-        float dot = GeneralBody.LinearVelocity.LengthSquared();
-        if (dot < 500)
+        float speedSquared = GeneralBody.LinearVelocity.LengthSquared();
+        if (speedSquared < 500)
         {
             if (StopMovingTimer.FinishedThisFrame)
             {
@@ -382,10 +382,10 @@ public class Player : PhysicsObject {
                 // Spreads the crumb lifetimes over an extra 0.6 seconds so the trail fades from
                 // oldest to newest. With 12 crumbs each step is 0.05 s. With no crumbs the loop
                 // body never runs, so dividing by zero here does no harm.
-                float am = 0.6f / Breadcrumbs.Count;
-                foreach (GameObjects.BreadCrumb dangit in Breadcrumbs)
+                float lifetimeStep = 0.6f / Breadcrumbs.Count;
+                foreach (GameObjects.BreadCrumb crumb in Breadcrumbs)
                 {
-                    dangit.SetExistance(BreadCrumbDropTimer.CountTo + k * am);
+                    crumb.SetExistance(BreadCrumbDropTimer.CountTo + k * lifetimeStep);
                     k++;
                 }
                 BreadCrumbDropTimer.Restart();
@@ -581,35 +581,35 @@ public class Player : PhysicsObject {
 
         // The tiny depth step keeps the crumbs in a stable draw order just below the player. With
         // no crumbs the loop is skipped.
-        float dist = 0.001f / Breadcrumbs.Count;
+        float depthStep = 0.001f / Breadcrumbs.Count;
         int k = 0;
-        foreach (GameObjects.BreadCrumb dangit in Breadcrumbs)
+        foreach (GameObjects.BreadCrumb crumb in Breadcrumbs)
         {
-            dangit.Draw(gameTime, GlobalStuff.SpriteBatch, LayerDepth - 0.021f + dist * k);
+            crumb.Draw(gameTime, GlobalStuff.SpriteBatch, LayerDepth - 0.021f + depthStep * k);
             k++;
         }
 
         if (!IsMoving)
         {
-            float sca = 0.7f;
+            float arrowScale = 0.7f;
             // The arrows sit the width of the arrow plus 15 to each side. They bob by ±2 pixels at
             // 5 rad/s.
-            int jit = Mathf.RoundToInt(Mathf.Sin(gameTime.TotalGameTime * 5) * 2 - (m_myArrowLeft.Width + 15));
-            GlobalStuff.SpriteBatch.Draw3(m_myArrowLeft, Position + new Vector2(jit, 0), Rectangle.Empty, Color.White, 0, new Vector2(myArrowLeftSize.X / 2, myArrowLeftSize.Y / 2), sca, SpriteEffects.None, LayerDepth + 0.02f, true);
-            GlobalStuff.SpriteBatch.Draw3(m_myArrowRight, Position - new Vector2(jit, 0), Rectangle.Empty, Color.White, 0, new Vector2(myArrowRightSize.X / 2, myArrowRightSize.Y / 2), sca, SpriteEffects.None, LayerDepth + 0.02f, true);
-            // Taps are tested in Draw because the arrow rectangles are built from this frame's jit
-            // offset.
+            int arrowOffset = Mathf.RoundToInt(Mathf.Sin(gameTime.TotalGameTime * 5) * 2 - (m_myArrowLeft.Width + 15));
+            GlobalStuff.SpriteBatch.Draw3(m_myArrowLeft, Position + new Vector2(arrowOffset, 0), Rectangle.Empty, Color.White, 0, new Vector2(myArrowLeftSize.X / 2, myArrowLeftSize.Y / 2), arrowScale, SpriteEffects.None, LayerDepth + 0.02f, true);
+            GlobalStuff.SpriteBatch.Draw3(m_myArrowRight, Position - new Vector2(arrowOffset, 0), Rectangle.Empty, Color.White, 0, new Vector2(myArrowRightSize.X / 2, myArrowRightSize.Y / 2), arrowScale, SpriteEffects.None, LayerDepth + 0.02f, true);
+            // Taps are tested in Draw because the arrow rectangles are built from this frame's
+            // arrowOffset.
             if (tapped)
             {
-                Rect lr = new Rect(Position.X + (jit - myArrowLeftSize.X / 2) - 4, Position.Y - myArrowLeftSize.Y / 2, myArrowLeftSize.X + 4, myArrowLeftSize.Y);
-                Rect rr = new Rect(Position.X - (jit + myArrowRightSize.X / 2), Position.Y - myArrowRightSize.Y / 2, myArrowRightSize.X + 4, myArrowRightSize.Y);
-                if (lr.Contains(tapPosition))
+                Rect leftRect = new Rect(Position.X + (arrowOffset - myArrowLeftSize.X / 2) - 4, Position.Y - myArrowLeftSize.Y / 2, myArrowLeftSize.X + 4, myArrowLeftSize.Y);
+                Rect rightRect = new Rect(Position.X - (arrowOffset + myArrowRightSize.X / 2), Position.Y - myArrowRightSize.Y / 2, myArrowRightSize.X + 4, myArrowRightSize.Y);
+                if (leftRect.Contains(tapPosition))
                 {
                     //Left
                     KickBall(-1);
                 }
                 else
-                    if (rr.Contains(tapPosition))
+                    if (rightRect.Contains(tapPosition))
                     {
                         //Right
                         KickBall(+1);
@@ -633,11 +633,11 @@ public class Player : PhysicsObject {
             float per = mag / MaxSling;
             if (per > MinShootPercent)
             {
-                float dif = AngleBetweenObjects(Vector2.Zero, SlingVector);
-                float oppo = AngleBetweenObjects(Vector2.Zero, -SlingVector);
-                GlobalStuff.SpriteBatch.Draw4(m_texArrowFill, Position, Rectangle.Empty, Color.White, dif, new Vector2(0, m_texArrowFill.Height / 2), new Vector2(per * texSize * 0.5f, 1), SpriteEffects.None, LayerDepth - 0.005f, true);
-                GlobalStuff.SpriteBatch.Draw3(m_texArrowEnd, Position + dir * (per * texSize), Rectangle.Empty, Color.White, dif, new Vector2(0, m_texArrowEnd.Height / 2), 1, SpriteEffects.None, LayerDepth - 0.01f, true);
-                GlobalStuff.SpriteBatch.Draw4(m_texArrowFill, Position, Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, 0.5f), oppo, new Vector2(0, m_texArrowFill.Height / 2), new Vector2(per * texSize * 0.5f, 1), SpriteEffects.None, LayerDepth - 0.02f, true);
+                float slingAngle = AngleBetweenObjects(Vector2.Zero, SlingVector);
+                float oppositeAngle = AngleBetweenObjects(Vector2.Zero, -SlingVector);
+                GlobalStuff.SpriteBatch.Draw4(m_texArrowFill, Position, Rectangle.Empty, Color.White, slingAngle, new Vector2(0, m_texArrowFill.Height / 2), new Vector2(per * texSize * 0.5f, 1), SpriteEffects.None, LayerDepth - 0.005f, true);
+                GlobalStuff.SpriteBatch.Draw3(m_texArrowEnd, Position + dir * (per * texSize), Rectangle.Empty, Color.White, slingAngle, new Vector2(0, m_texArrowEnd.Height / 2), 1, SpriteEffects.None, LayerDepth - 0.01f, true);
+                GlobalStuff.SpriteBatch.Draw4(m_texArrowFill, Position, Rectangle.Empty, EvilXNALib.ColorByFloat(Color.White, 0.5f), oppositeAngle, new Vector2(0, m_texArrowFill.Height / 2), new Vector2(per * texSize * 0.5f, 1), SpriteEffects.None, LayerDepth - 0.02f, true);
 
                 Vector2 drop = Position;
                 int total = 20;
@@ -671,9 +671,9 @@ public class Player : PhysicsObject {
                 float alphaD = alpha / total;
                 for (int i = 0; i < total; i++)
                 {
-                    float posf = 2 + Mathf.Sin(gameTime.TotalGameTime * 2) / 10;
-                    drop += dropVel * posf + 0.5f * gravityCom * posf * posf;
-                    dropVel += gravityCom * posf;
+                    float timeStep = 2 + Mathf.Sin(gameTime.TotalGameTime * 2) / 10;
+                    drop += dropVel * timeStep + 0.5f * gravityCom * timeStep * timeStep;
+                    dropVel += gravityCom * timeStep;
                     alpha -= alphaD;
                     GlobalStuff.SpriteBatch.Draw3(m_pallino, drop, Rectangle.Empty, new Color(new Vector3(1, 1, 1), Mathf.Clamp(alpha, 0.2f, 1)), 0, new Vector2(m_pallino.Width / 2, m_pallino.Height / 2), Mathf.Clamp(alpha, 0, 0.7f), SpriteEffects.None, LayerDepth - 0.025f + i / 10000.0f, true);
                 }
@@ -697,8 +697,7 @@ public class Player : PhysicsObject {
         //http://xboxforums.create.msdn.com/forums/p/15069/89891.aspx
         float dx = v2.X - v1.X;
         float dy = v2.Y - v1.Y;
-        float inRads = (float)Math.Atan2(dy, dx);
-        return inRads;
+        return (float)Math.Atan2(dy, dx);
     }
     void KickBall(int lr)
     {
@@ -760,10 +759,10 @@ public class Player : PhysicsObject {
             Vector2 gravdir = GravityDirNotReset;
             if (CurrentForm == PlayerForm.Balloon)
             {
-                float toHeavyForBouncX = GeneralBody.LinearVelocity.LengthSquared();
+                float speedSquared = GeneralBody.LinearVelocity.LengthSquared();
                 // GoodTiming needs the squared speed under 7500 (speed about 86.6) and an airborne
                 // previous frame.
-                if (toHeavyForBouncX < 7500f)
+                if (speedSquared < 7500f)
                      if (WasInAir)
                         RecieveBonus(new GameObjects.BonusScore(GameObjects.BonusScore.TypeOfBonus.GoodTiming, 150), Position - Vector2.UnitY * 40);
                 // Cancels velocity across the gravity axis before the jump, so the push goes
@@ -776,17 +775,17 @@ public class Player : PhysicsObject {
             }
             else if (CurrentForm == PlayerForm.EightBall)
             {
-                Vector2 gravdirTemp = GeneralBody.LinearVelocity;
-                if (gravdirTemp != Vector2.Zero)
-                    gravdirTemp.Normalize();
+                Vector2 motionDir = GeneralBody.LinearVelocity;
+                if (motionDir != Vector2.Zero)
+                    motionDir.Normalize();
                 // The 8-ball has no gravity, so it is pushed along its current motion instead. At
                 // rest the push is zero.
-                GeneralBody.ApplyImpulse(gravdirTemp * DoubleJumpPower * 0.5f);
+                GeneralBody.ApplyImpulse(motionDir * DoubleJumpPower * 0.5f);
             }
             else
             {
-                float yvel = GeneralBody.LinearVelocity.LengthSquared();
-                if (yvel < 7500)
+                float speedSquared = GeneralBody.LinearVelocity.LengthSquared();
+                if (speedSquared < 7500)
                     if (WasInAir)
                         RecieveBonus(new GameObjects.BonusScore(GameObjects.BonusScore.TypeOfBonus.GoodTiming, 150), Position - Vector2.UnitY * 40);
                 if (Math.Abs(gravdir.Y) < 0.05f)
@@ -822,11 +821,11 @@ public class Player : PhysicsObject {
             if (Vector2.Distance(thisGeom.Position, otherGeom.Position) < Radius)
             {
                 InsideSomething = true;
-                Vector2 temp = Position - otherGeom.Position;
-                if (temp != Vector2.Zero)
+                Vector2 awayDir = Position - otherGeom.Position;
+                if (awayDir != Vector2.Zero)
                 {//Why is this not inverted?
-                    temp.Normalize();
-                    DirAwayFromInside = temp;
+                    awayDir.Normalize();
+                    DirAwayFromInside = awayDir;
                 }
                 else
                     DirAwayFromInside = -MoveDir;
@@ -839,20 +838,19 @@ public class Player : PhysicsObject {
                 if (objectsCollidedWith.Contains((PhysicsObject)otherGeom.Tag))
                     return true;
                 Vector2 normal = ClosestNormal(contactList);
-                Vector2 yvelt = Vector2.Transform(normal, Matrix.CreateRotationZ((float)Math.PI / 2));
+                Vector2 tangent = Vector2.Transform(normal, Matrix.CreateRotationZ((float)Math.PI / 2));
                 Vector2 backVel = -CurrentSafePosition.LinearVelocity;
                 if (backVel != Vector2.Zero)
                     backVel.Normalize();
-                float toaster = Vector2.Dot(backVel, yvelt);
+                float tangentDot = Vector2.Dot(backVel, tangent);
                 Vector2 speedDir = normal - backVel;
                 if (speedDir != Vector2.Zero)
                     speedDir.Normalize();
-                float arot = AngleBetweenObjects(Vector2.Zero, speedDir) + MathHelper.Pi;
-                float exicute = Vector2.Dot(backVel, normal);
-                float projTemp = (float)Math.PI / 2 * toaster;
-                float proj = projTemp;
-                float deegs = MathHelper.ToDegrees(proj);
-                GeneralBody.LinearVelocity = Vector2.Transform(normal, Matrix.CreateRotationZ(-(proj))) * (GeneralBody.LinearVelocity.Length() * 0.95f);
+                float speedAngle = AngleBetweenObjects(Vector2.Zero, speedDir) + MathHelper.Pi;
+                float backDotNormal = Vector2.Dot(backVel, normal);
+                float deflection = (float)Math.PI / 2 * tangentDot;
+                float deflectionDegrees = MathHelper.ToDegrees(deflection);
+                GeneralBody.LinearVelocity = Vector2.Transform(normal, Matrix.CreateRotationZ(-(deflection))) * (GeneralBody.LinearVelocity.Length() * 0.95f);
                 objectsCollidedWith.Add((PhysicsObject)otherGeom.Tag);
                 return false;
             }
