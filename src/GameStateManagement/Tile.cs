@@ -19,7 +19,7 @@ namespace GameStateManagement
         public const int SizeNormal = 64;
         private char CollisionChar;
         private List<Animation2D> flowerList = new List<Animation2D>();
-        private int FlowerInt;
+        private int FlowerType;
         private Point m_CollisionXY;
         private Point m_GraphicXY;
         private bool m_hasgraphic;
@@ -119,9 +119,9 @@ namespace GameStateManagement
             // Both values come from Next(1, 4), so each is 1 to 3. The first is the flower count
             // and the second picks the flower texture and the matching particle name used in
             // Update.
-            int randomChanceFlower3 = GlobalStuff.Random.Next(1, 4);
+            int flowerCount = GlobalStuff.Random.Next(1, 4);
             int randomFlowerTypeIndex = GlobalStuff.Random.Next(1, 4);
-            FlowerInt = randomFlowerTypeIndex;
+            FlowerType = randomFlowerTypeIndex;
             float randomFlower = (float) GlobalStuff.Random.NextDouble();
             // Roughly 35% of eligible tiles get flowers. Eligible means tiles inside a merged big
             // collision, or tiles whose graphic cell is (2, 4).
@@ -134,22 +134,22 @@ namespace GameStateManagement
                     // spread at random up to 32 pixels to either side.
                     Vector2 flowerSpawnPos = Position - Vector2.UnitY*SizeNormal*0.5f;
                     Vector2 flowerOffsetDir = Vector2.Transform(Vector2.UnitX, Matrix.CreateRotationZ(0f));
-                    for (int i = 0; i < randomChanceFlower3; i++)
+                    for (int i = 0; i < flowerCount; i++)
                     {
-                        Animation2D tempAni = new Animation2D(GlobalStuff.GameCore, "Flowah", 0,
+                        Animation2D flower = new Animation2D(GlobalStuff.GameCore, "Flowah", 0,
                                                                 "graphics/decoration/flower" + randomFlowerTypeIndex, 4.5f,
                                                                 3, 3, 1, false);
-                        tempAni.LoadContent(content);
+                        flower.LoadContent(content);
                         // A random start frame, so neighbouring flowers do not animate in step.
-                        tempAni.CurrentFrame = GlobalStuff.Random.Next(0, tempAni.TotalFrames);
-                        tempAni.PingPong = true;
-                        tempAni.Position = (flowerSpawnPos + flowerOffsetDir* (-32 + (float) GlobalStuff.Random.NextDouble()*64));
-                        tempAni.PositionOffset = -Vector2.UnitY*(float) tempAni.FrameHeight*0.5f;
+                        flower.CurrentFrame = GlobalStuff.Random.Next(0, flower.TotalFrames);
+                        flower.PingPong = true;
+                        flower.Position = (flowerSpawnPos + flowerOffsetDir* (-32 + (float) GlobalStuff.Random.NextDouble()*64));
+                        flower.PositionOffset = -Vector2.UnitY*(float) flower.FrameHeight*0.5f;
                         // Depth rises with the flower index and the tile column, e.g. the second
                         // flower on column 5 gets 0.9 + 0.002 + 0.0005 = 0.9025, which keeps
                         // overlapping flowers in a stable order.
-                        tempAni.LayerDepth = 0.9f + 0.001f*(i + 1) + TileXY.X*0.0001f;
-                        flowerList.Add(tempAni);
+                        flower.LayerDepth = 0.9f + 0.001f*(i + 1) + TileXY.X*0.0001f;
+                        flowerList.Add(flower);
                     }
                 }
                 else
@@ -160,19 +160,19 @@ namespace GameStateManagement
                         {
                             Vector2 flowerSpawnPos = Position - Vector2.UnitY*SizeNormal*0.5f;
                             Vector2 flowerOffsetDir = Vector2.Transform(Vector2.UnitX, Matrix.CreateRotationZ(0f));
-                            for (int i = 0; i < randomChanceFlower3; i++)
+                            for (int i = 0; i < flowerCount; i++)
                             {
-                                Animation2D tempAni = new Animation2D(GlobalStuff.GameCore, "Flowah", 0,
+                                Animation2D flower = new Animation2D(GlobalStuff.GameCore, "Flowah", 0,
                                                                         "graphics/decoration/flower" + randomFlowerTypeIndex,
                                                                         4.5f, 3, 3, 1, false);
-                                tempAni.LoadContent(content);
-                                tempAni.CurrentFrame = GlobalStuff.Random.Next(0, tempAni.TotalFrames);
-                                tempAni.PingPong = true;
-                                tempAni.Position = (flowerSpawnPos + flowerOffsetDir*
+                                flower.LoadContent(content);
+                                flower.CurrentFrame = GlobalStuff.Random.Next(0, flower.TotalFrames);
+                                flower.PingPong = true;
+                                flower.Position = (flowerSpawnPos + flowerOffsetDir*
                                                     (-32 + (float) GlobalStuff.Random.NextDouble()*64));
-                                tempAni.PositionOffset = -Vector2.UnitY*(float) tempAni.FrameHeight*0.5f;
-                                tempAni.LayerDepth = 0.9f + 0.001f*(i + 1) + TileXY.X*0.0001f;
-                                flowerList.Add(tempAni);
+                                flower.PositionOffset = -Vector2.UnitY*(float) flower.FrameHeight*0.5f;
+                                flower.LayerDepth = 0.9f + 0.001f*(i + 1) + TileXY.X*0.0001f;
+                                flowerList.Add(flower);
                             }
                         }
                     }
@@ -193,7 +193,7 @@ namespace GameStateManagement
         public void CreateBigGeom(int x, int y, int width, int height)
         {
             // This overload is not given the simulator, unlike the one in CreateGeometry.
-            GeneralBody = BodyFactory.Instance.CreateRectangleBody(64, 64, 1);
+            GeneralBody = BodyFactory.Instance.CreateRectangleBody(SizeNormal, SizeNormal, 1);
             GeneralBody.IsStatic = true;
             Position = new Vector2(x*SizeNormal, y*SizeNormal);
             float geomWidth = SizeNormal*width;
@@ -214,7 +214,7 @@ namespace GameStateManagement
             {
                 // The body is placed at the rectangle's centre offset by half a tile, e.g. 3 by 1
                 // cells gives (64, 0) past Position.
-                GeneralBody.Position = Position + new Vector2((geomWidth -64)*0.5f, (geomHeight-64)*0.5f);
+                GeneralBody.Position = Position + new Vector2((geomWidth - SizeNormal)*0.5f, (geomHeight - SizeNormal)*0.5f);
                 GeneralBody.Tag = this;
             }
 
@@ -234,7 +234,7 @@ namespace GameStateManagement
         {
             if (HasCollision())
             {
-                GeneralBody = BodyFactory.Instance.CreateRectangleBody(GlobalStuff.PhysicsSimulator, 64, 64, 1);
+                GeneralBody = BodyFactory.Instance.CreateRectangleBody(GlobalStuff.PhysicsSimulator, SizeNormal, SizeNormal, 1);
                 GeneralBody.IsStatic = true;
                 Vector2 offset = Vector2.Zero;
 
@@ -467,14 +467,14 @@ namespace GameStateManagement
             float hitSpeed = otherGeom.Body.LinearVelocity.Length();
             if (otherGeom.Tag is Player)
             {
-                Player tempPlayer = (Player) otherGeom.Tag;
-                if (tempPlayer.CanRecieveHighSpeedBonus && hitSpeed > 700)
+                Player player = (Player) otherGeom.Tag;
+                if (player.CanRecieveHighSpeedBonus && hitSpeed > 700)
                 {
                     // The flag is cleared before the bonus is given, so repeated contacts in the
                     // same impact score only once until the player's own timer allows it again.
-                    tempPlayer.CanRecieveHighSpeedBonus = false;
-                    tempPlayer.HardHitBonusReciever.Restart(false);
-                    tempPlayer.RecieveBonus(new GameObjects.BonusScore(GameObjects.BonusScore.TypeOfBonus.HardHit, 40), tempPlayer.Position - Vector2.UnitY*40f);
+                    player.CanRecieveHighSpeedBonus = false;
+                    player.HardHitBonusReciever.Restart(false);
+                    player.RecieveBonus(new GameObjects.BonusScore(GameObjects.BonusScore.TypeOfBonus.HardHit, 40), player.Position - Vector2.UnitY*40f);
                 }
             }
             if (hitSpeed > 200)
@@ -499,7 +499,7 @@ namespace GameStateManagement
                     GlobalStuff.LevelManager.CurrentlyActiveLevel.Player.GeneralGeom.Collide(flowerList[i].Position - Vector2.UnitY * 20f))
                 {
 
-                    GlobalStuff.LevelManager.CurrentlyActiveLevel.AddParticleSpew("Flower" + FlowerInt, flowerList[i].Position - Vector2.UnitY*20f, 0.3f,flowerList[i].LayerDepth + 0.0001f);
+                    GlobalStuff.LevelManager.CurrentlyActiveLevel.AddParticleSpew("Flower" + FlowerType, flowerList[i].Position - Vector2.UnitY*20f, 0.3f,flowerList[i].LayerDepth + 0.0001f);
                     SpewFlowersTimer.Restart(false);
                 }
                 flowerList[i].Update(gameTime);
@@ -537,15 +537,15 @@ namespace GameStateManagement
             {
                 origin = new Vector2(SizeNormal/2f);
             }
-            Point newPoint = new Point(GraphicXY.X, GraphicXY.Y);
+            Point graphicCell = new Point(GraphicXY.X, GraphicXY.Y);
             // The sheet has a 1-pixel border and a 2-pixel gap between cells, and rows count up
             // from the bottom of the texture. For example, cell (2, 4) takes its source x from
             // 2*64+1+4 = 133.
             batch.Draw3(texture, Position,
                         new Rectangle(
-                            (int)(newPoint.X * SizeNormal + 1 + newPoint.X * 2),
-                            (int)(texture.Height - (newPoint.Y * SizeNormal + 1 + newPoint.Y * 2) - SizeNormal),
-                            (int)SizeNormal, (int)SizeNormal), myColor, Rotation, origin, 1f, SpriteEffects.None,
+                            graphicCell.X * SizeNormal + 1 + graphicCell.X * 2,
+                            texture.Height - (graphicCell.Y * SizeNormal + 1 + graphicCell.Y * 2) - SizeNormal,
+                            SizeNormal, SizeNormal), myColor, Rotation, origin, 1f, SpriteEffects.None,
                         LayerDepth, false);
         }
     }
