@@ -315,22 +315,20 @@ namespace GameStateManagement
         public Vector2 TransformScreenToWorld(Vector2 position)
         {
             //matrix inversion expansion, believe it or not its faster using this expansion...
-            Vector2 result = new Vector2((position.X - Transform.Translation.X) * (1f/Scale), (position.Y - Transform.Translation.Y) * (1f/Scale));
-            return result;
+            return new Vector2((position.X - Transform.Translation.X) * (1f/Scale), (position.Y - Transform.Translation.Y) * (1f/Scale));
         }
 
         public Vector2 TransformWorldToScreen(Vector2 worldCoordinate)
         {
             // Position is truncated to whole units here, and rotation is left out, so results can
             // differ from TransformMatrix.
-            Matrix _TransMatrix = Matrix.CreateTranslation(new Vector3(new Vector2((int)this._Position.X, (int)this._Position.Y), 0))
+            Matrix worldToScreen = Matrix.CreateTranslation(new Vector3(new Vector2((int)this._Position.X, (int)this._Position.Y), 0))
                 * Matrix.CreateScale(this._Scale)
                 * Matrix.CreateTranslation(new Vector3(GlobalStuff.GameCore.Viewport.Width * 0.5f, GlobalStuff.GameCore.Viewport.Height * 0.5f, 0));
 
             Matrix flip = Matrix.CreateRotationY(MathHelper.Pi) * Matrix.CreateRotationX(MathHelper.Pi);
 
-            Vector2 result = Vector2.Transform(worldCoordinate, _TransMatrix);
-            return result;
+            return Vector2.Transform(worldCoordinate, worldToScreen);
         }
 
         /// <summary>
@@ -347,7 +345,7 @@ namespace GameStateManagement
                 float maxBoundaryY = BoundaryMaxY - 1;
 
                 float halfCameraWidth = CameraVisualWidth * .5f;
-                float halfCameraheight = CameraVisualHeight * .5f;
+                float halfCameraHeight = CameraVisualHeight * .5f;
 
                 // The camera centre must stay half a visible width from each edge. Velocity on
                 // that axis is zeroed so the camera does not keep pushing into the wall.
@@ -374,15 +372,15 @@ namespace GameStateManagement
                 }
                 
                 // The same rule as X, applied to the vertical axis.
-                if (PositionY <= minBoundaryY + halfCameraheight)
+                if (PositionY <= minBoundaryY + halfCameraHeight)
                 {
                     Velocity.Y = 0f;
-                    PositionY = minBoundaryY + halfCameraheight;
+                    PositionY = minBoundaryY + halfCameraHeight;
                 }
-                else if (PositionY > maxBoundaryY - halfCameraheight)
+                else if (PositionY > maxBoundaryY - halfCameraHeight)
                 {
-                    float camPos = (maxBoundaryY - halfCameraheight);
-                    if (camPos > minBoundaryY + halfCameraheight)
+                    float camPos = (maxBoundaryY - halfCameraHeight);
+                    if (camPos > minBoundaryY + halfCameraHeight)
                     {
                         Velocity.Y = 0f;
                         PositionY = camPos;
@@ -390,7 +388,7 @@ namespace GameStateManagement
                     else
                     {
                         Velocity.Y = 0f;
-                        PositionY = minBoundaryY + halfCameraheight;
+                        PositionY = minBoundaryY + halfCameraHeight;
                     }
                 }
             }
@@ -429,14 +427,14 @@ namespace GameStateManagement
             // Speed is proportional to distance, so the camera eases in. At dt = 1/60 each step
             // covers 10/60 (about one sixth) of the remaining distance. At dt = 0.1 it lands
             // exactly on the target, and at larger dt it overshoots.
-            float mY=dir.Length()*10;
+            float glideSpeed=dir.Length()*10;
             // Normalizing a zero vector would produce NaN, so a camera already at its target is
             // left as is.
             if (dir != Vector2.Zero)
             {
                 dir.Normalize();
             }
-            Position += dir * mY * dt;
+            Position += dir * glideSpeed * dt;
         }
 
 
@@ -639,9 +637,9 @@ namespace GameStateManagement
         public void SetCameraRect()
         {
             // 64-unit margin on every side around the visible area.
-            int buff = 64;
-            cameraRect = new Rectangle((int)Position.X - (int)(CameraVisualWidth * 0.5f) - buff, (int)Position.Y - (int)(CameraVisualHeight * 0.5f) - buff,
-                (int)CameraVisualWidth + buff * 2, (int)CameraVisualHeight + buff * 2);
+            int margin = 64;
+            cameraRect = new Rectangle((int)Position.X - (int)(CameraVisualWidth * 0.5f) - margin, (int)Position.Y - (int)(CameraVisualHeight * 0.5f) - margin,
+                (int)CameraVisualWidth + margin * 2, (int)CameraVisualHeight + margin * 2);
         }
 
         public override void Update(GameTime gameTime)
