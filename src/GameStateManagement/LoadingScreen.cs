@@ -182,12 +182,12 @@ namespace GameStateManagement
                 {
                     float fraction = dotTimer / maxDot;
 
-                    int ammount = 3;
+                    int dotCount = 3;
 
                     if (fraction < 0.33f)
-                        ammount = 1;
+                        dotCount = 1;
                     else if (fraction < 0.66f)
-                        ammount = 2;
+                        dotCount = 2;
 
                     // The image is centred horizontally, with its top edge at the middle of the
                     // screen; for an 800 by 480 viewport and a 200-wide image, it is drawn at

@@ -100,8 +100,8 @@ namespace GameStateManagement
             int w = texture.Width;
             int h = texture.Height;
 
-			Vector2 handlPos = (barPos + curPos);
-            Rectangle handleRect = new Rectangle((int)handlPos.X - w / 2, (int)handlPos.Y - h / 2, w, h);
+			Vector2 handlePos = (barPos + curPos);
+            Rectangle handleRect = new Rectangle((int)handlePos.X - w / 2, (int)handlePos.Y - h / 2, w, h);
 			
             // While held, movement since the last call shifts the handle by the same delta, so
             // grabbing off-centre does not make it jump.
@@ -110,7 +110,7 @@ namespace GameStateManagement
 				Vector2 delta = pos - prevPos;
 				if(delta != Vector2.Zero)
 				{
-					Vector2 r = handlPos + delta;
+					Vector2 r = handlePos + delta;
 					r -= barPos;
 					m_percent = MathHelper.Clamp(r.X / m_bgtex.Width, 0, 1);
 					if (OnValueChanged != null)
