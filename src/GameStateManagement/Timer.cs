@@ -13,14 +13,14 @@ namespace GameStateManagement
         bool m_finished;
         public bool FinishedThisFrame;
 
-        public Timer(float zCountTo, bool startPaused)
+        public Timer(float countTo, bool startPaused)
         {
             m_paused = startPaused;
             // A timer created paused is also marked finished, so it does nothing until
             // Restart(false).
             m_finished = startPaused;
             m_counted = 0f;
-            m_countTo = zCountTo;
+            m_countTo = countTo;
             FinishedThisFrame = false;
         }
 
@@ -53,7 +53,7 @@ namespace GameStateManagement
             return false;
         }
 
-        public bool Update(float zDelta)
+        public bool Update(float delta)
         {
             if (m_finished)
             {
@@ -63,7 +63,7 @@ namespace GameStateManagement
 
             if (!m_paused)
             {
-                m_counted += zDelta;
+                m_counted += delta;
             }
 
             if (m_counted >= m_countTo)
