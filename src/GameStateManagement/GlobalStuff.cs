@@ -48,11 +48,9 @@ namespace GameStateManagement
         /// Parabola that is 0 at 0 and 1, and peaks at 1 at 0.5; e.g. 0.25 gives 0.75. Inputs
         /// outside 0..1 go negative.
         /// </summary>
-        public static float FadeInOut(float Percentage)
+        public static float FadeInOut(float percentage)
         {
-            float x = Percentage;
-
-            return 4 * (1 - x) * x;
+            return 4 * (1 - percentage) * percentage;
         }
 
         public static Microsoft.Xna.Framework.Graphics.Color ColorByFloat(Microsoft.Xna.Framework.Graphics.Color color, float alpha)

@@ -110,10 +110,7 @@ namespace GameStateManagement
                 if (GeneralBody != null)
                     Rotation = GeneralBody.Rotation;
 
-                float rotation = Rotation;
-
-
-                AnimationHelper.Draw(gameTime, Position + DrawOffset, rotation + VisualRotation, myColor, Scale, SpriteEffect, LayerDepth);
+                AnimationHelper.Draw(gameTime, Position + DrawOffset, Rotation + VisualRotation, myColor, Scale, SpriteEffect, LayerDepth);
 
                 // Scale goes back to StdScale after each drawn frame while a level runs, so a
                 // changed scale lasts one frame unless it is set again.
